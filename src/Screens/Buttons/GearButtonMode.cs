@@ -1,0 +1,10 @@
+namespace Brarovan.Screens.Buttons {
+	/// <summary>
+	/// Context in which a gear button is shown.
+	/// </summary>
+	public enum GearButtonMode {
+		Equipped,
+		Inventory,
+		Shop
+	}
+}

@@ -1,0 +1,8 @@
+namespace Brarovan.StateMachines {
+	/// <summary>
+	/// Top-level states of the game.
+	/// </summary>
+	public enum GameState {
+		Initializing, EnterScreen, MainScreen, ChallengeScreen, Battle, Level, Story
+	}
+}
