@@ -5,23 +5,18 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 using Brarovan;
 using Brarovan.Player;
-using Microsoft.Xna.Framework.Storage;
-using Brarovan.Slots.Prize;
 using Brarovan.Battles;
 using Brarovan.GameObjects;
 using Brarovan.Screens;
-using Brarovan.Killboard;
 using System.Diagnostics;
 using BetterHeroAndroid;
 using System.IO.Compression;
-using Brarovan.Slots.Gamble;
 using Android.Net;
 using Microsoft.WindowsAzure.MobileServices;
 using Android.App;
@@ -32,9 +27,7 @@ using Brarovan.StateMachines;
 using System.IO.Compression;
 using Android.Net;
 using Brarovan.Inventory;
-using Brarovan.Types;
 using Brarovan.Level;
-using Brarovan.Mine;
 using Brarovan.ResolutionIndependence;
 using Brarovan.Skills;
 
@@ -131,7 +124,7 @@ namespace Brarovan
 
             public string debugState = "";
 
-            List<int> StoryPageLaunch = new List<int>();
+            public List<int> StoryPageLaunch = new List<int>();
 
             bool userHasTouchScreen;
 
@@ -242,10 +235,9 @@ namespace Brarovan
                     // components are initialized before this method's own setup finishes.
                     base.Initialize();
 
-                    // Initializing is set here. The Unlaunched branches in Update and Draw test a
-                    // different value, so whatever leads into Unlaunched decides whether the
-                    // loading screen appears.
-                    StateMachine.State = GameState.Initializing;
+                    // Unlaunched makes Draw load the textures behind the loading screen, then
+                    // build the main screen with LoadObjects.
+                    StateMachine.State = GameState.Unlaunched;
 
                     TextureEngine.Init(AndroidContent);
 

@@ -1,5 +1,5 @@
 using System;
-using MobileService;
+using static Brarovan.MobileService;
 using Brarovan.Gear;
 
 namespace Brarovan

@@ -111,7 +111,7 @@ namespace Brarovan
                 return;
             }
        
-            item.Volume = 1.0f;
+            item.Volume = volume;
            
             // Tries the name as given first, then the stripped name. For Sounds\coins the first
             // lookup finds nothing and the second matches coins. If neither matches, the method

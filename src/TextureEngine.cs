@@ -681,6 +681,14 @@ namespace Brarovan
             TextureNames.Add(@"Level\boss8E");
             TextureNames.Add(@"Level\boss8W");
 
+            // Names the code draws that had no entry; added last so no index before them moves.
+            TextureNames.Add(@"Battleground\-");
+            TextureNames.Add(@"Battlefield\dodge");
+            TextureNames.Add(@"GUI2\record");
+            TextureNames.Add(@"GUI\battleStart");
+            TextureNames.Add(@"GUI\BattlePopUp");
+            TextureNames.Add(@"GUI\header");
+
             #endregion
         }
         /// <summary>

@@ -182,8 +182,8 @@ namespace Brarovan.GameObjects
             BackgroundTexture = TextureEngine.GetTexture("Battlefield\\battlebg1");
             playerActions = new List<int>();
             buttons = new List<SubTabButton>();
-            SubTabButton restart = new SubTabButton(new Rectangle(700, 600, 70, 30), "REPLAY", font, ActionButtonType.Replay);
-            SubTabButton end = new SubTabButton(new Rectangle(790, 600, 70, 30), "CLOSE", font, ActionButtonType.Close);
+            SubTabButton restart = new SubTabButton(new Rectangle(700, 600, 70, 30), "REPLAY", font, 0);
+            SubTabButton end = new SubTabButton(new Rectangle(790, 600, 70, 30), "CLOSE", font, 1);
 
             // In random fights launched from a level the close button is moved and enlarged.
             if (CurrentGame.ReturnToLevelAfterRandomFight == true)

@@ -10,30 +10,6 @@ using Microsoft.Xna.Framework.Media;
 namespace Brarovan.GameObjects
 {
     /// <summary>
-    /// Each value is mapped to its own texture file by the switch in the DialogButton constructor.
-    /// </summary>
-    public enum DialogButtonType
-    {
-        Close,
-        CloseSmall,
-        Get,
-        Cancel,
-        Learn,
-        Ok,
-        Equip,
-        Upgrade,
-        Leaderboards,
-        Getmore,
-        Rebirth,
-        Buy,
-        TakeOff,
-        Start,
-        Empower,
-        Battle,
-        Sell
-    }
-
-    /// <summary>
     /// A clickable image for a dialog. It starts hidden, and Rect is empty until the caller sets
     /// it.
     /// </summary>

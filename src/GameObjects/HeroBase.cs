@@ -2,7 +2,7 @@
  * Drives one combatant in a turn-based battle: it loads sprite animations, and on each frame it
  * applies health regeneration, ticks skill cooldowns and buffs, then acts according to the state
  * of its HeroStateMachine. In the Attacking state it closes the gap to the opponent, or flies an
- * arrow toward it. Once close enough it schedules Strike, Return and Hit or HitMiss messages
+ * arrow toward it. Once close enough it schedules Strike, Return and Hit or Dodge messages
  * through the state machine and computes the damage, including random, critical and chained
  * bonuses. The Battlefield's chainedAttacks and totalDamage counters are shared with the
  * opponent's hero and are reset when a player or online opponent gets back to its start point. A
@@ -493,14 +493,14 @@ namespace Brarovan.GameObjects {
                                     // Eight "CHAINED BONUS" messages carry the chain count and
                                     // rise above the opponent every 30 ms from 300 ms. The last
                                     // one stays until 1.5 s.
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0,0,0,0,300)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 300 + 30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 200));
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 330)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 330 + 30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 210));
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 360)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 360+30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 220));
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 390)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 390 +30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 225));
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 420)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 420 + 30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 230));
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 450)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 450 +30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 233));
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 480)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 480 +30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 235));
-                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChained, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 510)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 1, 500)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 236));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0,0,0,0,300)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 300 + 30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 200));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 330)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 330 + 30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 210));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 360)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 360+30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 220));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 390)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 390 +30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 225));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 420)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 420 + 30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 230));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 450)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 450 +30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 233));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 480)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 480 +30)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 235));
+                                    StateMachine.SendMessage(StateMachine.messageRouter.StringMachineID, ID, MessageName.BattlefieldChainedBonus, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 510)), battlefield.chainedAttacks, "CHAINED BONUS", gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 1, 500)), new Vector2(Opponent.Position.X - 80, Opponent.Position.Y + pixelOffset - 236));
                                 }
 
                                 // Adds up the damage of each attack in the chain.
@@ -511,7 +511,7 @@ namespace Brarovan.GameObjects {
                         }
 
                         // Damage of 1 or less counts as a miss: the shared chain is broken and
-                        // HitMiss is sent in place of Hit. For a player without battlefield.gest,
+                        // Dodge is sent in place of Hit. For a player without battlefield.gest,
                         // this is always the case.
                         if (randomdamage > 1) {
                             float delay = delta;
@@ -530,7 +530,7 @@ namespace Brarovan.GameObjects {
                             }
                         } else {
                             battlefield.chainedAttacks = 0;
-                            StateMachine.SendMessage(this.Opponent.ID, ID, MessageName.HitMiss, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, delta)), (int)randomdamage, false);
+                            StateMachine.SendMessage(this.Opponent.ID, ID, MessageName.Dodge, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, delta)), (int)randomdamage, false);
                         }
 
                         // Restarts the cooldown, shortened by Speed. With Speed 10 and Cooldown

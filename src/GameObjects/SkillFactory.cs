@@ -17,7 +17,7 @@ namespace Brarovan.GameObjects
         {
             DialogContent content = new DialogContent(TextureEngine.GetFont(4));
             // Levels are looked up by skill id, so id must be below the list's length, which
-            // InitSkillLevelList sets to ten.
+            // InitSkillLevelList sets to one per skill id.
             List<int> levels = StorageService.GetList("skillLevels");
             Skill skill = GetSkill(id, levels[id]);
             content.Graphics.Add(TextureEngine.GetTexture("Skills\\skillc" + skill.intID.ToString()));
@@ -83,8 +83,8 @@ namespace Brarovan.GameObjects
         public static List<int> InitSkillLevelList()
         {
             List<int> skillLevels = new List<int>();
-            // One zero for each of the ten skill ids, so every skill starts unlearned.
-            for (int i = 0; i < 10; i++)
+            // One zero for each skill id (0 to 13), so every skill starts unlearned.
+            for (int i = 0; i < 14; i++)
                 skillLevels.Add(0);
             StorageService.Save(skillLevels, "skillLevels", false);
             return skillLevels;
@@ -101,12 +101,11 @@ namespace Brarovan.GameObjects
         public static List<Skill> GetPlayerSkills(Storage storage)
         {
             List<Skill> skills = new List<Skill>();
-            // Ids and levels are paired by position in the two Storage lists, so SkillLevels needs
-            // at least as many entries as PlayerSkills.
+            // SkillLevels is indexed by skill id.
             for (int i = 0; i < storage.PlayerSkills.Count; i++)
             {
 
-                Skill skill = SkillFactory.GetSkill(storage.PlayerSkills[i], storage.SkillLevels[i]);
+                Skill skill = SkillFactory.GetSkill(storage.PlayerSkills[i], storage.SkillLevels[storage.PlayerSkills[i]]);
                 // Every player skill gets the same strike sound, whatever SkillData set.
                 skill.SoundEffectName = "strike1";
                 skills.Add(skill);

@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Input.Touch;
 using Brarovan.Screens.Buttons;
-using Brarovan.Helpers.HelperClasses;
-using Brarovan.Tutorial;
 using Brarovan.GameObjects;
 using Brarovan.Battles;
 using Brarovan.Boss;
@@ -266,7 +264,7 @@ namespace Brarovan.Level
 
                     //show message
                     CurrentGame.StateMachine.SendMessage(CurrentGame.GameID, CurrentGame.GameID,
-                        Brarovan.Message.MessageName.QuestShowProgress, CurrentGame.currentGameTime.TotalGameTime.Add(new TimeSpan(0, 0, 3)));
+                        Brarovan.Message.MessageName.QuestShowProgress, CurrentGame.currentGameTime.TotalGameTime.Add(new TimeSpan(0, 0, 3)), 0);
                 }
                 else
                 {

@@ -39,6 +39,7 @@ namespace Brarovan.Message {
 		QuestHideProgress,
 		StoryNextDrawing,
 		StoryEnter,
-		StoryLeave
+		StoryLeave,
+		Game
 	}
 }

@@ -15,7 +15,6 @@ using Brarovan.Gear;
 using Brarovan.Skills;
 using Brarovan.Inventory;
 using Brarovan.Battles;
-using Brarovan.Crafting;
 
 
 namespace Brarovan.Opponent

@@ -16,8 +16,6 @@ using Brarovan.StateMachines;
 using Brarovan.Message;
 using Brarovan.Gear;
 using Brarovan.Skills;
-using Brarovan.Values;
-using Brarovan.Prefabs;
 using Brarovan.GameObjects;
 using Brarovan.Inventory;
 

@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Brarovan.Player;
 using Brarovan.Screens.Buttons;
-using Brarovan.Shops;
-using Brarovan.Items;
 using Brarovan.GameObjects;
 
 

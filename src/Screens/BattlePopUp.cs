@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Brarovan.Battles;
 using Brarovan.Screens.Buttons;
-using Brarovan.CGS;
-using Brarovan.Storage;
 
 
 namespace Brarovan.Screens

@@ -367,7 +367,7 @@ namespace Brarovan.Screens
                 Game.NextClickIn = Game.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(1));
                     // The tutorial step advances on every press of Start, even when there is too
                     // little energy to begin.
-                    Game.Tutorial.UpdateTutorial(tutorialStages.OpenBattle4);
+                    Game.Tutorial.UpdateTutorial(4);
                     if (Game.storage.BattleEnergy >= 3)
                     {
                         // Energy is spent only after the battle is set up. LastBattleEnergy is

@@ -4,15 +4,11 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 using Brarovan;
 using Brarovan.Screens.Buttons;
 using Brarovan.Gear;
-using Brarovan.Items;
 using Brarovan.GameObjects;
 using Brarovan.Currency;
 

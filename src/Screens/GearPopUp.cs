@@ -61,7 +61,7 @@ namespace Brarovan.Screens
 			                                     TextureEngine.GetFont(1), 2));
 			    }
 			}
-			else if (Type == GearPopUpType.Backpack)
+			else if (Type == GearPopUpType.Inventory)
 			{
 			    if (showButtons)
 			    {
@@ -94,7 +94,7 @@ namespace Brarovan.Screens
 					else if (b.Index == 1)
 					{
 						//Sell
-					    if (Type == GearPopUpType.Backpack)
+					    if (Type == GearPopUpType.Inventory)
 						{
 							mainScreen.ShowSellPopUp(CurrentGear);
                             mainScreen.CurrentGame.soundEngine.AddToPlaylist(@"Sounds\menu3", mainScreen.currentGameTime.TotalGameTime, mainScreen.currentGameTime.TotalGameTime.Add(new TimeSpan(0, 0, 1)), false, 1);
@@ -106,7 +106,7 @@ namespace Brarovan.Screens
 					else if (b.Index == 2)
 				    {
                         // The equip sound plays for index 2 even when Type matches neither branch.
-                        if (Type == GearPopUpType.Backpack)
+                        if (Type == GearPopUpType.Inventory)
 					    {
 						    ItemService.AddItemToGear(CurrentGear.Id);
 						    this.Visible = false;

@@ -2,13 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Graphics;
 using Brarovan.GameObjects;
 using Brarovan.Boss;
 
 using Brarovan.Screens;
-using AssemblyCSharp;
 using Microsoft.Xna.Framework.Media;
 using Microsoft.WindowsAzure.MobileServices;
 
@@ -31,7 +29,7 @@ namespace Brarovan.Screens
         private List<KillCount> items;
         private List<Leaderboards0> damageItems;
         public MainScreen mainScreen { get; set; }
-        private Boss CurrentBoss { get; set; }
+        private Boss.Boss CurrentBoss { get; set; }
         /// <summary>
         /// Reward state of the shown board as read from storage: 0 means nothing granted, 1 means
         /// the TOP 10 crystal was granted, 2 means the TOP 3 crystal was granted too. Draw uses it
@@ -48,7 +46,7 @@ namespace Brarovan.Screens
         /// <summary>
         /// Clears both lists first so Draw shows the loading text until the fetch sets items.
         /// </summary>
-        public void UpdateLeaderboards(Boss boss)
+        public void UpdateLeaderboards(Boss.Boss boss)
         {
             items = null;
             damageItems = null;

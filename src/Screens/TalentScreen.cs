@@ -7,7 +7,6 @@ using Brarovan.GameObjects;
 using Brarovan.Skills;
 using Brarovan.Screens.Buttons;
 using Brarovan.Inventory;
-using Brarovan.Sound;
 
 namespace Brarovan.Screens
 {

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Brarovan.Gear;
 using Brarovan.GameObjects;
-using Brarovan.Sound;
 
 namespace Brarovan.Screens
 {

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Brarovan.Screens.Buttons;
 using Brarovan.Level;
 using Brarovan.Inventory;
-using Brarovan.Sound;
 
 namespace Brarovan.Screens
 {

@@ -13,7 +13,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input.Touch;
 using Brarovan;
 using Brarovan.GameObjects;
-using Brarovan.Painters;
 
 namespace Brarovan.Skills
 {

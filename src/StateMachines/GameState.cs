@@ -3,6 +3,6 @@ namespace Brarovan.StateMachines {
 	/// Top-level states of the game.
 	/// </summary>
 	public enum GameState {
-		Initializing, EnterScreen, MainScreen, ChallengeScreen, Battle, Level, Story
+		Unlaunched, EnterScreen, MainScreen, ChallengeScreen, Battle, Level, Story
 	}
 }

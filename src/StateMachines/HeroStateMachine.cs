@@ -60,7 +60,7 @@ namespace Brarovan.StateMachines
 				State = HeroState.ReturningToPosition;
 				// Only the player's hero re-arms gesture input when it returns, so the player can
 				// act again while the enemy is still returning.
-				if (Hero.heroType == HeroType.Player)
+				if (Hero.heroType == HeroBaseType.Player)
 					Hero.battlefield.InitGesture();
 				break;
 			case MessageName.Strike:

@@ -1,19 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Brarovan.GameObjects;
-using Brarovan.GUI;
 using Brarovan.Message;
 using Brarovan.Skills;
-using Brarovan.Tasks;
 using Brarovan.Text;
 using Brarovan;
-using Brarovan.Animations;
-using Brarovan.Community;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Brarovan.Planets;
-using Brarovan.Play_Screen2;
-using Brarovan.GUI2;
 
 namespace Brarovan.Text
 {

@@ -136,7 +136,7 @@ namespace Brarovan.Screens.Buttons
             if (currentGold >= LinkedGear.Price)
             {
                 currentGold -= LinkedGear.Price;
-                StorageService.Save(currentGold, StorageTableName.PlayerGold.ToString());
+                StorageService.Save(currentGold, StorageKeys.PlayerGold);
                 ItemService.AddItemToInventory(LinkedGear.Id);
                 //play sound
                 mainScreen.CurrentGame.soundEngine.AddToPlaylist("Sounds\\coins", mainScreen.currentGameTime.TotalGameTime, mainScreen.currentGameTime.TotalGameTime.Add(new TimeSpan(0, 0, 1)), false, 1.0f);
