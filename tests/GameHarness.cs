@@ -1,0 +1,112 @@
+/*
+ * Test helper: starts the game the way Activity1.OnCreate does (expansion file, new or saved game,
+ * the activity handed to the game), but runs it frame by frame instead of game.Run(), with its
+ * saved data and backend rows in a fresh folder. Taps go where Game1.UpdateMouse sends a scaled
+ * press: to the open dialog, else to the screen of the current state.
+ */
+using System;
+using System.IO;
+using System.Reflection;
+using BetterHeroAndroid;
+using Brarovan;
+using Brarovan.StateMachines;
+
+public sealed class GameHarness : IDisposable
+{
+    public Game1 Game { get; private set; }
+    public Activity1 Activity { get; private set; }
+    public string Folder { get; private set; }
+
+    public GameHarness(string folder = null)
+    {
+        Folder = folder ?? Path.Combine(Path.GetTempPath(), "betterhero-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("ANDROID_DATA_DIR", Path.Combine(Folder, "data"));
+        Environment.SetEnvironmentVariable("MOBILESERVICE_DIR", Path.Combine(Folder, "mobileservice"));
+
+        Activity = new Activity1();
+        Game = new Game1();
+        typeof(Activity1).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Activity, Game);
+        Activity.LoadZipFile();
+        if (string.IsNullOrEmpty(StorageService.GetString("playername")))
+        {
+            Game.storage.InitGame();
+            StorageService.SaveString("player12345", "playername");
+            Game.storage.PlayerName = "player12345";
+        }
+        else
+        {
+            Game.storage.Refresh();
+        }
+        Game.myActivity = Activity;
+        Game.AndroidContent.MyActivity = Activity;
+        Game.IsFixedTimeStep = false;
+    }
+
+    /// <summary>
+    /// Runs frames until the loading screen is done and the main screen is built.
+    /// </summary>
+    public GameHarness Boot()
+    {
+        return RunUntil(() => Game.mainScreen != null && Game.StateMachine.State != GameState.Unlaunched);
+    }
+
+    public GameHarness RunUntil(Func<bool> done, int maxFrames = 5000)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            Game.RunOneFrame();
+            if (done())
+                return this;
+        }
+        throw new TimeoutException("The game did not reach the expected state.");
+    }
+
+    public GameHarness Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+            Game.RunOneFrame();
+        return this;
+    }
+
+    /// <summary>
+    /// Runs frames for the given game time.
+    /// </summary>
+    public GameHarness Wait(TimeSpan time)
+    {
+        TimeSpan end = Game.currentGameTime.TotalGameTime + time;
+        return RunUntil(() => Game.currentGameTime.TotalGameTime >= end, 100000);
+    }
+
+    /// <summary>
+    /// A tap at a point of the virtual 1366x768 screen, after the click debounce.
+    /// </summary>
+    public GameHarness Tap(int x, int y)
+    {
+        RunUntil(() => Game.NextClickIn <= Game.currentGameTime.TotalGameTime, 100000);
+        if (Game.dialog != null)
+            Game.dialog.UpdateMouse(x, y);
+        else if (Game.StateMachine.State == GameState.MainScreen)
+            Game.mainScreen.UpdateMouse(x, y);
+        else if (Game.StateMachine.State == GameState.Level)
+            Game.level.UpdateMouse(x, y);
+        else if (Game.StateMachine.State == GameState.Battle)
+            Game.battleField.UpdateMouse(x, y);
+        else if (Game.StateMachine.State == GameState.Story)
+            Game.Story.UpdateMouse(x, y);
+        return Frames(1);
+    }
+
+    /// <summary>
+    /// The same game started again on the saved data, as a later start of the program.
+    /// </summary>
+    public GameHarness Restart()
+    {
+        Dispose();
+        return new GameHarness(Folder);
+    }
+
+    public void Dispose()
+    {
+        Game.Dispose();
+    }
+}
