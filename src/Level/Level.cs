@@ -173,7 +173,7 @@ namespace Brarovan.Level
             playSound = true;
             random = new Random();
 
-            Quests = LevelQuestData.GetLevelQuests(LevelNumber +1);
+            Quests = LevelQuestData.GetLevelQuests(LevelNumber);
             doneQuest = null;
 
             // Input is held off for the first 500 ms after the level is created.

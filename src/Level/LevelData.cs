@@ -47,20 +47,19 @@ namespace Brarovan.Level
                         Id = id,
                         Name = "THE VILLAGE",
                         Text = "",
-                        BossId = 3,
+                        BossId = 7,
                         BattleId = 1,
                         StoryPage = 6,
                     };
                     break;
 
                 case 3:
-                    // Stages 3 and 5 share boss 8.
                     ret = new LevelListItem(id)
                     {
                         Id = id,
                         Name = "MOUNTAINS",
                         Text = "",
-                        BossId = 8,
+                        BossId = 3,
                         BattleId = 2,
                         StoryPage = 8,
                     };

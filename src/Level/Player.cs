@@ -35,23 +35,21 @@ namespace Brarovan.Level
 
         /// <summary>
         /// False when the next step would take the hero into an obstacle of the level. Each call
-        /// counts one step of the walk; after the last one the hero stands.
+        /// counts one step of the walk; once the steps are used up the hero stands.
         /// </summary>
         public bool CanMove(Level level, Vector2 projection)
         {
+            if (stepsLeft <= 0)
+                Speed = Vector2.Zero;
             if (Speed == Vector2.Zero)
                 return true;
 
             // The hero's point on the map after the step.
             Vector2 next = Position - projection + Speed;
-            bool blocked = level.LevelBlocks.Any(b => b.hasObstacle && b.Position.Contains((int)next.X, (int)next.Y));
-            if (!blocked && --stepsLeft <= 0)
-            {
-                stepsLeft = 0;
-                Speed = Vector2.Zero;
+            if (level.LevelBlocks.Any(b => b.hasObstacle && b.Position.Contains((int)next.X, (int)next.Y)))
                 return false;
-            }
-            return !blocked;
+            stepsLeft--;
+            return true;
         }
 
         /// <summary>

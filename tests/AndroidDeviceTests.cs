@@ -1,0 +1,66 @@
+using System;
+using System.IO;
+using Android.App;
+using Android.Widget;
+using BetterHeroAndroid;
+using Brarovan;
+using Xunit;
+
+public class AndroidDeviceTests
+{
+    static GameHarness RenameWith(string touches)
+    {
+        var h = new GameHarness();
+        Console.SetIn(new StringReader(touches));
+        h.Activity.redirectToNamePage();
+        h.Activity.WaitWhileLayoutShown();
+        return h;
+    }
+
+    [Fact]
+    public void AGoodNameIsSavedWithItsSuffixAndTheGameShownAgain()
+    {
+        using (var h = RenameWith("type editText Hero\ntap MyButton\n"))
+        {
+            Assert.Matches("^Hero.{5}$", StorageService.GetString("playername"));
+            Assert.Equal(StorageService.GetString("playername"), h.Game.storage.PlayerName);
+            Assert.Null(h.Activity.FindViewById<EditText>(Resource.Id.editText));
+        }
+    }
+
+    [Fact]
+    public void ATooShortNameIsRefusedAndTheFieldKeepsTheFocus()
+    {
+        using (var h = RenameWith("type editText ab\ntap MyButton\n"))
+        {
+            Assert.Equal("player12345", StorageService.GetString("playername"));
+            Assert.Same(h.Activity.FindViewById<EditText>(Resource.Id.editText), h.Activity.CurrentFocus);
+        }
+    }
+
+    [Fact]
+    public void WithoutTheExpansionFileTheSplashShowsDownloadAndTheGameDoesNotStart()
+    {
+        Environment.SetEnvironmentVariable("ANDROID_OBB_DIR", Directory.CreateTempSubdirectory().FullName);
+        try
+        {
+            Console.SetIn(new StringReader(""));
+            var splash = Activity.Start(typeof(SplashActivity));
+            Assert.NotNull(splash.FindViewById<TextView>(Resource.Id.lblProgress));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("ANDROID_OBB_DIR", null);
+        }
+    }
+
+    [Fact]
+    public void ASavedValueIsReadBackAfterARestart()
+    {
+        var h = new GameHarness();
+        h.Game.storage.PlayerGold = 1234;
+        h.Game.storage.SaveChanges();
+        using (h = h.Restart())
+            Assert.Equal(1234, h.Game.storage.PlayerGold);
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using Brarovan.StateMachines;
+using Xunit;
+using Xunit.Abstractions;
+
+public class BattleTests
+{
+    private readonly ITestOutputHelper output;
+    public BattleTests(ITestOutputHelper output) { this.output = output; }
+
+    static GameHarness Tap(GameHarness h, int x, int y)
+    {
+        h.RunUntil(() => h.Game.mainScreen.NextClickIn <= h.Game.currentGameTime.TotalGameTime, 100000);
+        return h.Tap(x, y);
+    }
+
+    [Fact]
+    public void Explore()
+    {
+        using (var h = new GameHarness())
+        {
+            h.Game.storage.StoryPage = 1;
+            h.Game.storage.AvailableBattles = new List<int> { 0 };
+            h.Boot();
+            output.WriteLine("state " + h.Game.StateMachine.State + " energy " + h.Game.storage.BattleEnergy);
+            Tap(h, 1336, 455);
+            Tap(h, 300, 260);
+            output.WriteLine("tier visible " + h.Game.mainScreen.battleTier.Visible);
+            Tap(h, 1080, 647);
+            output.WriteLine("state " + h.Game.StateMachine.State + " energy " + h.Game.storage.BattleEnergy);
+            var start = DateTime.Now;
+            Tap(h, 600, 300);
+            int taps = 0;
+            while (h.Game.battleField != null && h.Game.battleField.StateMachine.State == BattleFieldState.BattleRunning && DateTime.Now - start < TimeSpan.FromSeconds(90))
+            {
+                Tap(h, 115, 644);
+                taps++;
+                h.Frames(5);
+            }
+            output.WriteLine("after " + (DateTime.Now - start) + " taps " + taps + " bf " + h.Game.battleField?.StateMachine.State + " ph " + h.Game.player.Hero.Health + " oh " + h.Game.battleField?.opponent.Hero.Health + " dialog " + h.Game.dialog + " rec " + h.Game.storage.DamageRecord + " err " + h.Game.gestureText);
+        }
+    }
+}
