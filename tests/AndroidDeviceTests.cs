@@ -46,6 +46,7 @@ public class AndroidDeviceTests
         {
             Console.SetIn(new StringReader(""));
             var splash = Activity.Start(typeof(SplashActivity));
+            splash.WaitWhileLayoutShown();
             Assert.NotNull(splash.FindViewById<TextView>(Resource.Id.lblProgress));
         }
         finally

@@ -30,11 +30,11 @@ public class BattleTests
             Tap(h, 1080, 647);
             output.WriteLine("state " + h.Game.StateMachine.State + " energy " + h.Game.storage.BattleEnergy);
             var start = DateTime.Now;
-            Tap(h, 600, 300);
             int taps = 0;
-            while (h.Game.battleField != null && h.Game.battleField.StateMachine.State == BattleFieldState.BattleRunning && DateTime.Now - start < TimeSpan.FromSeconds(90))
+            while (h.Game.battleField != null && (h.Game.battleField.StateMachine.State == BattleFieldState.BattleRunning || h.Game.battleField.StateMachine.State == BattleFieldState.WaitingForStartSignal|| h.Game.battleField.StateMachine.State == BattleFieldState.Initializing) && DateTime.Now - start < TimeSpan.FromSeconds(90))
             {
                 Tap(h, 115, 644);
+                if (taps % 20 == 0) output.WriteLine(h.Game.currentGameTime.TotalGameTime + " " + h.Game.battleField.StateMachine.State + " ph " + h.Game.player.Hero.Health + " oh " + h.Game.battleField.opponent.Hero.Health + " " + h.Game.player.Hero.StateMachine.State + " " + h.Game.battleField.opponent.Hero.StateMachine.State);
                 taps++;
                 h.Frames(5);
             }

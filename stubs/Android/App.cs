@@ -25,15 +25,15 @@ namespace Android.App
 		View focus;
 		bool finished;
 
-		// The device starts an activity: it makes it and calls OnCreate(null). While it then shows a layout, that layout takes the input until it goes or the input ends.
+		// The device starts an activity: it makes it and calls OnCreate(null).
 		public static Activity Start(Type activityType)
 		{
 			var activity = (Activity)Activator.CreateInstance(activityType);
 			activity.OnCreate(null);
-			activity.WaitWhileLayoutShown();
 			return activity;
 		}
 
+		// Returns once this activity's layout has gone or the input has ended.
 		public void WaitWhileLayoutShown()
 		{
 			lock (screen)

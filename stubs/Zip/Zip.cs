@@ -1,6 +1,5 @@
 // Stands in for the APK expansion zip library (System.IO.Compression.Zip): finds the app's expansion files and reads them with .NET's System.IO.Compression.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;

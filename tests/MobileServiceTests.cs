@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using Brarovan;
+using Brarovan.Boss;
+using Xunit;
+
+public class MobileServiceTests
+{
+    static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true };
+
+    static string TablePath<T>()
+    {
+        return Path.Combine(Environment.GetEnvironmentVariable("MOBILESERVICE_DIR"), typeof(T).Name + ".json");
+    }
+
+    // Rows put in the backend folder by hand, as for other players.
+    static void WriteRows<T>(IEnumerable<T> rows)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(TablePath<T>()));
+        File.WriteAllText(TablePath<T>(), JsonSerializer.Serialize(rows.ToList(), Json));
+    }
+
+    static List<T> ReadRows<T>()
+    {
+        return File.Exists(TablePath<T>()) ? JsonSerializer.Deserialize<List<T>>(File.ReadAllText(TablePath<T>()), Json) : new List<T>();
+    }
+
+    static T Field<T>(object owner, string name)
+    {
+        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
+
+    [Fact]
+    public void DamageBoardShowsTopTenOfVersionOneAndGivesTheTop10CrystalOnce()
+    {
+        using (var h = new GameHarness())
+        {
+            var rows = Enumerable.Range(1, 12).Select(i => new Leaderboards0 { id = "d" + i, playerid = "hero" + i + "00000", damage = i * 100, version = 1 }).ToList();
+            rows.Add(new Leaderboards0 { id = "old", playerid = "oldhero00000", damage = 99999, version = 0 });
+            rows.Add(new Leaderboards0 { id = "me", playerid = "player12345", damage = 650, version = 1 });
+            WriteRows(rows);
+            h.Boot();
+            var storage = h.Game.storage;
+            int crystals = storage.PlayerCurrency;
+            var board = h.Game.mainScreen.leaderboards;
+
+            board.UpdateLeaderboards();
+            var shown = Field<List<Leaderboards0>>(board, "damageItems");
+            Assert.Equal(new[] { 1200, 1100, 1000, 900, 800, 700, 650, 600, 500, 400 }, shown.Select(r => r.damage));
+            Assert.Equal(crystals + 1, storage.PlayerCurrency);
+            Assert.Equal(1, storage.LeaderboardRewards[8]);
+
+            board.UpdateLeaderboards();
+            Assert.Equal(crystals + 1, storage.PlayerCurrency);
+            Assert.Single(ReadRows<Brarovan.Action>(), a => a.action == MobileService.PlayerAction.RewardCrystal);
+        }
+    }
+
+    [Fact]
+    public void KillBoardShowsTheBossTopTenAndGivesEachRewardOnce()
+    {
+        using (var h = new GameHarness())
+        {
+            var rows = Enumerable.Range(1, 12).Select(i => new KillCount { id = "k" + i, bossid = 0, playerid = "hero" + i + "00000", kills = i }).ToList();
+            rows.Add(new KillCount { id = "other", bossid = 1, playerid = "hero000000", kills = 500 });
+            rows.Add(new KillCount { id = "me", bossid = 0, playerid = "player12345", kills = 11 });
+            WriteRows(rows);
+            h.Boot();
+            var storage = h.Game.storage;
+            int crystals = storage.PlayerCurrency;
+            var board = h.Game.mainScreen.leaderboards;
+
+            board.UpdateLeaderboards(BossData.GetBoss(0));
+            Assert.Equal(new[] { 12, 11, 11, 10, 9, 8, 7, 6, 5, 4 }, Field<List<KillCount>>(board, "items").Select(r => r.kills));
+            Assert.Equal(1, storage.LeaderboardRewards[0]);
+            board.UpdateLeaderboards(BossData.GetBoss(0));
+            Assert.Equal(2, storage.LeaderboardRewards[0]);
+            board.UpdateLeaderboards(BossData.GetBoss(0));
+            Assert.Equal(2, storage.LeaderboardRewards[0]);
+            Assert.Equal(crystals + 2, storage.PlayerCurrency);
+        }
+    }
+
+    [Fact]
+    public void OnlineScreenListsTopTenByPointsAndOpponentsNearThePlayersLevel()
+    {
+        using (var h = new GameHarness())
+        {
+            var rows = Enumerable.Range(1, 12).Select(i => new OnlinePlayer { id = "o" + i, playerid = "hero" + i + "00000", points = i * 10, level = i }).ToList();
+            rows.Add(new OnlinePlayer { id = "me", playerid = "player12345", points = 55, level = 1 });
+            WriteRows(rows);
+            h.Boot();
+
+            var screen = h.Game.mainScreen.onlineScreen;
+            Assert.Equal(new[] { 120, 110, 100, 90, 80, 70, 60, 55, 50, 40 }, Field<List<OnlinePlayer>>(screen, "damageItems").Select(p => p.points));
+            // Level 1: opponents of levels -1 to 3, never the player.
+            Assert.Equal(new[] { "hero100000", "hero200000", "hero300000" }, Field<List<OnlinePlayer>>(screen, "Opponqents").Select(p => p.playerid).OrderBy(n => n));
+        }
+    }
+
+    [Fact]
+    public void UploadsInsertThePlayersRowsOnceAndThenUpdateThem()
+    {
+        Environment.SetEnvironmentVariable("MOBILESERVICE_DIR", Path.Combine(Path.GetTempPath(), "betterhero-test-" + Guid.NewGuid().ToString("N")));
+
+        MobileService.UpdateDamageRecord(500, "me");
+        MobileService.UpdateDamageRecord(800, "me");
+        MobileService.UpdateKillCount(3, "me");
+        MobileService.UpdateKillCount(3, "me");
+        MobileService.UpdateKillCount(4, "me", 7);
+
+        var damage = Assert.Single(ReadRows<Leaderboards0>());
+        Assert.Equal(800, damage.damage);
+        Assert.False(string.IsNullOrEmpty(damage.id));
+        Assert.Equal(new[] { "3:2", "4:7" }, ReadRows<KillCount>().Select(k => k.bossid + ":" + k.kills).OrderBy(s => s));
+    }
+
+    [Fact]
+    public void UpdatePlayerNameRenamesThePlayersRowsOnly()
+    {
+        Environment.SetEnvironmentVariable("MOBILESERVICE_DIR", Path.Combine(Path.GetTempPath(), "betterhero-test-" + Guid.NewGuid().ToString("N")));
+        WriteRows(new[] { new Leaderboards0 { id = "1", playerid = "old", damage = 5, version = 1 }, new Leaderboards0 { id = "2", playerid = "other", damage = 6, version = 1 } });
+        WriteRows(new[] { new KillCount { id = "1", bossid = 0, playerid = "old" }, new KillCount { id = "2", bossid = 1, playerid = "old" }, new KillCount { id = "3", bossid = 0, playerid = "other" } });
+        WriteRows(new[] { new OnlinePlayer { id = "1", playerid = "old" }, new OnlinePlayer { id = "2", playerid = "other" } });
+
+        MobileService.UpdatePlayerName("old", "new");
+
+        Assert.Equal(new[] { "1:new", "2:other" }, ReadRows<Leaderboards0>().Select(r => r.id + ":" + r.playerid));
+        Assert.Equal(new[] { "1:new", "2:new", "3:other" }, ReadRows<KillCount>().Select(r => r.id + ":" + r.playerid));
+        Assert.Equal(new[] { "1:new", "2:other" }, ReadRows<OnlinePlayer>().Select(r => r.id + ":" + r.playerid));
+    }
+}
