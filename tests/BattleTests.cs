@@ -22,6 +22,7 @@ public class BattleTests
         {
             h.Game.storage.StoryPage = 1;
             h.Game.storage.AvailableBattles = new List<int> { 0 };
+            h.Game.storage.BaseStrength = 100;
             h.Boot();
             output.WriteLine("state " + h.Game.StateMachine.State + " energy " + h.Game.storage.BattleEnergy);
             Tap(h, 1336, 455);
@@ -38,6 +39,11 @@ public class BattleTests
                 taps++;
                 h.Frames(5);
             }
+            output.WriteLine("xp " + h.Game.storage.PlayerXP + " tiers " + string.Join(",", h.Game.storage.BattleTiers) + " levels " + string.Join(",", h.Game.storage.AvailableLevels)+ " cur " + h.Game.storage.PlayerCurrency + " dialog " + h.Game.dialog?.GetType());
+            h.Wait(TimeSpan.FromSeconds(6));
+            output.WriteLine("state " + h.Game.StateMachine.State + " dialog " + h.Game.dialog + " xp " + h.Game.storage.PlayerXP + " health " + h.Game.player.Hero.Health);
+            h.Wait(TimeSpan.FromSeconds(5));
+            output.WriteLine("state " + h.Game.StateMachine.State + " dialog " + h.Game.dialog + " xp " + h.Game.storage.PlayerXP + " lvl " + h.Game.storage.PlayerLevel+ " health " + h.Game.player.Hero.Health);
             output.WriteLine("after " + (DateTime.Now - start) + " taps " + taps + " bf " + h.Game.battleField?.StateMachine.State + " ph " + h.Game.player.Hero.Health + " oh " + h.Game.battleField?.opponent.Hero.Health + " dialog " + h.Game.dialog + " rec " + h.Game.storage.DamageRecord + " err " + h.Game.gestureText);
         }
     }

@@ -45,22 +45,22 @@ namespace Brarovan.Level
             content.GraphicsPositions.Add(new Rectangle(44, 67, 430, 70));
 
             content.Texts.Add("You found a chest!");
-            content.TextsPositions.Add(new Vector2(180, 180));
+            content.TextsPositions.Add(new Vector2(180, 165));
 
             content.Graphics.Add(TextureEngine.GetTexture("GUI2\\rewardCoins"));
-            content.GraphicsPositions.Add(new Rectangle(165, 230, 70, 70));
+            content.GraphicsPositions.Add(new Rectangle(165, 205, 70, 70));
             content.Texts.Add(chest.Gold.ToString());
-            content.TextsPositions.Add(new Vector2(193, 275));
+            content.TextsPositions.Add(new Vector2(193, 250));
 
             if (chest.ItemId > 0)
             {
                 var item = GearData.getGear(chest.ItemId);
                 content.Graphics.Add(TextureEngine.GetTexture("GUI\\skillboxsmall"));
-                content.GraphicsPositions.Add(new Rectangle(282, 230, 70, 70));
+                content.GraphicsPositions.Add(new Rectangle(282, 205, 70, 70));
                 content.Graphics.Add(TextureEngine.GetTexture(item.TextureName));
-                content.GraphicsPositions.Add(new Rectangle(285, 233, 64, 64));
+                content.GraphicsPositions.Add(new Rectangle(285, 208, 64, 64));
                 content.Texts.Add(item.Name);
-                content.TextsPositions.Add(new Vector2(180, 320));
+                content.TextsPositions.Add(new Vector2(180, 290));
             }
 
             return content;
