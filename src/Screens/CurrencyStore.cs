@@ -52,14 +52,13 @@ namespace Brarovan.Screens
 
 				x = x + 325;
 
-				// Buttons wrap past 1100 with a 256 step while Draw wraps past 860 with a 270
-				// step. From 200 the buttons reach 525, 850, 1175 before wrapping, so three fit
-				// per row and Draw also places three, but rows after the first sit 14 pixels
-				// higher than the drawn cards per row.
+				// Buttons wrap past 1100 while Draw wraps past 860, both with a 270 step. From
+				// 200 the buttons reach 525, 850, 1175 before wrapping, so three fit per row, as
+				// Draw places them.
 				if (x > 1100)
 				{
 					x = 200;
-					y += 256;
+					y += 270;
 				}
 				i++;
 			}

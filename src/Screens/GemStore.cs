@@ -53,12 +53,12 @@ namespace Brarovan.Screens
 
 				x = x + 325;
 
-				// Buttons wrap past 1100 with a 256 step and Draw wraps past 860 with a 270 step.
-				// Both give three per row, but row spacing differs by 14 pixels.
+				// Buttons wrap past 1100 and Draw wraps past 860, both with a 270 step, so both
+				// give three per row.
 				if (x > 1100)
 				{
 					x = 200;
-					y += 256;
+					y += 270;
 				}
 				i++;
 			}

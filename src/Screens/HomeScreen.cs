@@ -55,6 +55,11 @@ namespace Brarovan.Screens
             news = TextureEngine.GetTexture(@"GUI2\gamenews");
         }
 
+        public override void Update(SpriteFont f, Player.Player player, GearPopUp popup, MainScreen main)
+        {
+            Update(f, main);
+        }
+
         public void UpdatePlayerStats()
         {
             PlayerHealth = mainScreen.CurrentGame.player.GetMaxHealth();

@@ -534,11 +534,10 @@ namespace Brarovan.Screens
                         buyPopUp.UpdateMouse(x, y);
                         return;
                     }
-                    // This runs once for every entry in ScreenButtons, so a visible partial screen
-                    // receives the same tap several times in one call.
+                    // The visible partial screen gets the tap once, on the first button.
                     foreach (var ps in PartialScreens)
                     {
-                        if (ps.Visible)
+                        if (ps.Visible && button == ScreenButtons[0])
                         {
                             ps.UpdateMouse(x, y);
                         }

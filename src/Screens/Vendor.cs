@@ -77,15 +77,20 @@ namespace Brarovan.Screens
 					ScreenButtons.Add(btn);
 				}
 				// The grid is 325 px per column and wraps past X 1100: 200, 525, 850 fit, then
-				// 1175 wraps, giving three columns. Rows are 256 px apart.
+				// 1175 wraps, giving three columns. Rows are 270 px apart, as Draw places them.
 				X+=325;
 				if (X > 1100)
 				{
 					X = 200;
-					Y += 256;
+					Y += 270;
 				}
 				k++;
 			}
+        }
+
+        public override void Update(SpriteFont f, Player.Player player, GearPopUp popup, MainScreen main)
+        {
+            Update(f);
         }
 		
         public override void UpdateMouse(int x, int y)
@@ -259,9 +264,8 @@ namespace Brarovan.Screens
 						}
 					}
 					x += 325;
-					// Draw wraps past 860 with a 270 px row step, while Update wraps past 1100
-					// with 256 px. Both give three columns from x 200, but the drawn cards and the
-					// buy buttons drift apart vertically row by row.
+					// Draw wraps past 860 and Update past 1100; both give three columns from x 200
+					// and a 270 px row step.
 					if (x > 860)
 					{
 						x = 200;
