@@ -2074,6 +2074,7 @@ namespace Brarovan
                     CreateXPMessages( -_data); // XP is stored in _data 
                     // Return to main screen
                     StateMachine.State = GameState.MainScreen;
+                    mainScreen.backgroundSoundOn = false;
 
                     // Player should loose health when not in level
                     player.Hero.Health = healthBeforeBattle;

@@ -1,13 +1,33 @@
+/*
+ * Battles (issue 12): a random fight won by tapping the skill bar, a boss battle from the BATTLES
+ * tab and its energy, the last battle's first win, an online battle against another player's
+ * stored row, XP and level up, the leaderboard rewards, and health and energy that regrow while
+ * the game is closed. Each is played through the game and checked in storage.
+ */
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Brarovan;
+using Brarovan.GameObjects;
 using Brarovan.StateMachines;
+using Microsoft.Xna.Framework.Media;
 using Xunit;
-using Xunit.Abstractions;
 
 public class BattleTests
 {
-    private readonly ITestOutputHelper output;
-    public BattleTests(ITestOutputHelper output) { this.output = output; }
+    /// <summary>
+    /// A new game past the opening story, changed by the test before it boots.
+    /// </summary>
+    static GameHarness Start(Action<Storage> setUp = null)
+    {
+        var h = new GameHarness();
+        h.Game.storage.StoryPage = 3;
+        setUp?.Invoke(h.Game.storage);
+        h.Game.storage.SaveChanges();
+        return h.Boot().Frames(1);
+    }
 
     static GameHarness Tap(GameHarness h, int x, int y)
     {
@@ -15,36 +35,239 @@ public class BattleTests
         return h.Tap(x, y);
     }
 
+    static string DialogType(GameHarness h)
+    {
+        return h.Game.dialog == null ? null
+            : typeof(Dialog).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Game.dialog).ToString();
+    }
+
+    /// <summary>
+    /// Taps the battle start, then the first skill, until the opponent is down.
+    /// </summary>
+    static void Fight(GameHarness h)
+    {
+        Battlefield field = h.Game.battleField;
+        for (int i = 0; i < 400 && field.StateMachine.State != BattleFieldState.OpponentDied; i++)
+            h.Tap(field.StateMachine.State == BattleFieldState.BattleRunning ? 115 : 600, field.StateMachine.State == BattleFieldState.BattleRunning ? 644 : 300).Frames(5);
+        Assert.Equal(BattleFieldState.OpponentDied, field.StateMachine.State);
+    }
+
+    static void WriteRows<T>(GameHarness h, params T[] rows)
+    {
+        Directory.CreateDirectory(Path.Combine(h.Folder, "mobileservice"));
+        File.WriteAllText(Path.Combine(h.Folder, "mobileservice", typeof(T).Name + ".json"), System.Text.Json.JsonSerializer.Serialize(rows));
+    }
+
+    static List<T> ReadRows<T>(GameHarness h)
+    {
+        string file = Path.Combine(h.Folder, "mobileservice", typeof(T).Name + ".json");
+        return File.Exists(file) ? System.Text.Json.JsonSerializer.Deserialize<List<T>>(File.ReadAllText(file)) : new List<T>();
+    }
+
     [Fact]
-    public void Explore()
+    public void ALevelOneHeroWinsTheFirstRandomFightWithTheSkillBar()
+    {
+        using (var h = Start())
+        {
+            Tap(h, 200, 590);
+            Tap(h, 1080, 650);
+            h.Tap(1000, 352);
+            h.RunUntil(() => h.Game.StateMachine.State == GameState.Battle, 100000);
+            Assert.Equal(0, h.Game.battleField.BossId);
+
+            Fight(h);
+            Assert.True(h.Game.player.Hero.Health > 0);
+            int record = h.Game.storage.DamageRecord;
+            Assert.True(record > 0);
+            Assert.Equal(record, ReadRows<Leaderboards0>(h).Single(r => r.playerid == "player12345").damage);
+            Assert.Equal(1, h.Game.storage.GetBossKillCount(0));
+
+            h.RunUntil(() => h.Game.StateMachine.State == GameState.Level, 100000);
+            h.Wait(TimeSpan.FromSeconds(2));
+            Assert.Equal(5, h.Game.storage.PlayerXP);
+            using (var later = h.Restart())
+                Assert.Equal(record, later.Game.storage.DamageRecord);
+        }
+    }
+
+    [Fact]
+    public void ABossBattleCostsThreeEnergyAdvancesItsTierAndUnlocksALevel()
+    {
+        using (var h = Start(s => { s.AvailableBattles = new List<int> { 0 }; s.BaseStrength = 100; s.BaseHealth = 200; }))
+        {
+            h.Game.player.Hero.Health = 50;
+            Tap(h, 1336, 455);
+            Tap(h, 300, 260);
+            Assert.True(h.Game.mainScreen.battleTier.Visible);
+            Tap(h, 1080, 647);
+            Assert.Equal(GameState.Battle, h.Game.StateMachine.State);
+            Assert.Equal(7, h.Game.storage.BattleEnergy);
+            int before = h.Game.healthBeforeBattle;
+            Assert.InRange(before, 50, 60);
+            Assert.Equal(200, h.Game.player.Hero.Health);
+            // Songs 2 and 3: the battle music "heroism" and the main screen's "market".
+            Assert.Same(SoundEngine.Songs[2], MediaPlayer.Queue.ActiveSong);
+
+            Fight(h);
+            Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0 }, h.Game.storage.BattleTiers);
+            Assert.Contains(2, h.Game.storage.AvailableLevels);
+            Assert.Equal(1, h.Game.storage.PlayerCurrency);
+            h.RunUntil(() => h.Game.StateMachine.State == GameState.MainScreen, 100000).Frames(2);
+            Assert.InRange(h.Game.player.Hero.Health, before, before + 1);
+            Assert.Same(SoundEngine.Songs[3], MediaPlayer.Queue.ActiveSong);
+            h.Wait(TimeSpan.FromSeconds(4));
+            Assert.InRange(h.Game.storage.PlayerXP, 18, 24);
+
+            // Too little energy left (after closing the level-up): the battle does not start.
+            h.Tap(770, 530);
+            h.Game.storage.BattleEnergy = 2;
+            Tap(h, 300, 260);
+            Tap(h, 1080, 647);
+            Assert.Equal(GameState.MainScreen, h.Game.StateMachine.State);
+            Assert.Equal("Not enough battle energy!\nYou can get more with crystals.", h.Game.dialog._content.Texts.Single());
+            Assert.Equal(2, h.Game.storage.BattleEnergy);
+        }
+    }
+
+    [Fact]
+    public void TheFirstWinOfTheLastBattleEndsTheBattleBeforeTheEndingStory()
+    {
+        using (var h = Start(s => { s.AvailableBattles = new List<int> { 7 }; s.BaseStrength = 100000; s.BaseHealth = 1000; s.PlayerLevel = 10; s.PlayerXP = 12500; }))
+        {
+            h.Game.player.Hero.Health = 300;
+            Tap(h, 1336, 455);
+            Tap(h, 1060, 560);
+            Tap(h, 1080, 647);
+            int before = h.Game.healthBeforeBattle;
+            Fight(h);
+            h.RunUntil(() => h.Game.StateMachine.State == GameState.Story);
+            Assert.InRange(h.Game.player.Hero.Health, before, before + 1);
+            h.Wait(TimeSpan.FromSeconds(5));
+            Assert.Equal(21, h.Game.storage.StoryPage);
+            Assert.InRange(h.Game.storage.PlayerXP, 12500 + 127, 12500 + 133);
+        }
+    }
+
+    [Fact]
+    public void AnOnlineWinGivesPointsAWinAndTheRivalsStrengthAsXPOnce()
     {
         using (var h = new GameHarness())
         {
-            h.Game.storage.StoryPage = 1;
-            h.Game.storage.AvailableBattles = new List<int> { 0 };
-            h.Game.storage.BaseStrength = 100;
+            WriteRows(h, new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, points = 40, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" });
+            h.Game.storage.StoryPage = 3;
             h.Boot();
-            output.WriteLine("state " + h.Game.StateMachine.State + " energy " + h.Game.storage.BattleEnergy);
-            Tap(h, 1336, 455);
-            Tap(h, 300, 260);
-            output.WriteLine("tier visible " + h.Game.mainScreen.battleTier.Visible);
-            Tap(h, 1080, 647);
-            output.WriteLine("state " + h.Game.StateMachine.State + " energy " + h.Game.storage.BattleEnergy);
-            var start = DateTime.Now;
-            int taps = 0;
-            while (h.Game.battleField != null && (h.Game.battleField.StateMachine.State == BattleFieldState.BattleRunning || h.Game.battleField.StateMachine.State == BattleFieldState.WaitingForStartSignal|| h.Game.battleField.StateMachine.State == BattleFieldState.Initializing) && DateTime.Now - start < TimeSpan.FromSeconds(90))
+            Tap(h, 1336, 560);
+            Tap(h, 1000, 280);
+            Assert.Equal(GameState.Battle, h.Game.StateMachine.State);
+            Assert.Equal(8, h.Game.storage.OnlineEnergy);
+
+            Fight(h);
+            Assert.Equal(11, h.Game.storage.OnlinePoints);
+            Assert.Equal(1, h.Game.storage.OnlineWins);
+            h.RunUntil(() => h.Game.StateMachine.State == GameState.MainScreen, 100000);
+            h.Wait(TimeSpan.FromSeconds(2));
+            Assert.Equal(6, h.Game.storage.PlayerXP);
+            Assert.Equal(11, ReadRows<OnlinePlayer>(h).Single(r => r.playerid == "player12345").points);
+        }
+    }
+
+    [Fact]
+    public void OfflineTheOnlineScreenStartsNoBattle()
+    {
+        Environment.SetEnvironmentVariable("ANDROID_OFFLINE", "1");
+        try
+        {
+            using (var h = new GameHarness())
             {
-                Tap(h, 115, 644);
-                if (taps % 20 == 0) output.WriteLine(h.Game.currentGameTime.TotalGameTime + " " + h.Game.battleField.StateMachine.State + " ph " + h.Game.player.Hero.Health + " oh " + h.Game.battleField.opponent.Hero.Health + " " + h.Game.player.Hero.StateMachine.State + " " + h.Game.battleField.opponent.Hero.StateMachine.State);
-                taps++;
-                h.Frames(5);
+                WriteRows(h, new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" });
+                h.Game.storage.StoryPage = 3;
+                h.Boot();
+                Tap(h, 1336, 560);
+                Tap(h, 1000, 280);
+                Assert.Equal(GameState.MainScreen, h.Game.StateMachine.State);
+                Assert.Equal(10, h.Game.storage.OnlineEnergy);
             }
-            output.WriteLine("xp " + h.Game.storage.PlayerXP + " tiers " + string.Join(",", h.Game.storage.BattleTiers) + " levels " + string.Join(",", h.Game.storage.AvailableLevels)+ " cur " + h.Game.storage.PlayerCurrency + " dialog " + h.Game.dialog?.GetType());
-            h.Wait(TimeSpan.FromSeconds(6));
-            output.WriteLine("state " + h.Game.StateMachine.State + " dialog " + h.Game.dialog + " xp " + h.Game.storage.PlayerXP + " health " + h.Game.player.Hero.Health);
-            h.Wait(TimeSpan.FromSeconds(5));
-            output.WriteLine("state " + h.Game.StateMachine.State + " dialog " + h.Game.dialog + " xp " + h.Game.storage.PlayerXP + " lvl " + h.Game.storage.PlayerLevel+ " health " + h.Game.player.Hero.Health);
-            output.WriteLine("after " + (DateTime.Now - start) + " taps " + taps + " bf " + h.Game.battleField?.StateMachine.State + " ph " + h.Game.player.Hero.Health + " oh " + h.Game.battleField?.opponent.Hero.Health + " dialog " + h.Game.dialog + " rec " + h.Game.storage.DamageRecord + " err " + h.Game.gestureText);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("ANDROID_OFFLINE", null);
+        }
+    }
+
+    [Fact]
+    public void XPPastTheNextLevelRaisesTheLevelStatsAndHealth()
+    {
+        using (var h = Start())
+        {
+            h.Game.player.Hero.Health = 20;
+            h.Game.CreateXPMessages(12);
+            h.Wait(TimeSpan.FromSeconds(3));
+            Assert.Equal(12, h.Game.storage.PlayerXP);
+            Assert.Equal(2, h.Game.storage.PlayerLevel);
+            Assert.Equal(1, h.Game.storage.PlayerSkillPoints);
+            Assert.Equal(new[] { 90, 12, 12, 12 }, new[] { h.Game.storage.BaseHealth, h.Game.storage.BaseStrength, h.Game.storage.BaseSpeed, h.Game.storage.BaseSpirit });
+            Assert.Equal(90, h.Game.player.Hero.Health);
+            Assert.Equal("LevelUp", DialogType(h));
+            Assert.Contains("STATS IMPROVE", h.Game.dialog._content.Texts);
+        }
+    }
+
+    [Fact]
+    public void EachLeaderboardGrantsItsTwoCrystalsOnceAndShowsThemFromItsOwnSlot()
+    {
+        using (var h = Start())
+        {
+            WriteRows(h, new Leaderboards0 { id = "1", playerid = "player12345", damage = 50, version = 1 });
+            WriteRows(h, new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 });
+            for (int open = 0; open < 3; open++)
+            {
+                Tap(h, 50, 150);
+                Assert.Equal(Math.Min(open, 2), h.Game.mainScreen.leaderboards.CurrentReward);
+                if (open < 2)
+                    h.Tap(770, 460);
+                Tap(h, 600, 400);
+            }
+            Assert.Equal(2, h.Game.storage.PlayerCurrency);
+            Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0, 0, 2 }, h.Game.storage.LeaderboardRewards);
+
+            // The wolf's kill board (level 1) has its own slot 0, still open.
+            Tap(h, 200, 590);
+            Tap(h, 1040, 527);
+            Assert.Equal(0, h.Game.mainScreen.leaderboards.CurrentReward);
+            Assert.Null(h.Game.dialog);
+            WriteRows(h, new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 }, new KillCount { id = "2", playerid = "player12345", bossid = 0, kills = 1 });
+            Tap(h, 600, 400);
+            Tap(h, 1040, 527);
+            Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0, 2 }, h.Game.storage.LeaderboardRewards);
+            Assert.Equal(3, h.Game.storage.PlayerCurrency);
+            h.Tap(770, 460);
+            Tap(h, 600, 400);
+            Tap(h, 1040, 527);
+            Assert.Equal(1, h.Game.mainScreen.leaderboards.CurrentReward);
+        }
+    }
+
+    [Fact]
+    public void HealthAndBothEnergiesRegrowForTheTimeTheGameWasClosed()
+    {
+        using (var first = Start())
+        {
+            first.Game.storage.PlayerHealth = 10;
+            first.Game.storage.LastEnergy = DateTime.Now.AddMinutes(-10);
+            first.Game.storage.BattleEnergy = 1;
+            first.Game.storage.LastBattleEnergy = DateTime.Now.AddMinutes(-16);
+            first.Game.storage.OnlineEnergy = 0;
+            first.Game.storage.LastOnlineEnergy = DateTime.Now.AddMinutes(-16);
+            first.Game.storage.SaveChanges();
+            using (var h = first.Restart().Boot().Frames(2))
+            {
+                // Spirit 10: 96 * 60 / 16 * 30 points a second, 150000 a health point, for 600 s.
+                Assert.InRange(h.Game.player.Hero.Health, 53, 54);
+                Assert.Equal(4, h.Game.storage.BattleEnergy);
+                Assert.Equal(3, h.Game.storage.OnlineEnergy);
+                using (var later = h.Restart())
+                    Assert.Equal(new[] { 4, 3 }, new[] { later.Game.storage.BattleEnergy, later.Game.storage.OnlineEnergy });
+            }
         }
     }
 }

@@ -28,15 +28,24 @@ public class HeroShopTests
         s.PlayerCurrency = crystals;
         s.PlayerLevel = level;
         s.SaveChanges();
-        h.Boot();
+        h.Boot().Frames(2);
         h.Game.player.RefreshState();
         return h;
+    }
+
+    /// <summary>
+    /// A tap once the main screen's own click delay (set by tabs and shop taps) has passed.
+    /// </summary>
+    static GameHarness Tap(GameHarness h, int x, int y)
+    {
+        h.RunUntil(() => h.Game.mainScreen.NextClickIn <= h.Game.currentGameTime.TotalGameTime, 100000);
+        return h.Tap(x, y);
     }
 
     static GameHarness Tab(GameHarness h, int tab)
     {
         int[] y = { 140, 245, 455, 350, 360, 560 };
-        return h.Tap(tab == 4 ? 50 : 1330, y[tab]);
+        return Tap(h, tab == 4 ? 50 : 1330, y[tab]);
     }
 
     static string Dialog(GameHarness h)
@@ -60,38 +69,38 @@ public class HeroShopTests
             Assert.Equal(86, h.Game.mainScreen.homeScreen.PlayerHealth);
 
             // J17: inventory slot 0 -> Inventory dialog -> Equip swaps the chest piece
-            h.Tap(155, 580);
+            Tap(h, 155, 580);
             Assert.Equal("Inventory", Dialog(h));
-            h.Tap(770, 652);
+            Tap(h, 770, 652);
             Assert.Equal(new[] { 2 }, h.Game.storage.Gear);
             Assert.Equal(new[] { 1, 0 }, h.Game.storage.Inventory);
             Assert.Equal(90, h.Game.mainScreen.homeScreen.PlayerHealth);
 
             // J18: worn chest -> Gear dialog -> Take off
-            h.Tap(172, 384);
+            Tap(h, 172, 384);
             Assert.Equal("Gear", Dialog(h));
-            h.Tap(770, 532);
+            Tap(h, 770, 532);
             Assert.Empty(h.Game.storage.Gear);
             Assert.Equal(80, h.Game.mainScreen.homeScreen.PlayerHealth);
 
             // J19: first inventory item (necklace, 20) sells for 20 / 3 = 6
-            h.Tap(155, 580);
-            h.Tap(650, 545);
+            Tap(h, 155, 580);
+            Tap(h, 650, 545);
             Assert.Null(h.Game.dialog);
             Assert.Equal(11, h.Game.storage.PlayerGold);
             Assert.Equal(new[] { 0, 2 }, h.Game.storage.Inventory);
 
             // J29: credits open, any tap closes them
-            h.Tap(1000, 670);
+            Tap(h, 1000, 670);
             Assert.True(h.Game.mainScreen.homeScreen.CreditsVisible);
-            h.Tap(700, 300);
+            Tap(h, 700, 60);
             Assert.False(h.Game.mainScreen.homeScreen.CreditsVisible);
 
             // one tap reaches the HOME screen once: "read more" opens one link
             var console = Console.Out;
             var links = new StringWriter();
             Console.SetOut(links);
-            try { h.Tap(1000, 340); } finally { Console.SetOut(console); }
+            try { Tap(h, 1000, 340); } finally { Console.SetOut(console); }
             Assert.Single(links.ToString().Split('\n'), l => l.StartsWith("Opening link"));
 
             using (var later = h.Restart().Boot())
@@ -112,31 +121,31 @@ public class HeroShopTests
             Tab(h, Home);
 
             // J14 without points: no Learn button, the tap on its place does nothing
-            h.Tap(smash.X, smash.Y);
+            Tap(h, smash.X, smash.Y);
             Assert.Equal("SkillNew", Dialog(h));
-            h.Tap(770, 462);
+            Tap(h, 770, 462);
             Assert.Equal("SkillNew", Dialog(h));
             Assert.DoesNotContain(1, h.Game.storage.PlayerSkills);
-            h.Tap(600, 462);
+            Tap(h, 600, 462);
 
             h.Game.storage.PlayerSkillPoints = 1;
-            h.Tap(smash.X, smash.Y);
-            h.Tap(770, 462);
+            Tap(h, smash.X, smash.Y);
+            Tap(h, 770, 462);
             Assert.Null(h.Game.dialog);
             Assert.Contains(1, h.Game.storage.PlayerSkills);
             Assert.Equal(1, h.Game.storage.SkillLevels[1]);
             Assert.Equal(0, h.Game.storage.PlayerSkillPoints);
 
             // J15: Upgrade -> confirm; with 0 crystals nothing happens, with 1 the level rises
-            h.Tap(smash.X, smash.Y);
+            Tap(h, smash.X, smash.Y);
             Assert.Equal("SkillUpgrade", Dialog(h));
-            h.Tap(770, 532);
+            Tap(h, 770, 532);
             Assert.Equal("SkillUpgradeConfirm", Dialog(h));
-            h.Tap(770, 462);
+            Tap(h, 770, 462);
             Assert.Equal("SkillUpgradeConfirm", Dialog(h));
             Assert.Equal(1, h.Game.storage.SkillLevels[1]);
             h.Game.storage.PlayerCurrency = 1;
-            h.Tap(770, 462);
+            Tap(h, 770, 462);
             Assert.Null(h.Game.dialog);
             Assert.Equal(2, h.Game.storage.SkillLevels[1]);
             Assert.Equal(0, h.Game.storage.PlayerCurrency);
@@ -155,42 +164,47 @@ public class HeroShopTests
     {
         using (var h = Start(gold: 15))
         {
-            // a level-up after the merchant was built unlocks the level 2 necklace
+            Tab(h, Merchant);
+            Tap(h, 30, 199);                                      // Neck page
+            Tap(h, 300, 200);                                     // Greenstone necklace, 20, level 2
+            Assert.Null(h.Game.dialog);
+
+            // after a level-up the merchant tab shows the necklace for sale
             h.Game.storage.PlayerXP = Brarovan.ExperienceService.XPNextLevel(1);
             h.Game.player.RefreshState();
+            Tab(h, 0);
             Tab(h, Merchant);
-            h.Tap(30, 199);                                      // Neck page
-            h.Tap(300, 200);                                     // Greenstone necklace, 20
+            Tap(h, 300, 200);
             Assert.Equal("BuyItem", Dialog(h));
-            h.Tap(770, 462);
+            Tap(h, 770, 462);
             Assert.Equal("Message", Dialog(h));
             Assert.Contains("Buy more coins with crystal", h.Game.dialog._content.Texts);
             Assert.Empty(h.Game.storage.Inventory);
 
             h.Wait(TimeSpan.FromSeconds(6));                     // the message closes itself
             h.Game.storage.PlayerGold = 30;
-            h.Tap(300, 200);
-            h.Tap(770, 462);
+            Tap(h, 300, 200);
+            Tap(h, 770, 462);
             Assert.Equal(10, h.Game.storage.PlayerGold);
             Assert.Equal(new[] { 1 }, h.Game.storage.Inventory);
             Assert.Equal("EquipNow", Dialog(h));
-            h.Tap(600, 462);                                     // not now
+            Tap(h, 600, 462);                                     // not now
 
-            h.Tap(300, 200);
-            h.Tap(770, 462);
+            Tap(h, 300, 200);
+            Tap(h, 770, 462);
             Assert.Equal("Message", Dialog(h));
             Assert.Contains("You can only carry one Greenstone neclace", h.Game.dialog._content.Texts);
             Assert.Equal(10, h.Game.storage.PlayerGold);
 
             // J17 from the purchase: the chest page's shirt, then "Equip now?" -> Equip
             h.Wait(TimeSpan.FromSeconds(6));
-            h.Tap(30, 249);
-            h.Tap(300, 200);
-            h.Tap(770, 462);
-            h.Tap(770, 462);
+            Tap(h, 30, 249);
+            Tap(h, 300, 200);
+            Tap(h, 770, 462);
+            Tap(h, 770, 462);
             Assert.Equal(new[] { 0 }, h.Game.storage.Gear);
             Assert.Equal(new[] { 1 }, h.Game.storage.Inventory);
-            h.Tap(300, 200);                                     // worn: the card ignores taps
+            Tap(h, 300, 200);                                     // worn: the card ignores taps
             Assert.Null(h.Game.dialog);
 
             using (var later = h.Restart().Boot())
@@ -210,33 +224,33 @@ public class HeroShopTests
             h.Game.storage.Gear.Add(0);
 
             // J20: the gem icon opens the store; level 8 gems ignore a level 1 hero
-            h.Tap(50, 260);
-            h.Tap(610, 200);                                     // gem 9, crystal, level 8
+            Tap(h, 50, 260);
+            Tap(h, 610, 470);                                     // gem 9, crystal, level 8
             Assert.Null(h.Game.dialog);
-            h.Tap(300, 620);                                     // gem 8 (70), second row, near its card's foot
+            Tap(h, 300, 620);                                     // gem 8 (70), second row, near its card's foot
             Assert.Equal("BuyGem", Dialog(h));
-            h.Tap(770, 462);
-            h.Tap(300, 200);                                     // gem 5 (35)
-            h.Tap(770, 462);
-            h.Tap(610, 200);                                     // gem 6 (35): no gold left
-            h.Tap(770, 462);
+            Tap(h, 770, 462);
+            Tap(h, 300, 200);                                     // gem 5 (35)
+            Tap(h, 770, 462);
+            Tap(h, 610, 200);                                     // gem 6 (35): no gold left
+            Tap(h, 770, 462);
             Assert.Equal("BuyGem", Dialog(h));
             Assert.Equal(0, h.Game.storage.PlayerGold);
             Assert.Equal(new[] { 8, 5 }, h.Game.storage.PlayerGems);
-            h.Tap(600, 462);
+            Tap(h, 600, 462);
 
             // J21: worn shirt -> gem strip -> first row (gem 8, listed highest first): slot 1 costs 1*1*3+1 = 4
-            h.Tap(50, 260);
+            Tap(h, 50, 260);
             Tab(h, Home);
-            h.Tap(172, 384);
-            h.Tap(600, 450);
-            h.Tap(500, 300);
+            Tap(h, 172, 384);
+            Tap(h, 600, 450);
+            Tap(h, 500, 300);
             Assert.Equal("PurchaseGem", Dialog(h));
             Assert.Contains("4", h.Game.dialog._content.Texts);
-            h.Tap(770, 462);                                     // not enough gold: OK hidden and inert
+            Tap(h, 770, 462);                                     // not enough gold: OK hidden and inert
             Assert.Equal("PurchaseGem", Dialog(h));
             h.Game.storage.PlayerGold = 10;
-            h.Tap(770, 462);
+            Tap(h, 770, 462);
             Assert.Equal("Gear", Dialog(h));
             Assert.Equal(6, h.Game.storage.PlayerGold);
             Assert.Equal(new[] { 5 }, h.Game.storage.PlayerGems);
@@ -257,24 +271,24 @@ public class HeroShopTests
         {
             Tab(h, 4);
             Assert.True(h.Game.mainScreen.PartialScreens[3].Visible);
-            h.Tap(300, 200 + 270);                               // 250 gold coin (id 5), second row
+            Tap(h, 610, 470);                                     // 250 gold coin (id 5), second row
             Assert.Equal("BuyConsumeable", Dialog(h));
-            h.Tap(770, 462);
+            Tap(h, 770, 462);
             Assert.Equal("GetCrystals", Dialog(h));
-            h.Tap(600, 652);
+            Tap(h, 600, 652);
 
             h.Game.storage.PlayerCurrency = 3;
             h.Game.player.Hero.Health = 10;
             int energy = h.Game.storage.BattleEnergy;
-            foreach (int x in new[] { 300 + 325 + 325, 300 + 325 })  // energy x10, full health
+            foreach (int x in new[] { 950, 610 })                 // energy x10, full health
             {
-                h.Tap(x, 200);
-                h.Tap(770, 462);
+                Tap(h, x, 200);
+                Tap(h, 770, 462);
                 Assert.Equal("PurchaseGranted", Dialog(h));
-                h.Tap(770, 462);
+                Tap(h, 770, 462);
             }
-            h.Tap(300, 470);
-            h.Tap(770, 462);
+            Tap(h, 610, 470);
+            Tap(h, 770, 462);
             Assert.Equal(0, h.Game.storage.PlayerCurrency);
             Assert.Equal(energy + 10, h.Game.storage.BattleEnergy);
             Assert.Equal(h.Game.player.Hero.MaxHealth, h.Game.player.Hero.Health);
@@ -289,30 +303,34 @@ public class HeroShopTests
         }
     }
 
+    static void LoseTheFight(GameHarness h, string rebirthDialog)
+    {
+        h.Frames(2);
+        h.Game.player.Hero.Health = 0;
+        h.Game.battleField.StateMachine.State = BattleFieldState.PlayerDied;
+        h.RunUntil(() => Dialog(h) == rebirthDialog, 100000);   // a level fight's lose message closes itself first
+    }
+
     [Fact]
     public void RebirthAfterALostFightCostsACrystal_NoneOffersMore()
     {
         using (var h = Start(crystals: 1))
         {
+            // J24 in a boss battle with a crystal: full health, the battle goes on
+            h.Game.SetUpBattle(0, 0);
+            LoseTheFight(h, "RebirthBattle");
+            Tap(h, 770, 532);
+            Assert.Null(h.Game.dialog);
+            Assert.Equal(BattleFieldState.BattleRunning, h.Game.battleField.StateMachine.State);
+            Assert.Equal(h.Game.player.GetMaxHealth(), h.Game.player.Hero.Health);
+            Assert.Equal(0, h.Game.storage.PlayerCurrency);
+
+            // a random fight in a level with no crystal: the button is Getmore
             h.Game.InitLevel(1);
-            for (int crystals = 1; crystals >= 0; crystals--)
-            {
-                h.Game.SetUpRandomFight(1);
-                h.Frames(2);
-                h.Game.player.Hero.Health = 0;
-                h.Game.battleField.StateMachine.State = BattleFieldState.PlayerDied;
-                h.RunUntil(() => Dialog(h) == "RebirthLevel", 100000);   // the lose message closes itself
-                h.Tap(770, 532);
-                if (crystals == 1)
-                {
-                    Assert.Null(h.Game.dialog);
-                    Assert.Equal(GameState.Level, h.Game.StateMachine.State);
-                    Assert.Equal(0, h.Game.storage.PlayerCurrency);
-                    Assert.Equal(h.Game.player.GetMaxHealth(), h.Game.player.Hero.Health);
-                }
-                else
-                    Assert.Equal("GetCrystals", Dialog(h));
-            }
+            h.Game.SetUpRandomFight(1);
+            LoseTheFight(h, "RebirthLevel");
+            Tap(h, 770, 532);
+            Assert.Equal("GetCrystals", Dialog(h));
 
             using (var later = h.Restart().Boot())
             {

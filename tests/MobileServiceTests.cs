@@ -29,6 +29,14 @@ public class MobileServiceTests
         return File.Exists(TablePath<T>()) ? JsonSerializer.Deserialize<List<T>>(File.ReadAllText(TablePath<T>()), Json) : new List<T>();
     }
 
+    // The game past the opening story, on the main screen.
+    static void Boot(GameHarness h)
+    {
+        h.Game.storage.StoryPage = 3;
+        h.Game.storage.SaveChanges();
+        h.Boot().Frames(2);
+    }
+
     static T Field<T>(object owner, string name)
     {
         return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
@@ -43,7 +51,7 @@ public class MobileServiceTests
             rows.Add(new Leaderboards0 { id = "old", playerid = "oldhero00000", damage = 99999, version = 0 });
             rows.Add(new Leaderboards0 { id = "me", playerid = "player12345", damage = 650, version = 1 });
             WriteRows(rows);
-            h.Boot();
+            Boot(h);
             var storage = h.Game.storage;
             int crystals = storage.PlayerCurrency;
             var board = h.Game.mainScreen.leaderboards;
@@ -69,7 +77,7 @@ public class MobileServiceTests
             rows.Add(new KillCount { id = "other", bossid = 1, playerid = "hero000000", kills = 500 });
             rows.Add(new KillCount { id = "me", bossid = 0, playerid = "player12345", kills = 11 });
             WriteRows(rows);
-            h.Boot();
+            Boot(h);
             var storage = h.Game.storage;
             int crystals = storage.PlayerCurrency;
             var board = h.Game.mainScreen.leaderboards;
@@ -93,7 +101,7 @@ public class MobileServiceTests
             var rows = Enumerable.Range(1, 12).Select(i => new OnlinePlayer { id = "o" + i, playerid = "hero" + i + "00000", points = i * 10, level = i }).ToList();
             rows.Add(new OnlinePlayer { id = "me", playerid = "player12345", points = 55, level = 1 });
             WriteRows(rows);
-            h.Boot();
+            Boot(h);
 
             var screen = h.Game.mainScreen.onlineScreen;
             Assert.Equal(new[] { 120, 110, 100, 90, 80, 70, 60, 55, 50, 40 }, Field<List<OnlinePlayer>>(screen, "damageItems").Select(p => p.points));

@@ -828,7 +828,6 @@ namespace Brarovan.GameObjects
 
                              CurrentGame.storage.OnlinePoints = CurrentGame.storage.OnlinePoints + cur;
                              CurrentGame.storage.OnlineWins += 1;
-                             CurrentGame.storage.PlayerXP += xp;
                              CurrentGame.storage.SaveChanges();
                              RewardsCalculated = true;
                              SyncOnlinePlayer();
@@ -1128,10 +1127,11 @@ namespace Brarovan.GameObjects
 
                                   RewardsCalculated = true;
 
-                                  // Winning battle 7 the first time (tier just became 1) opens
-                                  // story page 20 instead of the win dialog.
+                                  // Winning battle 7 the first time (tier just became 1) ends the
+                                  // battle without the win dialog and opens story page 20.
                                   if (currentBattle.Id == 7 && CurrentGame.storage.BattleTiers[currentBattle.Id] == 1)
                                   {
+                                      CurrentGame.EndBattle(positiveXP);
                                       CurrentGame.storage.StoryPage = 20;
                                       CurrentGame.storage.SaveChanges();
                                       CurrentGame.StateMachine.State = GameState.Story;

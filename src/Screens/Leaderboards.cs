@@ -55,14 +55,14 @@ namespace Brarovan.Screens
             // Ids without a case leave CurrentReward at 0, so both rewards are listed as open.
             switch (boss.Id)
             {
-                case 0: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[1]; break;
-                case 11: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[2]; break;
-                case 1: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[3]; break;
-                case 9: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[4]; break;
-                case 12: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[5]; break;
-                case 13: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[6]; break;
-                case 15: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[7]; break;
-                case 6: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[8]; break;
+                case 0: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[0]; break;
+                case 11: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[1]; break;
+                case 1: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[2]; break;
+                case 9: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[3]; break;
+                case 12: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[4]; break;
+                case 13: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[5]; break;
+                case 15: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[6]; break;
+                case 6: CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[7]; break;
                 case 7: break; // not existing yet!
                 case 8: break; // not existing yet!
                 case 10: break; // not existing yet!
@@ -76,13 +76,13 @@ namespace Brarovan.Screens
         }
 
         /// <summary>
-        /// Overall damage board. Its reward state is read from slot 0 of LeaderboardRewards.
+        /// Overall damage board. Its reward state is read from slot 8 of LeaderboardRewards.
         /// </summary>
         public void UpdateLeaderboards()
         {
             items = null;
             damageItems = null;
-            CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[0];
+            CurrentReward = mainScreen.CurrentGame.storage.LeaderboardRewards[8];
             if (mainScreen.CurrentGame.internetConnectionAvailable)
             {
                 getLeaderboards();

@@ -36,6 +36,7 @@ namespace Brarovan.Screens
 		private List<OnlinePlayer> damageItems;
 
 		public string errorstr = "";
+		private TimeSpan nextRetry;
 
 		/// <summary>
 		/// Every call rebuilds the buttons, the energy animation and the skill textures, then
@@ -114,6 +115,7 @@ namespace Brarovan.Screens
 		{
 			try 
 			{
+				errorstr = "";
 				string playername = mainScreen.CurrentGame.storage.PlayerName;
 				// Both bounds are exclusive, so a level 10 player is matched only against levels 7
 				// to 13 excluding the ends, that is 8 to 12.
@@ -153,7 +155,12 @@ namespace Brarovan.Screens
 			if (!string.IsNullOrEmpty(errorstr))
 			{
 				spriteBatch.DrawString(TextureEngine.GetFont(5), errorstr, new Vector2(10, 10), Color.White);
-				getLeaderboards();
+				// A failed fetch is retried every 5 seconds while the error is shown.
+				if (mainScreen.CurrentGame.currentGameTime.TotalGameTime > nextRetry)
+				{
+					nextRetry = mainScreen.CurrentGame.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(5));
+					getLeaderboards();
+				}
 			}
 
 			spriteBatch.Draw(blank, new Rectangle(1050, 95, 70, 70), Color.White);
@@ -292,8 +299,9 @@ namespace Brarovan.Screens
 			}
 
 			// The four 90 px bands match the opponent cards drawn from y 245 at 100 px steps.
-			// Touches in the 10 px gaps between them do nothing.
-			if (x > 840 && x < 1170)
+			// Touches in the 10 px gaps between them do nothing, as do all while offline, when no
+			// card is drawn.
+			if (x > 840 && x < 1170 && mainScreen.CurrentGame.internetConnectionAvailable)
 			{
 				if (y > 235 && y < 325)
 				{
