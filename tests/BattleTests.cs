@@ -195,6 +195,26 @@ public class BattleTests
     }
 
     [Fact]
+    public void AFailedOnlineListIsFetchedAgainAndItsErrorCleared()
+    {
+        using (var h = new GameHarness())
+        {
+            Directory.CreateDirectory(Path.Combine(h.Folder, "mobileservice"));
+            File.WriteAllText(Path.Combine(h.Folder, "mobileservice", "OnlinePlayer.json"), "not a table");
+            h.Game.storage.StoryPage = 3;
+            h.Boot().Frames(1);
+            Tap(h, 1336, 560);
+            Assert.NotEqual("", h.Game.mainScreen.onlineScreen.errorstr);
+
+            WriteRows(h, new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" });
+            h.Wait(TimeSpan.FromSeconds(6));
+            Assert.Equal("", h.Game.mainScreen.onlineScreen.errorstr);
+            Tap(h, 1000, 280);
+            Assert.Equal(GameState.Battle, h.Game.StateMachine.State);
+        }
+    }
+
+    [Fact]
     public void XPPastTheNextLevelRaisesTheLevelStatsAndHealth()
     {
         using (var h = Start())

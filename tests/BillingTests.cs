@@ -31,9 +31,10 @@ public class BillingTests
         new Thread(() =>
         {
             Game1 g;
-            while ((g = (Game1)gameField.GetValue(activity)) == null || g.mainScreen == null || g.mainScreen.currentGameTime == null)
+            DateTime giveUp = DateTime.Now.AddMinutes(2);
+            while (((g = (Game1)gameField.GetValue(activity)) == null || g.mainScreen == null || g.mainScreen.currentGameTime == null) && DateTime.Now < giveUp)
                 Thread.Sleep(10);
-            g.Exit();
+            g?.Exit();
         }) { IsBackground = true }.Start();
         typeof(Activity1).GetMethod("OnCreate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(activity, new object[] { null });
         game = (Game1)gameField.GetValue(activity);
@@ -53,7 +54,8 @@ public class BillingTests
         try
         {
             int crystals = game.storage.PlayerCurrency;
-            game.BuyConsumable("Crystal1");
+            game.SetUpCrystalBuyDialog();
+            game.dialog.UpdateMouse(780, 330);
             Assert.Contains("not made", Message(game));
             Assert.Equal(crystals, game.storage.PlayerCurrency);
             Assert.Equal("", game.storage.GetAndroidPurchases());

@@ -675,32 +675,32 @@ namespace Brarovan.GameObjects
                         //1 crystal package
                         if (y > _rectangle.Y + 195 && y < _rectangle.Y + 195 + 35)
                         {
+                            Game.DestroyDialog(false);
                             Game.BuyConsumable("Crystal1");
                             // A two-second block on clicks covers the time the store purchase flow
                             // takes to open.
                             Game.NextClickIn = Game.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(2));
-                            Game.DestroyDialog(false);
                         }
                         //3 crystal package
                         if (y > _rectangle.Y + 285 && y < _rectangle.Y + 285 + 35)
                         {
+                            Game.DestroyDialog(false);
                             Game.BuyConsumable("Crystal2");
                             Game.NextClickIn = Game.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(2));
-                            Game.DestroyDialog(false);
                         }
                         //12 crystal package
                         if (y > _rectangle.Y + 375 && y < _rectangle.Y + 375 + 35)
                         {
+                            Game.DestroyDialog(false);
                             Game.BuyConsumable("Crystal3");
                             Game.NextClickIn = Game.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(2));
-                            Game.DestroyDialog(false);
                         }
                         //fourth crystal package
                         if (y > _rectangle.Y + 465 && y < _rectangle.Y + 465 + 35)
                         {
+                            Game.DestroyDialog(false);
                             Game.BuyConsumable("Crystal4");
                             Game.NextClickIn = Game.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(2));
-                            Game.DestroyDialog(false);
                         }
                     }
                     break;

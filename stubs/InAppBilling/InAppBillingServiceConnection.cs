@@ -28,6 +28,7 @@ namespace Xamarin.InAppBilling
         public void Disconnect() { }
     }
 
+#pragma warning disable CS0067 // events a store without purchases never raises
     public class InAppBillingHandler
     {
         // Play billing response codes.
@@ -65,6 +66,7 @@ namespace Xamarin.InAppBilling
             return false;
         }
     }
+#pragma warning restore CS0067
 
     public class Product
     {
