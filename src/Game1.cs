@@ -2170,6 +2170,7 @@ namespace Brarovan
                     case Message.MessageName.SaveXP:
 
                         xbbar.animate = false;
+                        storage.SaveChanges();
 
                         break;
 

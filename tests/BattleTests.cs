@@ -229,6 +229,8 @@ public class BattleTests
             Assert.Equal(90, h.Game.player.Hero.Health);
             Assert.Equal("LevelUp", DialogType(h));
             Assert.Contains("STATS IMPROVE", h.Game.dialog._content.Texts);
+            using (var later = h.Restart())
+                Assert.Equal(12, later.Game.storage.PlayerXP);
         }
     }
 

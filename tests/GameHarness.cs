@@ -82,7 +82,8 @@ public sealed class GameHarness : IDisposable
     /// </summary>
     public GameHarness Tap(int x, int y)
     {
-        RunUntil(() => Game.NextClickIn <= Game.currentGameTime.TotalGameTime, 100000);
+        RunUntil(() => Game.NextClickIn <= Game.currentGameTime.TotalGameTime
+            && (Game.mainScreen == null || Game.mainScreen.NextClickIn <= Game.currentGameTime.TotalGameTime), 100000);
         if (Game.dialog != null)
             Game.dialog.UpdateMouse(x, y);
         else if (Game.StateMachine.State == GameState.MainScreen)

@@ -14,22 +14,20 @@ using Xunit;
 
 public class HeroShopTests
 {
-    const int Home = 1, Merchant = 3;
+    const int Map = 0, Home = 1, Merchant = 3, CurrencyStore = 4;
 
     /// <summary>
-    /// A new game past the opening story, with gold, crystals and level set in storage.
+    /// A new game past the opening story, with gold and crystals set in storage.
     /// </summary>
-    static GameHarness Start(int gold = 0, int crystals = 0, int level = 1)
+    static GameHarness Start(int gold = 0, int crystals = 0)
     {
         var h = new GameHarness();
         var s = h.Game.storage;
         s.StoryPage = 3;
         s.PlayerGold = gold;
         s.PlayerCurrency = crystals;
-        s.PlayerLevel = level;
         s.SaveChanges();
         h.Boot().Frames(2);
-        h.Game.player.RefreshState();
         return h;
     }
 
@@ -45,7 +43,7 @@ public class HeroShopTests
     static GameHarness Tab(GameHarness h, int tab)
     {
         int[] y = { 140, 245, 455, 350, 360, 560 };
-        return Tap(h, tab == 4 ? 50 : 1330, y[tab]);
+        return Tap(h, tab == CurrencyStore ? 50 : 1330, y[tab]);
     }
 
     static string Dialog(GameHarness h)
@@ -172,7 +170,7 @@ public class HeroShopTests
             // after a level-up the merchant tab shows the necklace for sale
             h.Game.storage.PlayerXP = Brarovan.ExperienceService.XPNextLevel(1);
             h.Game.player.RefreshState();
-            Tab(h, 0);
+            Tab(h, Map);
             Tab(h, Merchant);
             Tap(h, 300, 200);
             Assert.Equal("BuyItem", Dialog(h));
@@ -269,7 +267,7 @@ public class HeroShopTests
     {
         using (var h = Start(crystals: 0))
         {
-            Tab(h, 4);
+            Tab(h, CurrencyStore);
             Assert.True(h.Game.mainScreen.PartialScreens[3].Visible);
             Tap(h, 610, 470);                                     // 250 gold coin (id 5), second row
             Assert.Equal("BuyConsumeable", Dialog(h));
