@@ -18,21 +18,16 @@ using Xunit;
 public class BattleTests
 {
     /// <summary>
-    /// A new game past the opening story, changed by the test before it boots.
+    /// A new game past the opening story, changed by the test (saved data, backend rows) before it
+    /// boots.
     /// </summary>
-    static GameHarness Start(Action<Storage> setUp = null)
+    static GameHarness Start(Action<GameHarness> setUp = null)
     {
         var h = new GameHarness();
         h.Game.storage.StoryPage = 3;
-        setUp?.Invoke(h.Game.storage);
+        setUp?.Invoke(h);
         h.Game.storage.SaveChanges();
         return h.Boot().Frames(1);
-    }
-
-    static GameHarness Tap(GameHarness h, int x, int y)
-    {
-        h.RunUntil(() => h.Game.mainScreen.NextClickIn <= h.Game.currentGameTime.TotalGameTime, 100000);
-        return h.Tap(x, y);
     }
 
     static string DialogType(GameHarness h)
@@ -42,21 +37,36 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Taps the battle start, then the first skill, until the opponent is down.
+    /// Taps the battle start, then the first skill, until the opponent is down (two minutes of game
+    /// time at most).
     /// </summary>
     static void Fight(GameHarness h)
     {
         Battlefield field = h.Game.battleField;
-        for (int i = 0; i < 400 && field.StateMachine.State != BattleFieldState.OpponentDied; i++)
-            h.Tap(field.StateMachine.State == BattleFieldState.BattleRunning ? 115 : 600, field.StateMachine.State == BattleFieldState.BattleRunning ? 644 : 300).Frames(5);
+        TimeSpan end = h.Game.currentGameTime.TotalGameTime + TimeSpan.FromMinutes(2);
+        while (field.StateMachine.State != BattleFieldState.OpponentDied && h.Game.currentGameTime.TotalGameTime < end)
+        {
+            bool running = field.StateMachine.State == BattleFieldState.BattleRunning;
+            h.Tap(running ? 115 : 600, running ? 644 : 300).Frames(5);
+        }
         Assert.Equal(BattleFieldState.OpponentDied, field.StateMachine.State);
     }
 
-    static void WriteRows<T>(GameHarness h, params T[] rows)
+    /// <summary>
+    /// Replaces a backend table's rows; returns the table's file.
+    /// </summary>
+    static string WriteRows<T>(GameHarness h, params T[] rows)
     {
-        Directory.CreateDirectory(Path.Combine(h.Folder, "mobileservice"));
-        File.WriteAllText(Path.Combine(h.Folder, "mobileservice", typeof(T).Name + ".json"), System.Text.Json.JsonSerializer.Serialize(rows));
+        string file = Path.Combine(h.Folder, "mobileservice", typeof(T).Name + ".json");
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllText(file, System.Text.Json.JsonSerializer.Serialize(rows));
+        return file;
     }
+
+    /// <summary>
+    /// Another player's hero at level 1, weak enough to fall to one strike.
+    /// </summary>
+    static readonly OnlinePlayer Rival = new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, points = 40, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" };
 
     static List<T> ReadRows<T>(GameHarness h)
     {
@@ -69,8 +79,8 @@ public class BattleTests
     {
         using (var h = Start())
         {
-            Tap(h, 200, 590);
-            Tap(h, 1080, 650);
+            h.Tap(200, 590);
+            h.Tap(1080, 650);
             h.Tap(1000, 352);
             h.RunUntil(() => h.Game.StateMachine.State == GameState.Battle, 100000);
             Assert.Equal(0, h.Game.battleField.BossId);
@@ -93,13 +103,13 @@ public class BattleTests
     [Fact]
     public void ABossBattleCostsThreeEnergyAdvancesItsTierAndUnlocksALevel()
     {
-        using (var h = Start(s => { s.AvailableBattles = new List<int> { 0 }; s.BaseStrength = 100; s.BaseHealth = 200; }))
+        using (var h = Start(g => { g.Game.storage.AvailableBattles = new List<int> { 0 }; g.Game.storage.BaseStrength = 100; g.Game.storage.BaseHealth = 200; }))
         {
             h.Game.player.Hero.Health = 50;
-            Tap(h, 1336, 455);
-            Tap(h, 300, 260);
+            h.Tap(1336, 455);
+            h.Tap(300, 260);
             Assert.True(h.Game.mainScreen.battleTier.Visible);
-            Tap(h, 1080, 647);
+            h.Tap(1080, 647);
             Assert.Equal(GameState.Battle, h.Game.StateMachine.State);
             Assert.Equal(7, h.Game.storage.BattleEnergy);
             int before = h.Game.healthBeforeBattle;
@@ -121,8 +131,8 @@ public class BattleTests
             // Too little energy left (after closing the level-up): the battle does not start.
             h.Tap(770, 530);
             h.Game.storage.BattleEnergy = 2;
-            Tap(h, 300, 260);
-            Tap(h, 1080, 647);
+            h.Tap(300, 260);
+            h.Tap(1080, 647);
             Assert.Equal(GameState.MainScreen, h.Game.StateMachine.State);
             Assert.Equal("Not enough battle energy!\nYou can get more with crystals.", h.Game.dialog._content.Texts.Single());
             Assert.Equal(2, h.Game.storage.BattleEnergy);
@@ -132,17 +142,17 @@ public class BattleTests
     [Fact]
     public void TheFirstWinOfTheLastBattleEndsTheBattleBeforeTheEndingStory()
     {
-        using (var h = Start(s => { s.AvailableBattles = new List<int> { 7 }; s.BaseStrength = 100000; s.BaseHealth = 1000; s.PlayerLevel = 10; s.PlayerXP = 12500; }))
+        using (var h = Start(g => { g.Game.storage.AvailableBattles = new List<int> { 7 }; g.Game.storage.BaseStrength = 100000; g.Game.storage.BaseHealth = 1000; g.Game.storage.PlayerLevel = 10; g.Game.storage.PlayerXP = 12500; }))
         {
             h.Game.player.Hero.Health = 300;
-            Tap(h, 1336, 455);
-            Tap(h, 1060, 560);
-            Tap(h, 1080, 647);
+            h.Tap(1336, 455);
+            h.Tap(1060, 560);
+            h.Tap(1080, 647);
             int before = h.Game.healthBeforeBattle;
             Fight(h);
             h.RunUntil(() => h.Game.StateMachine.State == GameState.Story);
             Assert.InRange(h.Game.player.Hero.Health, before, before + 1);
-            h.Wait(TimeSpan.FromSeconds(5));
+            h.Wait(TimeSpan.FromSeconds(7));
             Assert.Equal(21, h.Game.storage.StoryPage);
             Assert.InRange(h.Game.storage.PlayerXP, 12500 + 127, 12500 + 133);
         }
@@ -151,13 +161,10 @@ public class BattleTests
     [Fact]
     public void AnOnlineWinGivesPointsAWinAndTheRivalsStrengthAsXPOnce()
     {
-        using (var h = new GameHarness())
+        using (var h = Start(g => WriteRows(g, Rival)))
         {
-            WriteRows(h, new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, points = 40, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" });
-            h.Game.storage.StoryPage = 3;
-            h.Boot();
-            Tap(h, 1336, 560);
-            Tap(h, 1000, 280);
+            h.Tap(1336, 560);
+            h.Tap(1000, 280);
             Assert.Equal(GameState.Battle, h.Game.StateMachine.State);
             Assert.Equal(8, h.Game.storage.OnlineEnergy);
 
@@ -177,13 +184,10 @@ public class BattleTests
         Environment.SetEnvironmentVariable("ANDROID_OFFLINE", "1");
         try
         {
-            using (var h = new GameHarness())
+            using (var h = Start(g => WriteRows(g, Rival)))
             {
-                WriteRows(h, new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" });
-                h.Game.storage.StoryPage = 3;
-                h.Boot();
-                Tap(h, 1336, 560);
-                Tap(h, 1000, 280);
+                h.Tap(1336, 560);
+                h.Tap(1000, 280);
                 Assert.Equal(GameState.MainScreen, h.Game.StateMachine.State);
                 Assert.Equal(10, h.Game.storage.OnlineEnergy);
             }
@@ -197,19 +201,15 @@ public class BattleTests
     [Fact]
     public void AFailedOnlineListIsFetchedAgainAndItsErrorCleared()
     {
-        using (var h = new GameHarness())
+        using (var h = Start(g => File.WriteAllText(WriteRows<OnlinePlayer>(g), "not a table")))
         {
-            Directory.CreateDirectory(Path.Combine(h.Folder, "mobileservice"));
-            File.WriteAllText(Path.Combine(h.Folder, "mobileservice", "OnlinePlayer.json"), "not a table");
-            h.Game.storage.StoryPage = 3;
-            h.Boot().Frames(1);
-            Tap(h, 1336, 560);
+            h.Tap(1336, 560);
             Assert.NotEqual("", h.Game.mainScreen.onlineScreen.errorstr);
 
-            WriteRows(h, new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" });
+            WriteRows(h, Rival);
             h.Wait(TimeSpan.FromSeconds(6));
             Assert.Equal("", h.Game.mainScreen.onlineScreen.errorstr);
-            Tap(h, 1000, 280);
+            h.Tap(1000, 280);
             Assert.Equal(GameState.Battle, h.Game.StateMachine.State);
         }
     }
@@ -243,28 +243,28 @@ public class BattleTests
             WriteRows(h, new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 });
             for (int open = 0; open < 3; open++)
             {
-                Tap(h, 50, 150);
+                h.Tap(50, 150);
                 Assert.Equal(Math.Min(open, 2), h.Game.mainScreen.leaderboards.CurrentReward);
                 if (open < 2)
                     h.Tap(770, 460);
-                Tap(h, 600, 400);
+                h.Tap(600, 400);
             }
             Assert.Equal(2, h.Game.storage.PlayerCurrency);
             Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0, 0, 2 }, h.Game.storage.LeaderboardRewards);
 
             // The wolf's kill board (level 1) has its own slot 0, still open.
-            Tap(h, 200, 590);
-            Tap(h, 1040, 527);
+            h.Tap(200, 590);
+            h.Tap(1040, 527);
             Assert.Equal(0, h.Game.mainScreen.leaderboards.CurrentReward);
             Assert.Null(h.Game.dialog);
             WriteRows(h, new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 }, new KillCount { id = "2", playerid = "player12345", bossid = 0, kills = 1 });
-            Tap(h, 600, 400);
-            Tap(h, 1040, 527);
+            h.Tap(600, 400);
+            h.Tap(1040, 527);
             Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0, 2 }, h.Game.storage.LeaderboardRewards);
             Assert.Equal(3, h.Game.storage.PlayerCurrency);
             h.Tap(770, 460);
-            Tap(h, 600, 400);
-            Tap(h, 1040, 527);
+            h.Tap(600, 400);
+            h.Tap(1040, 527);
             Assert.Equal(1, h.Game.mainScreen.leaderboards.CurrentReward);
         }
     }

@@ -47,7 +47,8 @@ public sealed class GameHarness : IDisposable
     /// </summary>
     public GameHarness Boot()
     {
-        return RunUntil(() => Game.mainScreen != null && Game.StateMachine.State != GameState.Unlaunched);
+        return RunUntil(() => Game.mainScreen != null && Game.StateMachine.State != GameState.Unlaunched
+            && Game.mainScreen.currentGameTime != null);
     }
 
     public GameHarness RunUntil(Func<bool> done, int maxFrames = 5000)

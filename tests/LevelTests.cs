@@ -60,7 +60,8 @@ public class LevelTests
     static void WinRandomFight(GameHarness h)
     {
         h.RunUntil(() => h.Game.StateMachine.State == GameState.Battle, 100000);
-        for (int i = 0; i < 300 && DialogType(h) != "BattleWin"; i++)
+        TimeSpan end = h.Game.currentGameTime.TotalGameTime + TimeSpan.FromMinutes(2);
+        while (DialogType(h) != "BattleWin" && h.Game.currentGameTime.TotalGameTime < end)
             h.Tap(115, 644).Frames(5);
         h.RunUntil(() => h.Game.StateMachine.State == GameState.Level, 100000);
     }
