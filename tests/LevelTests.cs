@@ -60,7 +60,7 @@ public class LevelTests
     static void WinRandomFight(GameHarness h)
     {
         h.RunUntil(() => h.Game.StateMachine.State == GameState.Battle, 100000);
-        TimeSpan end = h.Game.currentGameTime.TotalGameTime + TimeSpan.FromMinutes(2);
+        System.TimeSpan end = h.Game.currentGameTime.TotalGameTime + System.TimeSpan.FromMinutes(2);
         while (DialogType(h) != "BattleWin" && h.Game.currentGameTime.TotalGameTime < end)
             h.Tap(115, 644).Frames(5);
         h.RunUntil(() => h.Game.StateMachine.State == GameState.Level, 100000);
