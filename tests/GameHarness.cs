@@ -43,12 +43,12 @@ public sealed class GameHarness : IDisposable
     }
 
     /// <summary>
-    /// Runs frames until the loading screen is done and the main screen is built.
+    /// Runs frames until the loading screen is done and the main screen is built, and one more
+    /// for the first update of the state it starts in.
     /// </summary>
     public GameHarness Boot()
     {
-        return RunUntil(() => Game.mainScreen != null && Game.StateMachine.State != GameState.Unlaunched
-            && Game.mainScreen.currentGameTime != null);
+        return RunUntil(() => Game.mainScreen != null && Game.StateMachine.State != GameState.Unlaunched).Frames(1);
     }
 
     public GameHarness RunUntil(Func<bool> done, int maxFrames = 5000)
