@@ -30,12 +30,6 @@ public class BattleTests
         return h.Boot().Frames(1);
     }
 
-    static string DialogType(GameHarness h)
-    {
-        return h.Game.dialog == null ? null
-            : typeof(Dialog).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Game.dialog).ToString();
-    }
-
     /// <summary>
     /// Taps the battle start, then the first skill, until the opponent is down (two minutes of game
     /// time at most).
@@ -53,26 +47,9 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Replaces a backend table's rows; returns the table's file.
-    /// </summary>
-    static string WriteRows<T>(GameHarness h, params T[] rows)
-    {
-        string file = Path.Combine(h.Folder, "mobileservice", typeof(T).Name + ".json");
-        Directory.CreateDirectory(Path.GetDirectoryName(file));
-        File.WriteAllText(file, System.Text.Json.JsonSerializer.Serialize(rows));
-        return file;
-    }
-
-    /// <summary>
     /// Another player's hero at level 1, weak enough to fall to one strike.
     /// </summary>
     static readonly OnlinePlayer Rival = new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, points = 40, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" };
-
-    static List<T> ReadRows<T>(GameHarness h)
-    {
-        string file = Path.Combine(h.Folder, "mobileservice", typeof(T).Name + ".json");
-        return File.Exists(file) ? System.Text.Json.JsonSerializer.Deserialize<List<T>>(File.ReadAllText(file)) : new List<T>();
-    }
 
     [Fact]
     public void ALevelOneHeroWinsTheFirstRandomFightWithTheSkillBar()
@@ -89,7 +66,7 @@ public class BattleTests
             Assert.True(h.Game.player.Hero.Health > 0);
             int record = h.Game.storage.DamageRecord;
             Assert.True(record > 0);
-            Assert.Equal(record, ReadRows<Leaderboards0>(h).Single(r => r.playerid == "player12345").damage);
+            Assert.Equal(record, GameHarness.ReadRows<Leaderboards0>().Single(r => r.playerid == "player12345").damage);
             Assert.Equal(1, h.Game.storage.GetBossKillCount(0));
 
             h.RunUntil(() => h.Game.StateMachine.State == GameState.Level, 100000);
@@ -161,7 +138,7 @@ public class BattleTests
     [Fact]
     public void AnOnlineWinGivesPointsAWinAndTheRivalsStrengthAsXPOnce()
     {
-        using (var h = Start(g => WriteRows(g, Rival)))
+        using (var h = Start(g => GameHarness.WriteRows(Rival)))
         {
             h.Tap(1336, 560);
             h.Tap(1000, 280);
@@ -174,7 +151,7 @@ public class BattleTests
             h.RunUntil(() => h.Game.StateMachine.State == GameState.MainScreen, 100000);
             h.Wait(TimeSpan.FromSeconds(2));
             Assert.Equal(6, h.Game.storage.PlayerXP);
-            Assert.Equal(11, ReadRows<OnlinePlayer>(h).Single(r => r.playerid == "player12345").points);
+            Assert.Equal(11, GameHarness.ReadRows<OnlinePlayer>().Single(r => r.playerid == "player12345").points);
         }
     }
 
@@ -184,7 +161,7 @@ public class BattleTests
         Environment.SetEnvironmentVariable("ANDROID_OFFLINE", "1");
         try
         {
-            using (var h = Start(g => WriteRows(g, Rival)))
+            using (var h = Start(g => GameHarness.WriteRows(Rival)))
             {
                 h.Tap(1336, 560);
                 h.Tap(1000, 280);
@@ -201,12 +178,12 @@ public class BattleTests
     [Fact]
     public void AFailedOnlineListIsFetchedAgainAndItsErrorCleared()
     {
-        using (var h = Start(g => File.WriteAllText(WriteRows<OnlinePlayer>(g), "not a table")))
+        using (var h = Start(g => File.WriteAllText(GameHarness.WriteRows<OnlinePlayer>(), "not a table")))
         {
             h.Tap(1336, 560);
             Assert.NotEqual("", h.Game.mainScreen.onlineScreen.errorstr);
 
-            WriteRows(h, Rival);
+            GameHarness.WriteRows(Rival);
             h.Wait(TimeSpan.FromSeconds(6));
             Assert.Equal("", h.Game.mainScreen.onlineScreen.errorstr);
             h.Tap(1000, 280);
@@ -227,7 +204,7 @@ public class BattleTests
             Assert.Equal(1, h.Game.storage.PlayerSkillPoints);
             Assert.Equal(new[] { 90, 12, 12, 12 }, new[] { h.Game.storage.BaseHealth, h.Game.storage.BaseStrength, h.Game.storage.BaseSpeed, h.Game.storage.BaseSpirit });
             Assert.Equal(90, h.Game.player.Hero.Health);
-            Assert.Equal("LevelUp", DialogType(h));
+            Assert.Equal("LevelUp", h.DialogType);
             Assert.Contains("STATS IMPROVE", h.Game.dialog._content.Texts);
             using (var later = h.Restart())
                 Assert.Equal(12, later.Game.storage.PlayerXP);
@@ -239,8 +216,8 @@ public class BattleTests
     {
         using (var h = Start())
         {
-            WriteRows(h, new Leaderboards0 { id = "1", playerid = "player12345", damage = 50, version = 1 });
-            WriteRows(h, new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 });
+            GameHarness.WriteRows(new Leaderboards0 { id = "1", playerid = "player12345", damage = 50, version = 1 });
+            GameHarness.WriteRows(new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 });
             for (int open = 0; open < 3; open++)
             {
                 h.Tap(50, 150);
@@ -257,7 +234,7 @@ public class BattleTests
             h.Tap(1040, 527);
             Assert.Equal(0, h.Game.mainScreen.leaderboards.CurrentReward);
             Assert.Null(h.Game.dialog);
-            WriteRows(h, new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 }, new KillCount { id = "2", playerid = "player12345", bossid = 0, kills = 1 });
+            GameHarness.WriteRows(new KillCount { id = "1", playerid = "rival98765", bossid = 0, kills = 3 }, new KillCount { id = "2", playerid = "player12345", bossid = 0, kills = 1 });
             h.Tap(600, 400);
             h.Tap(1040, 527);
             Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0, 2 }, h.Game.storage.LeaderboardRewards);

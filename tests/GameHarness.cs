@@ -5,8 +5,10 @@
  * press: to the open dialog, else to the screen of the current state.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.Json;
 using BetterHeroAndroid;
 using Brarovan;
 using Brarovan.StateMachines;
@@ -96,6 +98,41 @@ public sealed class GameHarness : IDisposable
         else if (Game.StateMachine.State == GameState.Story)
             Game.Story.UpdateMouse(x, y);
         return Frames(1);
+    }
+
+    /// <summary>
+    /// The type of the open dialog, or null.
+    /// </summary>
+    public string DialogType
+    {
+        get
+        {
+            return Game.dialog == null ? null
+                : typeof(Brarovan.GameObjects.Dialog).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.dialog).ToString();
+        }
+    }
+
+    static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true };
+
+    static string TablePath<T>()
+    {
+        return Path.Combine(Environment.GetEnvironmentVariable("MOBILESERVICE_DIR"), typeof(T).Name + ".json");
+    }
+
+    /// <summary>
+    /// Replaces a backend table's rows, as rows put in the backend folder by hand for other
+    /// players; returns the table's file.
+    /// </summary>
+    public static string WriteRows<T>(params T[] rows)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(TablePath<T>()));
+        File.WriteAllText(TablePath<T>(), JsonSerializer.Serialize(rows, Json));
+        return TablePath<T>();
+    }
+
+    public static List<T> ReadRows<T>()
+    {
+        return File.Exists(TablePath<T>()) ? JsonSerializer.Deserialize<List<T>>(File.ReadAllText(TablePath<T>()), Json) : new List<T>();
     }
 
     /// <summary>

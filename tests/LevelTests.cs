@@ -27,12 +27,6 @@ public class LevelTests
         return h.Boot();
     }
 
-    static GameHarness Tap(GameHarness h, int x, int y)
-    {
-        h.RunUntil(() => h.Game.mainScreen.NextClickIn <= h.Game.currentGameTime.TotalGameTime, 100000);
-        return h.Tap(x, y);
-    }
-
     /// <summary>
     /// Taps a point and runs until the hero stands again (or the level is left).
     /// </summary>
@@ -47,12 +41,6 @@ public class LevelTests
         return (Vector2)typeof(Level).GetField("Projection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Game.level);
     }
 
-    static string DialogType(GameHarness h)
-    {
-        return h.Game.dialog == null ? null
-            : typeof(Dialog).GetField("_type", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(h.Game.dialog).ToString();
-    }
-
     /// <summary>
     /// Waits for the next random fight, taps the first skill until it is won and runs until the
     /// victory dialog has closed itself and the level is back.
@@ -61,7 +49,7 @@ public class LevelTests
     {
         h.RunUntil(() => h.Game.StateMachine.State == GameState.Battle, 100000);
         System.TimeSpan end = h.Game.currentGameTime.TotalGameTime + System.TimeSpan.FromMinutes(2);
-        while (DialogType(h) != "BattleWin" && h.Game.currentGameTime.TotalGameTime < end)
+        while (h.DialogType != "BattleWin" && h.Game.currentGameTime.TotalGameTime < end)
             h.Tap(115, 644).Frames(5);
         h.RunUntil(() => h.Game.StateMachine.State == GameState.Level, 100000);
     }
@@ -71,9 +59,9 @@ public class LevelTests
     {
         using (var h = Start())
         {
-            Tap(h, 200, 590);
+            h.Tap(200, 590);
             Assert.True(h.Game.mainScreen.levelPreviewScreen.Visible);
-            Tap(h, 1080, 650);
+            h.Tap(1080, 650);
             Assert.Equal(GameState.Level, h.Game.StateMachine.State);
             Assert.Equal(115 * 32, h.Game.level.LevelBlocks.Count);
             Vector2 start = Projection(h);
@@ -89,7 +77,7 @@ public class LevelTests
             Assert.Equal(start.Y, Projection(h).Y);
 
             h.Tap(50, 40);
-            Assert.Equal("ExitLevel", DialogType(h));
+            Assert.Equal("ExitLevel", h.DialogType);
             h.Tap(775, 462);
             Assert.Equal(GameState.MainScreen, h.Game.StateMachine.State);
             Assert.Null(h.Game.level);
@@ -108,7 +96,7 @@ public class LevelTests
             Vector2 p = Projection(h), at = h.Game.level.player.Position;
             h.Tap((int)(at.X + p.X + chest.Position.X), (int)(at.Y + p.Y - chest.Position.Y));
             h.RunUntil(() => h.Game.dialog != null);
-            Assert.Equal("Chest", DialogType(h));
+            Assert.Equal("Chest", h.DialogType);
 
             h.Tap(775, 462);
             Assert.Null(h.Game.dialog);

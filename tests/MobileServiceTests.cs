@@ -10,25 +10,6 @@ using Xunit;
 
 public class MobileServiceTests
 {
-    static readonly JsonSerializerOptions Json = new JsonSerializerOptions { IncludeFields = true };
-
-    static string TablePath<T>()
-    {
-        return Path.Combine(Environment.GetEnvironmentVariable("MOBILESERVICE_DIR"), typeof(T).Name + ".json");
-    }
-
-    // Rows put in the backend folder by hand, as for other players.
-    static void WriteRows<T>(IEnumerable<T> rows)
-    {
-        Directory.CreateDirectory(Path.GetDirectoryName(TablePath<T>()));
-        File.WriteAllText(TablePath<T>(), JsonSerializer.Serialize(rows.ToList(), Json));
-    }
-
-    static List<T> ReadRows<T>()
-    {
-        return File.Exists(TablePath<T>()) ? JsonSerializer.Deserialize<List<T>>(File.ReadAllText(TablePath<T>()), Json) : new List<T>();
-    }
-
     // The game past the opening story, on the main screen.
     static void Boot(GameHarness h)
     {
@@ -50,7 +31,7 @@ public class MobileServiceTests
             var rows = Enumerable.Range(1, 12).Select(i => new Leaderboards0 { id = "d" + i, playerid = "hero" + i + "00000", damage = i * 100, version = 1 }).ToList();
             rows.Add(new Leaderboards0 { id = "old", playerid = "oldhero00000", damage = 99999, version = 0 });
             rows.Add(new Leaderboards0 { id = "me", playerid = "player12345", damage = 650, version = 1 });
-            WriteRows(rows);
+            GameHarness.WriteRows(rows.ToArray());
             Boot(h);
             var storage = h.Game.storage;
             int crystals = storage.PlayerCurrency;
@@ -64,7 +45,7 @@ public class MobileServiceTests
 
             board.UpdateLeaderboards();
             Assert.Equal(crystals + 1, storage.PlayerCurrency);
-            Assert.Single(ReadRows<Brarovan.Action>(), a => a.action == MobileService.PlayerAction.RewardCrystal);
+            Assert.Single(GameHarness.ReadRows<Brarovan.Action>(), a => a.action == MobileService.PlayerAction.RewardCrystal);
         }
     }
 
@@ -76,7 +57,7 @@ public class MobileServiceTests
             var rows = Enumerable.Range(1, 12).Select(i => new KillCount { id = "k" + i, bossid = 0, playerid = "hero" + i + "00000", kills = i }).ToList();
             rows.Add(new KillCount { id = "other", bossid = 1, playerid = "hero000000", kills = 500 });
             rows.Add(new KillCount { id = "me", bossid = 0, playerid = "player12345", kills = 11 });
-            WriteRows(rows);
+            GameHarness.WriteRows(rows.ToArray());
             Boot(h);
             var storage = h.Game.storage;
             int crystals = storage.PlayerCurrency;
@@ -100,7 +81,7 @@ public class MobileServiceTests
         {
             var rows = Enumerable.Range(1, 12).Select(i => new OnlinePlayer { id = "o" + i, playerid = "hero" + i + "00000", points = i * 10, level = i }).ToList();
             rows.Add(new OnlinePlayer { id = "me", playerid = "player12345", points = 55, level = 1 });
-            WriteRows(rows);
+            GameHarness.WriteRows(rows.ToArray());
             Boot(h);
 
             var screen = h.Game.mainScreen.onlineScreen;
@@ -121,24 +102,24 @@ public class MobileServiceTests
         MobileService.UpdateKillCount(3, "me");
         MobileService.UpdateKillCount(4, "me", 7);
 
-        var damage = Assert.Single(ReadRows<Leaderboards0>());
+        var damage = Assert.Single(GameHarness.ReadRows<Leaderboards0>());
         Assert.Equal(800, damage.damage);
         Assert.False(string.IsNullOrEmpty(damage.id));
-        Assert.Equal(new[] { "3:2", "4:7" }, ReadRows<KillCount>().Select(k => k.bossid + ":" + k.kills).OrderBy(s => s));
+        Assert.Equal(new[] { "3:2", "4:7" }, GameHarness.ReadRows<KillCount>().Select(k => k.bossid + ":" + k.kills).OrderBy(s => s));
     }
 
     [Fact]
     public void UpdatePlayerNameRenamesThePlayersRowsOnly()
     {
         Environment.SetEnvironmentVariable("MOBILESERVICE_DIR", Path.Combine(Path.GetTempPath(), "betterhero-test-" + Guid.NewGuid().ToString("N")));
-        WriteRows(new[] { new Leaderboards0 { id = "1", playerid = "old", damage = 5, version = 1 }, new Leaderboards0 { id = "2", playerid = "other", damage = 6, version = 1 } });
-        WriteRows(new[] { new KillCount { id = "1", bossid = 0, playerid = "old" }, new KillCount { id = "2", bossid = 1, playerid = "old" }, new KillCount { id = "3", bossid = 0, playerid = "other" } });
-        WriteRows(new[] { new OnlinePlayer { id = "1", playerid = "old" }, new OnlinePlayer { id = "2", playerid = "other" } });
+        GameHarness.WriteRows(new[] { new Leaderboards0 { id = "1", playerid = "old", damage = 5, version = 1 }, new Leaderboards0 { id = "2", playerid = "other", damage = 6, version = 1 } });
+        GameHarness.WriteRows(new[] { new KillCount { id = "1", bossid = 0, playerid = "old" }, new KillCount { id = "2", bossid = 1, playerid = "old" }, new KillCount { id = "3", bossid = 0, playerid = "other" } });
+        GameHarness.WriteRows(new[] { new OnlinePlayer { id = "1", playerid = "old" }, new OnlinePlayer { id = "2", playerid = "other" } });
 
         MobileService.UpdatePlayerName("old", "new");
 
-        Assert.Equal(new[] { "1:new", "2:other" }, ReadRows<Leaderboards0>().Select(r => r.id + ":" + r.playerid));
-        Assert.Equal(new[] { "1:new", "2:new", "3:other" }, ReadRows<KillCount>().Select(r => r.id + ":" + r.playerid));
-        Assert.Equal(new[] { "1:new", "2:other" }, ReadRows<OnlinePlayer>().Select(r => r.id + ":" + r.playerid));
+        Assert.Equal(new[] { "1:new", "2:other" }, GameHarness.ReadRows<Leaderboards0>().Select(r => r.id + ":" + r.playerid));
+        Assert.Equal(new[] { "1:new", "2:new", "3:other" }, GameHarness.ReadRows<KillCount>().Select(r => r.id + ":" + r.playerid));
+        Assert.Equal(new[] { "1:new", "2:other" }, GameHarness.ReadRows<OnlinePlayer>().Select(r => r.id + ":" + r.playerid));
     }
 }

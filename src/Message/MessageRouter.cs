@@ -2,7 +2,7 @@
  * Queues timed messages and delivers them in time order. A message addressed to the game goes to
  * Game1.handleMessage; any other goes to the live game object whose ID is its target. Handlers may
  * send new messages and replace game objects while messages are delivered, so each pass works on a
- * snapshot of the queue and of the object list.
+ * snapshot of the due messages.
  */
 using System;
 using System.Collections.Generic;
@@ -62,7 +62,7 @@ namespace Brarovan.Message
                     continue;
                 }
 
-                GameObject target = gameObjects.ToList().FirstOrDefault(o => o != null && o.ID == msg.Target);
+                GameObject target = gameObjects.FirstOrDefault(o => o.ID == msg.Target);
                 if (target == null)
                 {
                     msg.Status = MessageStatus.TargetNotFound;

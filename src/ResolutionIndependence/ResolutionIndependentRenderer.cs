@@ -38,12 +38,10 @@ namespace Brarovan.ResolutionIndependence
         }
 
         /// <summary>
-        /// Clears the whole screen for the bars, then sets the letter-boxed viewport.
+        /// Sets the letter-boxed viewport; the clear that follows leaves the bars black.
         /// </summary>
         public void BeginDraw()
         {
-            game.GraphicsDevice.Viewport = new Viewport(0, 0, ScreenWidth, ScreenHeight);
-            game.GraphicsDevice.Clear(Color.Black);
             game.GraphicsDevice.Viewport = viewport;
         }
 
