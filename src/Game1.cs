@@ -891,12 +891,13 @@ namespace Brarovan
                 #region mouse
                 try
                 {
-                    // A pressed mouse button overrides any touch read above.
+                    // A mouse button going down this frame overrides any touch read above; held, it gives one click.
+                    MouseState previousMouseState = mouseState;
                     mouseState = Mouse.GetState();
 
                     // Check for Pointing Device Input
                 
-                        if (mouseState.LeftButton == ButtonState.Pressed)
+                        if (mouseState.LeftButton == ButtonState.Pressed && previousMouseState.LeftButton == ButtonState.Released)
                         {
                             mouseX = mouseState.X;
                             mouseY = mouseState.Y;

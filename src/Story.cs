@@ -20,9 +20,9 @@ namespace Brarovan
         private List<Texture2D> drawings;
         private Game1 game;
 
-        public StoryState State { get; private set; }
-        public int Page { get; private set; }
-        public int LastPage { get; private set; }
+        private StoryState State { get; set; }
+        private int Page { get; set; }
+        private int LastPage { get; set; }
 
         public Story(MessageRouter router, List<Texture2D> drawings, int page, Game1 game, int x)
         {

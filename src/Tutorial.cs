@@ -61,6 +61,7 @@ namespace Brarovan
             {
                 tutorialIndex = newIndex;
                 indexSeenAlready = false;
+                Game.storage.TutorialPage = newIndex;
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using Android.App;
 using Android.Widget;
 using BetterHeroAndroid;
@@ -56,12 +57,36 @@ public class AndroidDeviceTests
     }
 
     [Fact]
-    public void ASavedValueIsReadBackAfterARestart()
+    public void BackOnTheNicknamePageShowsTheGameAgainAndOnTheGamesScreenEndsIt()
     {
-        var h = new GameHarness();
-        h.Game.storage.PlayerGold = 1234;
-        h.Game.storage.SaveChanges();
-        using (h = h.Restart())
-            Assert.Equal(1234, h.Game.storage.PlayerGold);
+        var touches = new Touchscreen();
+        var console = Console.Out;
+        var printed = new StringWriter();
+        string afterFirstBack = null;
+        bool endedInTime;
+        Console.SetOut(printed);
+        try
+        {
+            Game1 game;
+            GameHarness.Launch(touches, (activity, g) =>
+            {
+                activity.redirectToNamePage();
+                touches.Do("back");
+                activity.WaitWhileLayoutShown();
+                Thread.Sleep(500);
+                afterFirstBack = printed.ToString();
+                touches.Do("back");
+            }, out game, out endedInTime);
+            game.Dispose();
+        }
+        finally
+        {
+            Console.SetOut(console);
+            touches.End();
+        }
+        Assert.Contains("Layout NicknameLayout", afterFirstBack);
+        Assert.DoesNotContain("Activity finished", afterFirstBack);
+        Assert.True(endedInTime);
+        Assert.Contains("Activity finished: BetterHeroAndroid.Activity1", printed.ToString());
     }
 }

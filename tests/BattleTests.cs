@@ -156,26 +156,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void OfflineTheOnlineScreenStartsNoBattle()
-    {
-        Environment.SetEnvironmentVariable("ANDROID_OFFLINE", "1");
-        try
-        {
-            using (var h = Start(g => GameHarness.WriteRows(Rival)))
-            {
-                h.Tap(1336, 560);
-                h.Tap(1000, 280);
-                Assert.Equal(GameState.MainScreen, h.Game.StateMachine.State);
-                Assert.Equal(10, h.Game.storage.OnlineEnergy);
-            }
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("ANDROID_OFFLINE", null);
-        }
-    }
-
-    [Fact]
     public void AFailedOnlineListIsFetchedAgainAndItsErrorCleared()
     {
         using (var h = Start(g => File.WriteAllText(GameHarness.WriteRows<OnlinePlayer>(), "not a table")))

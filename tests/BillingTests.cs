@@ -1,44 +1,18 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using BetterHeroAndroid;
 using Brarovan;
-using Microsoft.Xna.Framework.Graphics;
 using Xamarin.InAppBilling;
 using Xunit;
 
 public class BillingTests
 {
     // Starts the game through Activity1.OnCreate, where the billing connection and its handlers are
-    // set up, on a saved game past the opening story, and ends game.Run() once the main screen runs.
+    // set up, and ends game.Run() once the main screen runs.
     static Activity1 Start(out Game1 game)
     {
-        string folder = Path.Combine(Path.GetTempPath(), "betterhero-test-" + Guid.NewGuid().ToString("N"));
-        Environment.SetEnvironmentVariable("ANDROID_DATA_DIR", Path.Combine(folder, "data"));
-        Environment.SetEnvironmentVariable("MOBILESERVICE_DIR", Path.Combine(folder, "mobileservice"));
-        var saved = new Storage();
-        saved.InitGame();
-        saved.PlayerName = "player12345";
-        saved.StoryPage = 3;
-        saved.SaveChanges();
-        // MonoGame keeps the GL contexts of games disposed earlier in this process and deletes them
-        // in Run(), after SDL has been restarted, which crashes; they went with their SDL session.
-        ((IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-        var activity = new Activity1();
-        FieldInfo gameField = typeof(Activity1).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance);
-        new Thread(() =>
-        {
-            Game1 g;
-            DateTime giveUp = DateTime.Now.AddMinutes(2);
-            while (((g = (Game1)gameField.GetValue(activity)) == null || g.mainScreen == null || g.mainScreen.currentGameTime == null) && DateTime.Now < giveUp)
-                Thread.Sleep(10);
-            g?.Exit();
-        }) { IsBackground = true }.Start();
-        typeof(Activity1).GetMethod("OnCreate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(activity, new object[] { null });
-        game = (Game1)gameField.GetValue(activity);
-        return activity;
+        return GameHarness.Launch(new StringReader(""), (activity, g) => g.Exit(), out game, out _);
     }
 
     static string Message(Game1 game)

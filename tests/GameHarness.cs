@@ -5,13 +5,17 @@
  * press: to the open dialog, else to the screen of the current state.
  */
 using System;
+using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Text.Json;
+using System.Threading;
 using BetterHeroAndroid;
 using Brarovan;
 using Brarovan.StateMachines;
+using Microsoft.Xna.Framework.Graphics;
 
 public sealed class GameHarness : IDisposable
 {
@@ -148,4 +152,64 @@ public sealed class GameHarness : IDisposable
     {
         Game.Dispose();
     }
+
+    /// <summary>
+    /// Starts the game as the device does, through Activity1.OnCreate (billing set up, game.Run()),
+    /// on a saved game past the opening story in a fresh folder, with the touchscreen read from
+    /// <paramref name="touches"/>. Once the main screen runs, <paramref name="running"/> is called on
+    /// another thread to end game.Run(); <paramref name="endedInTime"/> is false when it did not
+    /// within 30 s and the game was exited here instead.
+    /// </summary>
+    public static Activity1 Launch(TextReader touches, Action<Activity1, Game1> running, out Game1 game, out bool endedInTime)
+    {
+        string folder = Path.Combine(Path.GetTempPath(), "betterhero-test-" + Guid.NewGuid().ToString("N"));
+        Environment.SetEnvironmentVariable("ANDROID_DATA_DIR", Path.Combine(folder, "data"));
+        Environment.SetEnvironmentVariable("MOBILESERVICE_DIR", Path.Combine(folder, "mobileservice"));
+        var saved = new Storage();
+        saved.InitGame();
+        saved.PlayerName = "player12345";
+        saved.StoryPage = 3;
+        saved.SaveChanges();
+        Console.SetIn(touches);
+        // MonoGame keeps the GL contexts of games disposed earlier in this process and deletes them
+        // in Run(), after SDL has been restarted, which crashes; they went with their SDL session.
+        ((IList)typeof(GraphicsDevice).GetField("_disposeContexts", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        var activity = new Activity1();
+        FieldInfo gameField = typeof(Activity1).GetField("game", BindingFlags.NonPublic | BindingFlags.Instance);
+        var ended = new ManualResetEventSlim();
+        bool forced = false;
+        new Thread(() =>
+        {
+            Game1 g;
+            DateTime giveUp = DateTime.Now.AddMinutes(2);
+            while (((g = (Game1)gameField.GetValue(activity)) == null || g.mainScreen == null || g.mainScreen.currentGameTime == null) && DateTime.Now < giveUp)
+                Thread.Sleep(10);
+            if (g != null && DateTime.Now < giveUp)
+                running(activity, g);
+            if (!ended.Wait(TimeSpan.FromSeconds(30)))
+            {
+                forced = true;
+                g?.Exit();
+            }
+        }) { IsBackground = true }.Start();
+        typeof(Activity1).GetMethod("OnCreate", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(activity, new object[] { null });
+        ended.Set();
+        game = (Game1)gameField.GetValue(activity);
+        endedInTime = !forced;
+        return activity;
+    }
+}
+
+/// <summary>
+/// The touchscreen as standard input: each line is read when a test does it; the input ends with End.
+/// </summary>
+public sealed class Touchscreen : TextReader
+{
+    readonly BlockingCollection<string> lines = new BlockingCollection<string>();
+
+    public void Do(string line) => lines.Add(line);
+
+    public void End() => lines.CompleteAdding();
+
+    public override string ReadLine() => lines.TryTake(out string line, Timeout.Infinite) ? line : null;
 }

@@ -37,61 +37,88 @@ public class HeroShopTests
         return h.Tap(tab == CurrencyStore ? 50 : 1330, y[tab]);
     }
 
-    [Fact]
-    public void HomeShowsGearAndInventory_EquipTakeOffSellAndCredits()
+    /// <summary>
+    /// HOME opened on a hero wearing the basic shirt (chest, +6 HP) with a knitted shirt (chest,
+    /// +10 HP, 40) and a necklace (20) in the inventory.
+    /// </summary>
+    static GameHarness OnHome(int gold = 0)
     {
-        using (var h = Start(gold: 5))
-        {
-            h.Game.storage.Gear.Add(0);                         // BASIC SHIRT, chest, +6 HP
-            h.Game.storage.Inventory.AddRange(new[] { 2, 1 });  // Knitted Shirt (chest, +10 HP, 40), necklace (20)
-            h.Game.storage.SaveChanges();
+        var h = Start(gold);
+        h.Game.storage.Gear.Add(0);
+        h.Game.storage.Inventory.AddRange(new[] { 2, 1 });
+        h.Game.storage.SaveChanges();
+        return Tab(h, Home);
+    }
 
-            // J13: the tab rebuilds HOME from storage (built at start, before the gear was set)
-            Tab(h, Home);
+    [Fact]
+    public void TheHomeTabShowsTheStoredGear()
+    {
+        // J13: the tab rebuilds HOME from storage (built at start, before the gear was set)
+        using (var h = OnHome())
+        {
             Assert.True(h.Game.mainScreen.homeScreen.Visible);
             Assert.Equal(86, h.Game.mainScreen.homeScreen.PlayerHealth);
+        }
+    }
 
-            // J17: inventory slot 0 -> Inventory dialog -> Equip swaps the chest piece
+    [Fact]
+    public void EquipFromTheInventorySwapsTheWornPiece()
+    {
+        // J17: inventory slot 0 -> Inventory dialog -> Equip swaps the chest piece
+        using (var h = OnHome())
+        {
             h.Tap(155, 580);
             Assert.Equal("Inventory", h.DialogType);
             h.Tap(770, 652);
             Assert.Equal(new[] { 2 }, h.Game.storage.Gear);
             Assert.Equal(new[] { 1, 0 }, h.Game.storage.Inventory);
             Assert.Equal(90, h.Game.mainScreen.homeScreen.PlayerHealth);
+            using (var later = h.Restart())
+                Assert.Equal(new[] { 2 }, later.Game.storage.Gear);
+        }
+    }
 
-            // J18: worn chest -> Gear dialog -> Take off
+    [Fact]
+    public void TakeOffMovesTheWornPieceToTheInventory()
+    {
+        // J18: worn chest -> Gear dialog -> Take off
+        using (var h = OnHome())
+        {
             h.Tap(172, 384);
             Assert.Equal("Gear", h.DialogType);
             h.Tap(770, 532);
             Assert.Empty(h.Game.storage.Gear);
+            Assert.Equal(new[] { 2, 1, 0 }, h.Game.storage.Inventory);
             Assert.Equal(80, h.Game.mainScreen.homeScreen.PlayerHealth);
+        }
+    }
 
-            // J19: first inventory item (necklace, 20) sells for 20 / 3 = 6
+    [Fact]
+    public void SellingPaysAThirdOfThePrice()
+    {
+        // J19: first inventory item (knitted shirt, 40) sells for 40 / 3 = 13
+        using (var h = OnHome(gold: 5))
+        {
             h.Tap(155, 580);
             h.Tap(650, 545);
             Assert.Null(h.Game.dialog);
-            Assert.Equal(11, h.Game.storage.PlayerGold);
-            Assert.Equal(new[] { 0, 2 }, h.Game.storage.Inventory);
+            Assert.Equal(18, h.Game.storage.PlayerGold);
+            Assert.Equal(new[] { 1 }, h.Game.storage.Inventory);
+            using (var later = h.Restart())
+                Assert.Equal(18, later.Game.storage.PlayerGold);
+        }
+    }
 
-            // J29: credits open, any tap closes them
+    [Fact]
+    public void CreditsOpenAndAnyTapClosesThem()
+    {
+        // J29
+        using (var h = OnHome())
+        {
             h.Tap(1000, 670);
             Assert.True(h.Game.mainScreen.homeScreen.CreditsVisible);
             h.Tap(700, 60);
             Assert.False(h.Game.mainScreen.homeScreen.CreditsVisible);
-
-            // one tap reaches the HOME screen once: "read more" opens one link
-            var console = Console.Out;
-            var links = new StringWriter();
-            Console.SetOut(links);
-            try { h.Tap(1000, 340); } finally { Console.SetOut(console); }
-            Assert.Single(links.ToString().Split('\n'), l => l.StartsWith("Opening link"));
-
-            using (var later = h.Restart().Boot())
-            {
-                Assert.Empty(later.Game.storage.Gear);
-                Assert.Equal(new[] { 0, 2 }, later.Game.storage.Inventory);
-                Assert.Equal(11, later.Game.storage.PlayerGold);
-            }
         }
     }
 

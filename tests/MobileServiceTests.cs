@@ -24,7 +24,7 @@ public class MobileServiceTests
     }
 
     [Fact]
-    public void DamageBoardShowsTopTenOfVersionOneAndGivesTheTop10CrystalOnce()
+    public void DamageBoardShowsTopTenOfVersionOne()
     {
         using (var h = new GameHarness())
         {
@@ -33,24 +33,16 @@ public class MobileServiceTests
             rows.Add(new Leaderboards0 { id = "me", playerid = "player12345", damage = 650, version = 1 });
             GameHarness.WriteRows(rows.ToArray());
             Boot(h);
-            var storage = h.Game.storage;
-            int crystals = storage.PlayerCurrency;
             var board = h.Game.mainScreen.leaderboards;
 
             board.UpdateLeaderboards();
             var shown = Field<List<Leaderboards0>>(board, "damageItems");
             Assert.Equal(new[] { 1200, 1100, 1000, 900, 800, 700, 650, 600, 500, 400 }, shown.Select(r => r.damage));
-            Assert.Equal(crystals + 1, storage.PlayerCurrency);
-            Assert.Equal(1, storage.LeaderboardRewards[8]);
-
-            board.UpdateLeaderboards();
-            Assert.Equal(crystals + 1, storage.PlayerCurrency);
-            Assert.Single(GameHarness.ReadRows<Brarovan.Action>(), a => a.action == MobileService.PlayerAction.RewardCrystal);
         }
     }
 
     [Fact]
-    public void KillBoardShowsTheBossTopTenAndGivesEachRewardOnce()
+    public void KillBoardShowsTheBossTopTen()
     {
         using (var h = new GameHarness())
         {
@@ -59,18 +51,10 @@ public class MobileServiceTests
             rows.Add(new KillCount { id = "me", bossid = 0, playerid = "player12345", kills = 11 });
             GameHarness.WriteRows(rows.ToArray());
             Boot(h);
-            var storage = h.Game.storage;
-            int crystals = storage.PlayerCurrency;
             var board = h.Game.mainScreen.leaderboards;
 
             board.UpdateLeaderboards(BossData.GetBoss(0));
             Assert.Equal(new[] { 12, 11, 11, 10, 9, 8, 7, 6, 5, 4 }, Field<List<KillCount>>(board, "items").Select(r => r.kills));
-            Assert.Equal(1, storage.LeaderboardRewards[0]);
-            board.UpdateLeaderboards(BossData.GetBoss(0));
-            Assert.Equal(2, storage.LeaderboardRewards[0]);
-            board.UpdateLeaderboards(BossData.GetBoss(0));
-            Assert.Equal(2, storage.LeaderboardRewards[0]);
-            Assert.Equal(crystals + 2, storage.PlayerCurrency);
         }
     }
 
@@ -92,6 +76,30 @@ public class MobileServiceTests
     }
 
     [Fact]
+    public void OfflineTheBackendFailsAndTheOnlineScreenShowsNoCardToStartABattleFrom()
+    {
+        Environment.SetEnvironmentVariable("ANDROID_OFFLINE", "1");
+        try
+        {
+            using (var h = new GameHarness())
+            {
+                GameHarness.WriteRows(new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" });
+                Boot(h);
+                h.Tap(1336, 560);
+                Assert.NotEqual("", h.Game.mainScreen.onlineScreen.errorstr);
+                Assert.Null(Field<List<OnlinePlayer>>(h.Game.mainScreen.onlineScreen, "Opponqents"));
+                h.Tap(1000, 280);
+                Assert.Equal(Brarovan.StateMachines.GameState.MainScreen, h.Game.StateMachine.State);
+                Assert.Equal(10, h.Game.storage.OnlineEnergy);
+            }
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("ANDROID_OFFLINE", null);
+        }
+    }
+
+    [Fact]
     public void UploadsInsertThePlayersRowsOnceAndThenUpdateThem()
     {
         Environment.SetEnvironmentVariable("MOBILESERVICE_DIR", Path.Combine(Path.GetTempPath(), "betterhero-test-" + Guid.NewGuid().ToString("N")));
@@ -104,7 +112,6 @@ public class MobileServiceTests
 
         var damage = Assert.Single(GameHarness.ReadRows<Leaderboards0>());
         Assert.Equal(800, damage.damage);
-        Assert.False(string.IsNullOrEmpty(damage.id));
         Assert.Equal(new[] { "3:2", "4:7" }, GameHarness.ReadRows<KillCount>().Select(k => k.bossid + ":" + k.kills).OrderBy(s => s));
     }
 

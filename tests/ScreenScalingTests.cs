@@ -1,27 +1,37 @@
+using System.Reflection;
 using Brarovan.ResolutionIndependence;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Xunit;
 
 public class ScreenScalingTests
 {
-    [Theory]
-    [InlineData(800, 480)]
-    [InlineData(1024, 768)]
-    public void TapsMapIntoTheVirtualScreenAndNoPressStaysNonPositive(int width, int height)
+    static T Field<T>(object owner, string name)
     {
-        var renderer = new ResolutionIndependentRenderer(null) { ScreenWidth = width, ScreenHeight = height };
-        renderer.Initialize();
-        var camera = new Camera2D(renderer) { Zoom = 1f, Position = new Vector2(683, 384) };
-        camera.RecalculateTransformationMatrices();
+        return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+    }
 
-        // A virtual point drawn through the camera lands on the real pixel that maps back to it.
-        Vector2 drawn = Vector2.Transform(new Vector2(1286, 200), camera.GetViewTransformationMatrix());
-        float barX = (width - 1366 * renderer.Scale) / 2, barY = (height - 768 * renderer.Scale) / 2;
-        Vector2 tapped = renderer.ScaleMouseToScreenCoordinates(drawn + new Vector2(barX, barY));
-        Assert.InRange(tapped.X, 1285, 1287);
-        Assert.InRange(tapped.Y, 199, 201);
+    [Fact]
+    public void TheGameLetterBoxesItsVirtualScreenAndMapsTapsBackIntoIt()
+    {
+        using (var h = new GameHarness())
+        {
+            h.Boot();
+            var renderer = Field<ResolutionIndependentRenderer>(h.Game, "_resolutionIndependence");
+            var camera = Field<Camera2D>(h.Game, "_camera");
+            // The 800x480 back buffer holds the 1366x768 picture full width, with bars above and below.
+            Viewport picture = h.Game.GraphicsDevice.Viewport;
+            Assert.Equal(800, picture.Width);
+            Assert.InRange(picture.Y, 14, 16);
 
-        Vector2 none = renderer.ScaleMouseToScreenCoordinates(new Vector2(-1, -1));
-        Assert.True(none.X <= 0 && none.Y <= 0);
+            // A virtual point drawn through the camera lands on the real pixel that maps back to it.
+            Vector2 drawn = Vector2.Transform(new Vector2(1286, 200), camera.GetViewTransformationMatrix()) + new Vector2(picture.X, picture.Y);
+            Vector2 tapped = renderer.ScaleMouseToScreenCoordinates(drawn);
+            Assert.InRange(tapped.X, 1285, 1287);
+            Assert.InRange(tapped.Y, 199, 201);
+
+            Vector2 none = renderer.ScaleMouseToScreenCoordinates(new Vector2(-1, -1));
+            Assert.True(none.X <= 0 && none.Y <= 0);
+        }
     }
 }

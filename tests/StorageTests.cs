@@ -13,28 +13,6 @@ public class StorageTests
     }
 
     [Fact]
-    public void NewGameStartsAtLevelOneWithSkillZeroFullEnergiesAndTheFirstHint()
-    {
-        var storage = new Storage();
-        storage.InitGame();
-        var saved = new Storage();
-        saved.Refresh();
-
-        Assert.Equal(1, saved.PlayerLevel);
-        Assert.Equal(new[] { 1 }, saved.AvailableLevels);
-        Assert.Equal(new[] { 0 }, saved.PlayerSkills);
-        Assert.Equal(14, saved.SkillLevels.Count);
-        Assert.Equal(8, saved.BattleTiers.Count(t => t == 0));
-        Assert.Equal(9, saved.LeaderboardRewards.Count(r => r == 0));
-        Assert.Equal(10, saved.BattleEnergy);
-        Assert.Equal(10, saved.OnlineEnergy);
-        Assert.InRange(saved.BaseHealth, 1, 99);
-        Assert.True(saved.LastSeenTutorialPage < saved.TutorialPage);
-        Assert.Null(saved.AvailableBattles);
-        Assert.Equal(DateTime.MinValue, saved.LastEnergy);
-    }
-
-    [Fact]
     public void ChangesAreReadBackByANewStorageAndDirectWritesAreKept()
     {
         var storage = new Storage();

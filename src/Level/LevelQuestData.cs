@@ -44,7 +44,7 @@ namespace Brarovan.Level
         public static LevelQuest GetLevelMainQuest(int levelId)
         {
             string[] bosses = { "", "THIEF", "PIRATE", "CAVEMAN", "KNIGHT", "BEAR", "SPEARMAN", "ARCHER", "KING" };
-            string boss = levelId > 0 && levelId < bosses.Length ? bosses[levelId] : "BOSS";
+            string boss = bosses[levelId];
             return new LevelQuest() { Id = 100 + levelId, LevelId = levelId, Type = QuestType.MainQuest,
                 Name = "FIND THE " + boss, Text = "Walk east to find the\n" + boss.ToLower() + " and unlock\nthe next battle." };
         }

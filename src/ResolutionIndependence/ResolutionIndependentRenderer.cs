@@ -19,7 +19,7 @@ namespace Brarovan.ResolutionIndependence
         public int ScreenHeight { get; set; }
 
         // Real pixels per virtual pixel.
-        public float Scale { get; private set; }
+        private float Scale { get; set; }
 
         public ResolutionIndependentRenderer(Game game)
         {

@@ -299,9 +299,8 @@ namespace Brarovan.Screens
 			}
 
 			// The four 90 px bands match the opponent cards drawn from y 245 at 100 px steps.
-			// Touches in the 10 px gaps between them do nothing, as do all while offline, when no
-			// card is drawn.
-			if (x > 840 && x < 1170 && mainScreen.CurrentGame.internetConnectionAvailable)
+			// Touches in the 10 px gaps between them do nothing.
+			if (x > 840 && x < 1170)
 			{
 				if (y > 235 && y < 325)
 				{

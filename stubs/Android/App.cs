@@ -1,5 +1,5 @@
 // Stands in for Mono.Android's Android.App (Activity, Application, ActivityAttribute, Result): the device's part of an activity on the desktop.
-// A layout that an activity shows is printed on the console, and what a person does on the touchscreen is read from standard input, one line each:
+// A layout that an activity shows is printed on the console, and what a person does on the touchscreen is read from standard input, one line each, from when an activity first shows its layout or the game's screen:
 //   type <id> <text>   types the text into that EditText, which then has the focus
 //   tap <id>           taps that Button (its Click handlers run)
 //   back               presses Back (OnBackPressed)
@@ -19,8 +19,8 @@ namespace Android.App
 	public class Activity : Context
 	{
 		static readonly object screen = new object();
-		static Thread touch;     // reads standard input while a layout is shown
-		static Activity shown;   // the activity whose layout is shown
+		static Thread touch;     // reads standard input
+		static Activity shown;   // the activity on the screen
 		Dictionary<int, View> views;   // null: the game's view
 		View focus;
 		bool finished;
@@ -52,19 +52,11 @@ namespace Android.App
 
 		protected virtual void OnDestroy() { }
 
-		public void Finish()
+		public virtual void Finish()
 		{
 			if (finished)
 				return;
 			finished = true;
-			SetContentView((View)null);
-			Console.WriteLine("Activity finished: " + GetType().FullName);
-			OnDestroy();
-		}
-
-		// On the desktop the game's view is null: the game window is shown again.
-		public void SetContentView(View view)
-		{
 			lock (screen)
 			{
 				views = null;
@@ -72,6 +64,39 @@ namespace Android.App
 				if (shown == this)
 					shown = null;
 				Monitor.PulseAll(screen);
+			}
+			Console.WriteLine("Activity finished: " + GetType().FullName);
+			OnDestroy();
+		}
+
+		// On the desktop the game's view is null: the game window is shown again.
+		public void SetContentView(View view)
+		{
+			Show(null);
+		}
+
+		internal bool LayoutShown
+		{
+			get
+			{
+				lock (screen)
+					return views != null;
+			}
+		}
+
+		void Show(Dictionary<int, View> layout)
+		{
+			lock (screen)
+			{
+				views = layout;
+				focus = null;
+				shown = this;
+				Monitor.PulseAll(screen);
+				if (touch == null)
+				{
+					touch = new Thread(ReadTouches) { IsBackground = true };
+					touch.Start(Console.In);
+				}
 			}
 		}
 
@@ -94,16 +119,9 @@ namespace Android.App
 			}
 			lock (screen)
 			{
-				views = inflated;
-				focus = null;
-				shown = this;
+				Show(inflated);
 				Console.WriteLine("Layout " + name + " shown by " + GetType().FullName + ":");
 				Print();
-				if (touch == null)
-				{
-					touch = new Thread(ReadTouches) { IsBackground = true };
-					touch.Start(Console.In);
-				}
 			}
 		}
 
@@ -134,7 +152,8 @@ namespace Android.App
 				{
 					if (shown == null)
 						break;
-					shown.Print();
+					if (shown.views != null)
+						shown.Print();
 				}
 			}
 			lock (screen)

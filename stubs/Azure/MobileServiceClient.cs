@@ -2,6 +2,8 @@
 // The server's part is played on this machine: each table (named after its record type) is one
 // JSON file in the folder named by MOBILESERVICE_DIR (default: folder "mobileservice" beside the
 // program), read afresh on every query so rows added by hand show up. The URL is never called.
+// While the device is offline (ANDROID_OFFLINE=1) every insert, update and query fails, as a
+// network call would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,10 +83,17 @@ namespace Microsoft.WindowsAzure.MobileServices
             File.Move(temp, path, true);
         }
 
+        internal static void RequireNetwork()
+        {
+            if (Environment.GetEnvironmentVariable("ANDROID_OFFLINE") == "1")
+                throw new System.Net.Http.HttpRequestException("No network connection.");
+        }
+
         static Task Run(System.Action action)
         {
             try
             {
+                RequireNetwork();
                 action();
                 return Task.CompletedTask;
             }
@@ -167,6 +176,7 @@ namespace Microsoft.WindowsAzure.MobileServices
         {
             try
             {
+                MobileServiceTable<T>.RequireNetwork();
                 return Task.FromResult(apply(MobileServiceTable<T>.ReadRows()).ToList());
             }
             catch (Exception e)
