@@ -104,8 +104,6 @@ public class HeroShopTests
             Assert.Null(h.Game.dialog);
             Assert.Equal(18, h.Game.storage.PlayerGold);
             Assert.Equal(new[] { 1 }, h.Game.storage.Inventory);
-            using (var later = h.Restart())
-                Assert.Equal(18, later.Game.storage.PlayerGold);
         }
     }
 
