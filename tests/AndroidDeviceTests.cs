@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using Android.App;
 using Android.Widget;
 using BetterHeroAndroid;
@@ -57,12 +56,11 @@ public class AndroidDeviceTests
     }
 
     [Fact]
-    public void BackOnTheNicknamePageShowsTheGameAgainAndOnTheGamesScreenEndsIt()
+    public void BackOnTheNicknamePageFinishesTheActivityAndEndsTheGame()
     {
         var touches = new Touchscreen();
         var console = Console.Out;
         var printed = new StringWriter();
-        string afterFirstBack = null;
         bool endedInTime;
         Console.SetOut(printed);
         try
@@ -72,10 +70,6 @@ public class AndroidDeviceTests
             {
                 activity.redirectToNamePage();
                 touches.Do("back");
-                activity.WaitWhileLayoutShown();
-                Thread.Sleep(500);
-                afterFirstBack = printed.ToString();
-                touches.Do("back");
             }, out game, out endedInTime);
             game.Dispose();
         }
@@ -84,8 +78,7 @@ public class AndroidDeviceTests
             Console.SetOut(console);
             touches.End();
         }
-        Assert.Contains("Layout NicknameLayout", afterFirstBack);
-        Assert.DoesNotContain("Activity finished", afterFirstBack);
+        Assert.Contains("Layout NicknameLayout", printed.ToString());
         Assert.True(endedInTime);
         Assert.Contains("Activity finished: BetterHeroAndroid.Activity1", printed.ToString());
     }

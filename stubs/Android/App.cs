@@ -75,15 +75,6 @@ namespace Android.App
 			Show(null);
 		}
 
-		internal bool LayoutShown
-		{
-			get
-			{
-				lock (screen)
-					return views != null;
-			}
-		}
-
 		void Show(Dictionary<int, View> layout)
 		{
 			lock (screen)
