@@ -69,7 +69,7 @@ namespace Brarovan
 
             public GameTime currentGameTime;
 
-            public int healthRecovery;
+            public long healthRecovery;
 
                 SpriteFont myFont;
                 SpriteFont myAndroidFont;
@@ -616,8 +616,8 @@ namespace Brarovan
                                 {
                                     // Give Recovery after closing game
                                     int sinceLastState = (int)System.DateTime.Now.Subtract(storage.LastEnergy).TotalSeconds;
-                                    float gEnergy = (96 * (player.Spirit + 50) / 16) * (30 * sinceLastState);
-                                    healthRecovery += (int)gEnergy;
+                                    float gEnergy = (96 * (player.Spirit + 50) / 16) * (30f * sinceLastState);
+                                    healthRecovery += (long)gEnergy;
 
                                     // Whole health points are paid out and the remainder is kept
                                     // in healthRecovery for the next tick.
@@ -768,7 +768,7 @@ namespace Brarovan
                                         battleField.gest.crit = true;
                                     }
 
-                                    battleField.generatedDamage = generatedDamage * 100;
+                                    battleField.generatedDamage = battleField.generatedDamage * 100;
 
 
 

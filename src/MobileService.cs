@@ -128,7 +128,7 @@ namespace Brarovan
                 }
                 else
                 {
-                    OnlinePlayer o = new OnlinePlayer() { health = player.Hero.MaxHealth, level = level, playerid = playerId, points = 0, skilllevels = skillLevels, skills = skills, speed = player.Hero.Speed, strength = player.Hero.Strength, wins = 0, losses = 0 };
+                    OnlinePlayer o = new OnlinePlayer() { health = player.Hero.MaxHealth, level = level, playerid = playerId, points = points, skilllevels = skillLevels, skills = skills, speed = player.Hero.Speed, strength = player.Hero.Strength, wins = wins, losses = losses };
                     MobileService.Insert<OnlinePlayer>(o);
                 }
             }

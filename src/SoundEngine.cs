@@ -163,13 +163,16 @@ namespace Brarovan
                 }
             }
 
-            // Only entries that never started and whose EndTime has passed are removed, and each
-            // removal also stops MediaPlayer. The query is copied to a list first because removing
-            // from Playlist while enumerating it would throw.
-            var endList = Playlist.Where(p => !p.IsPlaying && p.EndTime < gametime.TotalGameTime).ToList();
+            // Entries that started and whose EndTime has passed are removed: a song stops
+            // MediaPlayer and a one-shot's instance is released. The query is copied to a list
+            // first because removing from Playlist while enumerating it would throw.
+            var endList = Playlist.Where(p => p.IsPlaying && p.EndTime < gametime.TotalGameTime).ToList();
             foreach (var entry in endList)
             {
-                MediaPlayer.Stop();
+                if (entry.Loop)
+                    MediaPlayer.Stop();
+                else
+                    entry.SoundInstance.Dispose();
                 Playlist.Remove(entry);
             }
         }

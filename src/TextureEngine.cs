@@ -35,6 +35,8 @@ namespace Brarovan
             if (texture != null)
             {
                 Textures.Add(texture);
+                if (TextureNames[index].StartsWith(@"Level\"))
+                    LevelTextures.Add(texture);
             }
         }
         /// <summary>
@@ -632,7 +634,7 @@ namespace Brarovan
             TextureNames.Add(@"Bear\wait");
 
             // LevelTextures is created here as an empty list. The Level names below go into
-            // TextureNames like all the others, so LoadNext places them in Textures, not in
+            // TextureNames like all the others, and LoadNext places them in Textures and in
             // LevelTextures.
             LevelTextures = new List<Texture2D>();
             // Only backgrounds for levels 1, 5 and 6 are listed, while titles cover levels 1 to 8.
@@ -706,12 +708,11 @@ namespace Brarovan
         }
 
         /// <summary>
-        /// The returned element does not depend on index. LevelTextures needs at least ten entries,
-        /// or the indexer throws.
+        /// Index counts the loaded Level textures in the order of their names.
         /// </summary>
         public static Texture2D GetLevelTexture(int index)
         {
-            return LevelTextures[9];
+            return LevelTextures[index];
         }
 
         /// <summary>

@@ -29,6 +29,21 @@ public class AndroidDeviceTests
     }
 
     [Fact]
+    public void ANameIsSavedAlsoWhenNoViewHasTheFocus()
+    {
+        var h = new GameHarness();
+        var touches = new Touchscreen();
+        Console.SetIn(touches);
+        h.Activity.redirectToNamePage();
+        h.Activity.FindViewById<EditText>(Resource.Id.editText).Text = "Hero";
+        touches.Do("tap MyButton");
+        touches.End();
+        h.Activity.WaitWhileLayoutShown();
+        using (h)
+            Assert.Matches("^Hero.{5}$", StorageService.GetString("playername"));
+    }
+
+    [Fact]
     public void ATooShortNameIsRefusedAndTheFieldKeepsTheFocus()
     {
         using (var h = RenameWith("type editText ab\ntap MyButton\n"))

@@ -47,9 +47,10 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Another player's hero at level 1, weak enough to fall to one strike.
+    /// Another player's hero at level 1, weak enough to fall to one strike, with no skill levels
+    /// stored.
     /// </summary>
-    static readonly OnlinePlayer Rival = new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, points = 40, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "1" };
+    static readonly OnlinePlayer Rival = new OnlinePlayer { id = "1", playerid = "rival98765", level = 1, points = 40, health = 5, strength = 6, speed = 10, skills = "0", skilllevels = "" };
 
     [Fact]
     public void ALevelOneHeroWinsTheFirstRandomFightWithTheSkillBar()
@@ -64,6 +65,8 @@ public class BattleTests
 
             Fight(h);
             Assert.True(h.Game.player.Hero.Health > 0);
+            // The strike sounds that have played out are gone from the playlist.
+            Assert.DoesNotContain(SoundEngine.Playlist, p => p.EndTime < h.Game.currentGameTime.TotalGameTime);
             int record = h.Game.storage.DamageRecord;
             Assert.True(record > 0);
             Assert.Equal(record, GameHarness.ReadRows<Leaderboards0>().Single(r => r.playerid == "player12345").damage);
@@ -227,6 +230,18 @@ public class BattleTests
     }
 
     [Fact]
+    public void ALevelWithEveryQuestDoneStillOpensItsBossBoard()
+    {
+        using (var h = Start(g => { g.Game.storage.CompletedQuests.AddRange(new[] { 11, 12 }); g.Game.storage.LeaderboardRewards[0] = 1; }))
+        {
+            h.Tap(200, 590);
+            h.Tap(1040, 527);
+            Assert.True(h.Game.mainScreen.leaderboards.Visible);
+            Assert.Equal(1, h.Game.mainScreen.leaderboards.CurrentReward);
+        }
+    }
+
+    [Fact]
     public void HealthAndBothEnergiesRegrowForTheTimeTheGameWasClosed()
     {
         using (var first = Start())
@@ -245,7 +260,15 @@ public class BattleTests
                 Assert.Equal(4, h.Game.storage.BattleEnergy);
                 Assert.Equal(3, h.Game.storage.OnlineEnergy);
                 using (var later = h.Restart())
+                {
                     Assert.Equal(new[] { 4, 3 }, new[] { later.Game.storage.BattleEnergy, later.Game.storage.OnlineEnergy });
+                    // Three days away: all the health is back.
+                    later.Game.storage.PlayerHealth = 10;
+                    later.Game.storage.LastEnergy = DateTime.Now.AddDays(-3);
+                    later.Game.storage.SaveChanges();
+                    using (var away = later.Restart().Boot().Frames(2))
+                        Assert.Equal(away.Game.player.GetMaxHealth(), away.Game.player.Hero.Health);
+                }
             }
         }
     }

@@ -268,6 +268,14 @@ public class HeroShopTests
             {
                 Assert.Equal(new[] { 5 }, later.Game.storage.PlayerGems);
                 Assert.Equal(new[] { 8 }, later.Game.storage.GetGearGems(0).Select(g => g.Id));
+
+                // Five kinds of gem: only four rows are drawn, and below them nothing is set.
+                later.Game.storage.PlayerGems.AddRange(new[] { 1, 2, 3, 4 });
+                Tab(later, Home);
+                later.Tap(172, 384);
+                later.Tap(600, 450);
+                later.Tap(450, 700);
+                Assert.Equal("Gear", later.DialogType);
             }
         }
     }

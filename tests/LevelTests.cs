@@ -130,6 +130,20 @@ public class LevelTests
     }
 
     [Fact]
+    public void KillsPastTheTargetBeforeTheQuestCameUpCompleteItOnEntry()
+    {
+        using (var h = Start())
+        {
+            int gold = h.Game.storage.PlayerGold;
+            LevelQuest quest = LevelQuestData.GetLevelQuests(1).First();
+            h.Game.storage.SetBossKillCount(quest.Data1, quest.Data2 + 2);
+            h.Game.InitLevel(1);
+            Assert.Contains(quest.Id, h.Game.storage.CompletedQuests);
+            Assert.Equal(gold + quest.RewardGold, h.Game.storage.PlayerGold);
+        }
+    }
+
+    [Fact]
     public void AWinLeavesTheNextLevelsQuestsOpen()
     {
         // Knights come in level 8's random fights, but the player has beaten the knight of

@@ -219,6 +219,7 @@ namespace BetterHeroAndroid
             {
                 _serviceConnection.Disconnect();
             }
+            file.Close();
 
             base.OnDestroy();
         }
@@ -319,10 +320,8 @@ namespace BetterHeroAndroid
             EditText nickName = FindViewById<EditText>(2131099652);
             InputMethodManager m_inputMer = (InputMethodManager)this.GetSystemService(Context.InputMethodService);
             var v = this.CurrentFocus;
-            if (v == null)
-                return;
-
-            m_inputMer.HideSoftInputFromWindow(v.WindowToken, HideSoftInputFlags.NotAlways);
+            if (v != null)
+                m_inputMer.HideSoftInputFromWindow(v.WindowToken, HideSoftInputFlags.NotAlways);
             StorageService.SaveString(nickName.Text + System.Guid.NewGuid().ToString().Substring(0, 5), "playername");
             string input = StorageService.GetString("playername");
             game.storage.PlayerName = input;

@@ -1011,10 +1011,7 @@ namespace Brarovan.GameObjects
                                           c.Graphics.Add(TextureEngine.GetTexture("GUI2\\rewardCoins"));
                                           c.GraphicsPositions.Add(new Rectangle(x, 200, 70, 70));
                                           c.Texts.Add(golds.ToString());
-                                          // The text offset tests LootGold, not golds, so on this
-                                          // path it depends on whatever the last random fight left
-                                          // there.
-                                          if (LootGold < 100)
+                                          if (golds < 100)
                                           {
                                               c.TextsPositions.Add(new Vector2(x + 28, 245));
                                           }

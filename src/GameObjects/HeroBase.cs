@@ -378,7 +378,7 @@ namespace Brarovan.GameObjects {
 
                             string soundname = "Sounds\\" + HeroSkills.SingleOrDefault(p => p.Name == "Strike").SoundEffectName;
 
-                            StateMachine.messageRouter.CurrentGame.soundEngine.AddToPlaylist(soundname, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 100 + delta)), gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 500)), false, 1);
+                            StateMachine.messageRouter.CurrentGame.soundEngine.AddToPlaylist(soundname, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 100 + delta)), gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 500 + delta)), false, 1);
                             lastSoundPlayed = gametime.TotalGameTime;
 
                             gobackTime += delta;
@@ -521,9 +521,10 @@ namespace Brarovan.GameObjects {
                                 delay = (int)delay;
                             }
 
-                            // The hit reaches the opponent after one animation length. For the
-                            // combo it arrives again after twice that length.
-                            StateMachine.SendMessage(this.Opponent.ID, ID, MessageName.Hit, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, delta)), (int)randomdamage, false);
+                            // The hit reaches the opponent after one animation length (three
+                            // quarters of it for skill 3). For the combo it arrives again after
+                            // twice that length.
+                            StateMachine.SendMessage(this.Opponent.ID, ID, MessageName.Hit, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, (int)delay)), (int)randomdamage, false);
 
                             if (skill.intID == 6) {
                                 StateMachine.SendMessage(this.Opponent.ID, ID, MessageName.Hit, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, delta*2)), (int)randomdamage, true);

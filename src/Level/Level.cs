@@ -240,8 +240,8 @@ namespace Brarovan.Level
                 prog = (double)LevelBossKillCount / (double)totalToKill;
                 progTexture = getProgTexture(prog);
 
-                // Completion needs the kill count to equal the target exactly.
-                if (LevelBossKillCount == CurrentKillQuest.Data2)
+                // Completion needs the kill count to reach the target.
+                if (LevelBossKillCount >= CurrentKillQuest.Data2)
                 {
                     questCompleted = true;
 
@@ -331,7 +331,7 @@ namespace Brarovan.Level
                     {
                         case QuestType.KillQuest:
                             int killcount = StorageService.Get("killcount_" + q.Data1);
-                            // The test is >= here, unlike the exact match in UpdateLevelQuest. The
+                            // The test is >= here, as in UpdateLevelQuest. The
                             // list is saved after each quest that completes. If several complete
                             // in one pass, doneQuest ends as the last one.
                             if (killcount >= q.Data2)

@@ -187,10 +187,10 @@ namespace Brarovan.Level
                     int yActual = 0;
                     if (val > 0)
                     {
-                        // For id 40 this gives x (40 % 32 - 1) * 32 = 224 and y 32; an id that is
-                        // a multiple of 32 gives a negative x.
-                        xActual = ((val % actualTileId - 1) * 32);
-                        yActual = ((val / actualTileId) * 32);
+                        // Ids count from 1: id 40 gives x (39 % 32) * 32 = 224 and y 32, and id 32
+                        // the last sprite of the first row.
+                        xActual = (((val - 1) % actualTileId) * 32);
+                        yActual = (((val - 1) / actualTileId) * 32);
                     }
 
                     // Määritä source spriten laatoitus
@@ -224,8 +224,8 @@ namespace Brarovan.Level
                         yActual = 0;
                         if (val > 0)
                         {
-                            xActual = ((val % actualTileId - 1) * 32);
-                            yActual = ((val / actualTileId) * 32);
+                            xActual = (((val - 1) % actualTileId) * 32);
+                            yActual = (((val - 1) / actualTileId) * 32);
                         }
 
 

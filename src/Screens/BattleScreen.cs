@@ -44,7 +44,7 @@ namespace Brarovan.Screens
 			
 			foreach (SubTabButton button in ScreenButtons)
 			{
-					if (x >= button.Position.X && x <= button.Position.X + button.Position.Width)
+					if (AvailableBattles.Contains(button.Index) && x >= button.Position.X && x <= button.Position.X + button.Position.Width)
 					{
 						if (y >= button.Position.Y && y <= button.Position.Y + button.Position.Height)
 						{					
@@ -95,9 +95,8 @@ namespace Brarovan.Screens
 						break;
 				}
 				
-				// The row step happens only at x == 3. Battles from index 6 on stay on the second
-				// row rather than starting a third.
-				if (x == 3)
+				// The row steps at x == 3 and x == 6.
+				if (x == 3 || x == 6)
 					ycoord += 260;
 				
 				// Buttons sit 280 px right of the card's column offset and 20 px lower than the
@@ -155,7 +154,7 @@ namespace Brarovan.Screens
 							break;
 					}
 					
-					if (x == 3)
+					if (x == 3 || x == 6)
 						ycoord += 260;
 					
 					spriteBatch.Draw(battleTexture, new Rectangle(30 + xcoord, ycoord, 350, 210), Color.White);

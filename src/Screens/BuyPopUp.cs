@@ -118,6 +118,7 @@ namespace Brarovan.Screens
                             break;
 
                     }
+                    break;
                 }
             }
         }

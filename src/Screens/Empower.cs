@@ -72,10 +72,10 @@ namespace Brarovan.Screens
 			GemButtons = new List<ButtonBase>();
             
             int ypos = 275;
-            foreach (Gem gem in AvailableGems)
+            foreach (Gem gem in AvailableGems.Take(4))
             {
                 // Buttons start at y 275 and the rows drawn in Draw start at 180, both stepping
-                // 90.
+                // 90; like the rows, only the first four gems get one.
                 var button = new Rectangle(420, ypos, 200, 80);
                 // The gem Id is stored as text in textureName and parsed back when the button is
                 // clicked.
@@ -94,8 +94,7 @@ namespace Brarovan.Screens
 		    foreach (Gem gem in AvailableGems)
             {
 
-                // Only the first four gems are drawn, but buttons exist for every gem, so the
-                // hidden ones can still be clicked.
+                // Only the first four gems are drawn, as only they have buttons.
                 if (i < 4)
                 {
                     DialogContent content = GemData.CreateShortDialogContent(gem, gembag[gem.Id]);

@@ -350,8 +350,8 @@ namespace Brarovan.Screens
                                 catch (Exception e)
                                 {
                                 }
-                                if (!damage.playerid.Equals(mainScreen.CurrentGame.storage.PlayerName) && name == mainScreen.CurrentGame.storage.PlayerName.Substring(0, mainScreen.CurrentGame.storage.PlayerName.Length - 5))
-                                    name = damage.playerid.Substring(0, damage.playerid.Length - 3);
+                                if (String.IsNullOrEmpty(name))
+                                    name = "-";
                                 spriteBatch.DrawString(TextureEngine.GetFont(4), name, new Vector2(80, y), Color.White);
                                 y += 30;
                                 rank++;

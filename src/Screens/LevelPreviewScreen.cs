@@ -69,6 +69,7 @@ namespace Brarovan.Screens
             // Only quests whose Id is not in the completed list are kept, and the first remaining
             // one in the order GetLevelQuests returns becomes the shown kill quest.
             var loq = LevelQuestData.GetLevelQuests(Level).Where(p => !doneQuests.Contains(p.Id)).ToList();
+            LevelBoss = Brarovan.Boss.BossData.GetBoss(LevelQuestData.GetLevelQuests(Level).First().Data1);
             if (loq.Count > 0)
             {
                 CurrentKillQuest = loq.First();
@@ -170,8 +171,7 @@ namespace Brarovan.Screens
                 if (y >= btnLeaderboards.Rect.Y && y <= btnLeaderboards.Rect.Y + btnLeaderboards.Rect.Height)
                 {
                     mainScreen.leaderboards.Visible = true;
-                    // LevelBoss is only assigned when an unfinished kill quest exists; otherwise
-                    // this passes whatever boss was set before.
+                    // LevelBoss is the boss of the level's kill quests, done or not.
                     mainScreen.leaderboards.UpdateLeaderboards(LevelBoss);
                     // Delays the next accepted click by 500 ms so the same touch does not also
                     // reach the screen just opened.

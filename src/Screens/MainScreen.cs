@@ -405,7 +405,7 @@ namespace Brarovan.Screens
         public void HideSellPopUp()
         {   
             buyPopUp.Visible = false;
-            PartialScreens[6].Update(font, this.Player, gearPopUp,this);
+            PartialScreens[0].Update(font, this.Player, gearPopUp,this);
             updateGoldCurrency();
         }
         public void OpenBattleScreen()
@@ -488,6 +488,7 @@ namespace Brarovan.Screens
                                 // Sets a 200 ms delay so the tap that opened the preview does not
                                 // also act on it.
                                 NextClickIn = currentGameTime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 200));
+                                return;
                             }
                         }
                     }

@@ -273,11 +273,12 @@ namespace Brarovan.Screens
 		}
 
 		/// <summary>
-		/// int.Parse throws on any entry that is not a number, including an empty string.
+		/// Entries that are not a number, such as an empty string, are skipped, as Draw skips them.
 		/// </summary>
 		public List<int> ToIntList(string str)
 		{
-			return str.Split(',').Select(int.Parse).ToList<int>();
+			int n;
+			return str.Split(',').Where(s => int.TryParse(s, out n)).Select(int.Parse).ToList<int>();
 		}
 
 		private bool HasOpponent(int index)
@@ -302,7 +303,7 @@ namespace Brarovan.Screens
 			// Touches in the 10 px gaps between them do nothing.
 			if (x > 840 && x < 1170)
 			{
-				if (y > 235 && y < 325)
+				if (y > 245 && y < 335)
 				{
 					// The one-second cooldown is set before the opponent check, so even a tap on
 					// an empty slot blocks further taps for a second.
@@ -333,7 +334,7 @@ namespace Brarovan.Screens
 						mainScreen.CurrentGame.SetUpMessageDialog("Not enough battle energy!\nYou can get more with crystals.", null);
 					}
 				}
-				else if (y > 335 && y < 425)
+				else if (y > 345 && y < 435)
 				{
 					mainScreen.CurrentGame.NextClickIn = mainScreen.CurrentGame.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(1));
 					if (!HasOpponent(1))
@@ -351,7 +352,7 @@ namespace Brarovan.Screens
 						mainScreen.CurrentGame.SetUpMessageDialog("Not enough battle energy!\nYou can get more with crystals.", null);
 					}
 				}
-				else if (y > 435 && y < 525)
+				else if (y > 445 && y < 535)
 				{
 					mainScreen.CurrentGame.NextClickIn = mainScreen.CurrentGame.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(1));
 					if (!HasOpponent(2))
@@ -369,7 +370,7 @@ namespace Brarovan.Screens
 						mainScreen.CurrentGame.SetUpMessageDialog("Not enough battle energy!\nYou can get more with crystals.", null);
 					}
 				}
-				else if (y > 535 && y < 625)
+				else if (y > 545 && y < 635)
 				{
 					mainScreen.CurrentGame.NextClickIn = mainScreen.CurrentGame.currentGameTime.TotalGameTime.Add(TimeSpan.FromSeconds(1));
 					if (!HasOpponent(3))

@@ -101,9 +101,8 @@ namespace Brarovan.Screens
 			}
 			else
 			{
-				// This loop also checks the PLAY and CLOSE buttons, so a tap on them here opens
-				// the window with index 0 or 1 as the level.
-				foreach(SubTabButton button in ScreenButtons)
+				// The level buttons follow PLAY and CLOSE; the first one hit opens the window.
+				foreach(SubTabButton button in ScreenButtons.GetRange(2, ScreenButtons.Count - 2))
 				{
 					if (x >= button.Position.X && x <= button.Position.X + button.Position.Width &&
 					    y >= button.Position.Y && y <= button.Position.Y + button.Position.Height)
@@ -112,6 +111,7 @@ namespace Brarovan.Screens
 						selectedLevel = button.Index;
     					mainScreen.CurrentGame.soundEngine.AddToPlaylist("Sounds\\menu3", this.mainScreen.currentGameTime.TotalGameTime,this.mainScreen.currentGameTime.TotalGameTime.Add(new TimeSpan(0,0,1)) , false,1f);
 		    			NextClickIn = mainScreen.CurrentGame.currentGameTime.TotalGameTime.Add(new TimeSpan(0,0,0,0,400));
+						break;
 					}
 				}
 			}

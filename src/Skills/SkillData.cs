@@ -125,7 +125,7 @@ namespace Brarovan.Skills
                         SkillPosition = 4,
                         Cooldown = 60000,
                         CooldownLeft = 60000,
-                        DamageMultiplier = 0.5,  //Increases with level
+                        DamageMultiplier = 0.5,  //Decreases with level
                         Description = "Damage taken reduces by 50%. \nLasts 15 seconds.",
                         Description2 = "Damage taken reduces by 70%. \nLasts 15 seconds.",
                         Description3 = "Damage taken reduces by 90%. \nLasts 15 seconds.",
@@ -137,11 +137,11 @@ namespace Brarovan.Skills
                     };
                     if (level == 2)
                     {
-                        s.DamageMultiplier = 0.65;
+                        s.DamageMultiplier = 0.3;
                     }
                     else if (level == 3)
                     {
-                        s.DamageMultiplier = 0.8;
+                        s.DamageMultiplier = 0.1;
                         s.Cooldown = 60000;
                     }
                     break;

@@ -45,6 +45,12 @@ namespace System.IO.Compression.Zip
 			copy.Position = 0;
 			return copy;
 		}
+
+		public void Close()
+		{
+			lock (archive)
+				archive.Dispose();
+		}
 	}
 
 	public class ZipFileEntry
