@@ -200,16 +200,16 @@ namespace Brarovan.GameObjects
         }
 
 
-        public void InitializeOnlineBattle(Player.Player player, MessageRouter messageRouter, List<GameObject> gameObjects, OnlineOpponentData opponendData, SpriteFont f)
+        public void InitializeOnlineBattle(Player.Player player, MessageRouter messageRouter, List<GameObject> gameObjects, OnlineOpponentData opponentData, SpriteFont f)
         {
             this.gameObjects = gameObjects;
 
             InitializeCommon(f);
-            onlineOpponentData = opponendData;
+            onlineOpponentData = opponentData;
             
-            opponent = new Opponent.Opponent(messageRouter, opponendData);
+            opponent = new Opponent.Opponent(messageRouter, opponentData);
             List<Skill> s = new List<Skill>();
-            foreach (int i in opponendData.Skills)
+            foreach (int i in opponentData.Skills)
             {
                 // Rival skills with these ids are left out of online battles; the rest are built
                 // at level 1 with the strike1 sound.
@@ -397,12 +397,11 @@ namespace Brarovan.GameObjects
                  }
 
                  // CooldownLeft is in milliseconds; 2500 shows as 2.5.
-                 decimal cooldownSeconds1 = (decimal)buttonSkill.CooldownLeft;
-                 decimal cooldownSeconds2 = cooldownSeconds1 / 1000;
+                 decimal cooldownSeconds = (decimal)buttonSkill.CooldownLeft / 1000;
 
                  // Icons go dark during cooldown, when buttons are locked, or while the opponent
                  // attacks, so the player sees when taps are ignored.
-                 if (cooldownSeconds2 > 0 || disableButtons || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.Attacking || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.ReturningToPosition || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.Striking)
+                 if (cooldownSeconds > 0 || disableButtons || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.Attacking || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.ReturningToPosition || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.Striking)
                  {
                      spriteBatch.Draw(SkillTexturesBlack[buttonSkill.intID], new Rectangle(x, 612, 64, 64), Color.White);
                  }
@@ -410,12 +409,12 @@ namespace Brarovan.GameObjects
                  {
                      spriteBatch.Draw(SkillTextures[buttonSkill.intID], new Rectangle(x, 612, 64, 64), Color.White);
                  }
-                 if (cooldownSeconds2 > 0 || disableButtons || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.LayDown)
+                 if (cooldownSeconds > 0 || disableButtons || opponent.Hero.StateMachine.State == HeroStateMachine.HeroState.LayDown)
                  {
                      spriteBatch.Draw(TextureEngine.GetTexture("GUI\\overlay"), new Rectangle(x, 612, 64, 64), Color.White);
                      int textPos = 0;
                      // Values above 10 s are drawn further left because they have more digits.
-                     if (cooldownSeconds2 > 10)
+                     if (cooldownSeconds > 10)
                      {
                          textPos = x + 7;
                      }
@@ -423,8 +422,8 @@ namespace Brarovan.GameObjects
                      {
                          textPos = x + 13;
                      }
-                     if (cooldownSeconds2 > 0)
-                     spriteBatch.DrawString(TextureEngine.GetFont(4), Math.Round(cooldownSeconds2,2).ToString(), new Vector2(textPos, 630), Color.White);
+                     if (cooldownSeconds > 0)
+                     spriteBatch.DrawString(TextureEngine.GetFont(4), Math.Round(cooldownSeconds,2).ToString(), new Vector2(textPos, 630), Color.White);
                  }
 
 
@@ -507,7 +506,6 @@ namespace Brarovan.GameObjects
             else
             {
               
-                int fl = 0;
                 int x1 = 0;
                 // Buttons are tested against every skill with no cooldown. The hit box is widened
                 // 5 px left, 5 px right and 10 px above and below the 64 px icon.
@@ -795,20 +793,20 @@ namespace Brarovan.GameObjects
                              c.GraphicsPositions.Add(new Rectangle(44, 67, 430, 70));
                              c.Texts.Add("REWARDS");
                              c.TextsPositions.Add(new Vector2(215, 170));
-                             int cur = 10;
+                             int pvpPoints = 10;
                              // PVP points are 10 plus the rival's level, or 5 plus it if the rival
                              // is lower level than the player. A level 8 rival against a level 12
                              // player gives 13.
                              if (onlineOpponentData.Level < CurrentGame.storage.PlayerLevel)
                              {
-                                 cur = 5;
+                                 pvpPoints = 5;
                              }
-                             cur += onlineOpponentData.Level;
+                             pvpPoints += onlineOpponentData.Level;
                              c.Graphics.Add(TextureEngine.GetTexture("GUI\\skillboxsmall"));
                              c.GraphicsPositions.Add(new Rectangle(292, 230, 70, 70));
                              c.Texts.Add("PVP");
                              c.TextsPositions.Add(new Vector2(309, 245));
-                             c.Texts.Add(cur.ToString());
+                             c.Texts.Add(pvpPoints.ToString());
                              c.TextsPositions.Add(new Vector2(320, 275));
 
                              // Online XP equals the rival's Strength.
@@ -826,7 +824,7 @@ namespace Brarovan.GameObjects
                                  c.TextsPositions.Add(new Vector2(188, 275));
                              }
 
-                             CurrentGame.storage.OnlinePoints = CurrentGame.storage.OnlinePoints + cur;
+                             CurrentGame.storage.OnlinePoints = CurrentGame.storage.OnlinePoints + pvpPoints;
                              CurrentGame.storage.OnlineWins += 1;
                              CurrentGame.storage.SaveChanges();
                              RewardsCalculated = true;
@@ -1115,7 +1113,7 @@ namespace Brarovan.GameObjects
                                   // XP is passed to the win dialog negated here and for online
                                   // wins, but positive in the random-fight branch; keep the sign
                                   // each dialog path expects.
-                                  int positiveXP = -XP;
+                                  int negatedXP = -XP;
 
                                   if (CurrentGame.internetConnectionAvailable)
                                   {
@@ -1128,14 +1126,14 @@ namespace Brarovan.GameObjects
                                   // battle without the win dialog and opens story page 20.
                                   if (currentBattle.Id == 7 && CurrentGame.storage.BattleTiers[currentBattle.Id] == 1)
                                   {
-                                      CurrentGame.EndBattle(positiveXP);
+                                      CurrentGame.EndBattle(negatedXP);
                                       CurrentGame.storage.StoryPage = 20;
                                       CurrentGame.storage.SaveChanges();
                                       CurrentGame.StateMachine.State = GameState.Story;
                                   }
                                   else
                                   {
-                                      CurrentGame.SetUpDialog(DialogType.BattleWin, d, c, positiveXP, true);
+                                      CurrentGame.SetUpDialog(DialogType.BattleWin, d, c, negatedXP, true);
                                   }
                               }
                               else
@@ -1180,8 +1178,7 @@ namespace Brarovan.GameObjects
                                       {
                                           LootGold = LootGold * 2;
                                       }
-                                      int golds = player.CurrentGold + LootGold;
-                                      CurrentGame.storage.PlayerGold = golds;
+                                      CurrentGame.storage.PlayerGold = player.CurrentGold + LootGold;
                                   }
 
                                   //update stats on opponent

@@ -173,8 +173,7 @@ namespace Brarovan.GameObjects {
         }
 
         public void UpdatePosition(int deltaX, int deltaY) {
-            Vector2 newPosition = new Vector2(Position.X+deltaX, Position.Y+deltaY);
-            Position = newPosition;
+            Position = new Vector2(Position.X+deltaX, Position.Y+deltaY);
         }
 
         public void SetPosition(float x, float y) {
@@ -222,8 +221,8 @@ namespace Brarovan.GameObjects {
             // 3 to position 2.
             indexToRemove.Reverse();
 
-            foreach (int indexstuffs in indexToRemove) {
-                battlePuffs.RemoveAt(indexstuffs);
+            foreach (int index in indexToRemove) {
+                battlePuffs.RemoveAt(index);
             }
 
             // Renumbers the survivors so that each Index matches its list position. New buffs take
@@ -246,18 +245,18 @@ namespace Brarovan.GameObjects {
             // during this frame do not change which animation is moved and updated below.
             Animation activeAnimation = ActiveAnimation;
             int regenAmount;
-            // Regeneration only happens when the hero has skill 11. The multiplier d is read
-            // lazily at the stored skill level, and d == 0 means it has not been loaded yet.
-            if (HeroSkills.Any(p => p.intID == 11)) { //Regen
-                if (d == 0) {
-                    d = SkillData.Get(11, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[11]).DamageMultiplier;
+            // Regeneration only happens when the hero has skill 11. The multiplier regenMultiplier is read
+            // lazily at the stored skill level, and regenMultiplier == 0 means it has not been loaded yet.
+            if (HeroSkills.Any(p => p.intID == (int)SkillIds.Regen)) {
+                if (regenMultiplier == 0) {
+                    regenMultiplier = SkillData.Get((int)SkillIds.Regen, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[(int)SkillIds.Regen]).DamageMultiplier;
                 }
 
                 // Compares only the seconds part of the game time, so health grows about once per
-                // second. The gain is a fraction of current health: Health 200 with d 0.02 gives
+                // second. The gain is a fraction of current health: Health 200 with regenMultiplier 0.02 gives
                 // +4, and a hero at 0 health gains nothing.
                 if (lastRegen.Seconds != gametime.TotalGameTime.Seconds) {
-                    regenAmount = (int)(Health * d);
+                    regenAmount = (int)(Health * regenMultiplier);
                     Health += regenAmount;
 
                     if (Health > MaxHealth) {
@@ -302,7 +301,7 @@ namespace Brarovan.GameObjects {
                             direction = -move;
                         }
 
-                        if (skill.intID == 6) { //Combo
+                        if (skill.intID == (int)SkillIds.Combo) {
                             if (combomove) {
                                 UpdatePosition(direction, 0);
                                 activeAnimation.Position = Position;
@@ -373,7 +372,7 @@ namespace Brarovan.GameObjects {
 
                         // The combo skill queues a second strike and a second sound one animation
                         // length later. Its return is delayed until both have played.
-                        if (skill.intID == 6) {
+                        if (skill.intID == (int)SkillIds.Combo) {
                             StateMachine.SendMessage(ID, ID, MessageName.Strike, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, delta)), skill.intID, true);
 
                             string soundname = "Sounds\\" + HeroSkills.SingleOrDefault(p => p.Name == "Strike").SoundEffectName;
@@ -416,8 +415,8 @@ namespace Brarovan.GameObjects {
                                     // The generator is seeded with the milliseconds part of the
                                     // game time, so chance falls between 2 and 8. The values 6, 7
                                     // and 8 make a critical hit, which is 3 of the 7 values.
-                                    Random numbrz = new Random(gametime.TotalGameTime.Milliseconds);
-                                    chance = numbrz.Next(2, 9);
+                                    Random critRandom = new Random(gametime.TotalGameTime.Milliseconds);
+                                    chance = critRandom.Next(2, 9);
                                 }
 
                                 bool ismult = false;
@@ -438,8 +437,8 @@ namespace Brarovan.GameObjects {
                                         // If skill 9 is present, its multiplier at the stored
                                         // level replaces the default 1.25 factor, and the product
                                         // is cut to a whole number.
-                                        if (HeroSkills.Any(p => p.intID == 9)) { //Critical Damage Multiplier
-                                            Skill cdm = SkillData.Get(9, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[9]);
+                                        if (HeroSkills.Any(p => p.intID == (int)SkillIds.CriticalBonus)) {
+                                            Skill cdm = SkillData.Get((int)SkillIds.CriticalBonus, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[(int)SkillIds.CriticalBonus]);
                                             randomdamage = (int)(randomdamage * cdm.DamageMultiplier);
                                         } else {
                                             randomdamage *= 1.25f;
@@ -481,8 +480,8 @@ namespace Brarovan.GameObjects {
                                         // If skill 13 is present, its multiplier at the stored
                                         // level is applied on top of the chain factor, and the
                                         // result is cut to a whole number.
-                                        if (HeroSkills.Any(p => p.intID == 13)) { //Chained Damage Multiplier
-                                            Skill cdm = SkillData.Get(13, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[13]);
+                                        if (HeroSkills.Any(p => p.intID == (int)SkillIds.ChainBonus)) {
+                                            Skill cdm = SkillData.Get((int)SkillIds.ChainBonus, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[(int)SkillIds.ChainBonus]);
 
                                             randomdamage = (int)(randomdamage * cdm.DamageMultiplier);
                                         }
@@ -526,7 +525,7 @@ namespace Brarovan.GameObjects {
                             // twice that length.
                             StateMachine.SendMessage(this.Opponent.ID, ID, MessageName.Hit, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, (int)delay)), (int)randomdamage, false);
 
-                            if (skill.intID == 6) {
+                            if (skill.intID == (int)SkillIds.Combo) {
                                 StateMachine.SendMessage(this.Opponent.ID, ID, MessageName.Hit, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, delta*2)), (int)randomdamage, true);
                             }
                         } else {
@@ -545,9 +544,9 @@ namespace Brarovan.GameObjects {
                     // StateData 10 does not add a buff. It cuts the remaining cooldowns of every
                     // other skill by its level: level 1 halves them, level 2 quarters them, level
                     // 3 leaves 1 ms, and any other level leaves them unchanged.
-                    if (StateMachine.StateData == 10) {
-                        int skillLevel = StateMachine.messageRouter.CurrentGame.storage.SkillLevels[10];
-                        SkillData.Get(10, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[10]);
+                    if (StateMachine.StateData == (int)SkillIds.Rage) {
+                        int skillLevel = StateMachine.messageRouter.CurrentGame.storage.SkillLevels[(int)SkillIds.Rage];
+                        SkillData.Get((int)SkillIds.Rage, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[(int)SkillIds.Rage]);
 
                         foreach (Skill s in HeroSkills) {
                             if (s.intID != 10) {
@@ -646,7 +645,7 @@ namespace Brarovan.GameObjects {
                         }
                         StateMachine.SendMessage(ID, ID, MessageName.Game, gametime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 0)), 0, false);
                         StateMachine.SendMessage(ID, ID, MessageName.Wait, gametime.TotalGameTime, 0, false);
-                        ResetAnimations();;
+                        ResetAnimations();
                         Position = InitialPosition;
                     }else {
                         activeAnimation.Position = Position;
@@ -771,7 +770,7 @@ namespace Brarovan.GameObjects {
         /// <summary>
         /// Cached regeneration multiplier for skill 11. The value 0 means it has not been read yet.
         /// </summary>
-        private double d = 0;
+        private double regenMultiplier = 0;
 
         /// <summary>
         /// Game time of the last regeneration. It starts at zero, so the first regeneration happens

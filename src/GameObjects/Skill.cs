@@ -54,9 +54,9 @@ namespace Brarovan.GameObjects
             Random rnd = new Random(DateTime.Now.Millisecond);
             // Next excludes its upper bound, so the factor runs from 0.80 to 0.99 and a hit never
             // reaches the full base value.
-            double D = rnd.Next(80, 100);
-            D = D / 100;
-            d = d * D;
+            double factor = rnd.Next(80, 100);
+            factor = factor / 100;
+            d = d * factor;
             int damage = Convert.ToInt32(d);
             return damage;
         }

@@ -18,7 +18,7 @@ namespace Brarovan.GameObjects
             DialogContent content = new DialogContent(TextureEngine.GetFont(4));
             // Levels are looked up by skill id, so id must be below the list's length, which
             // InitSkillLevelList sets to one per skill id.
-            List<int> levels = StorageService.GetList("skillLevels");
+            List<int> levels = StorageService.GetList(StorageKeys.SkillLevels);
             Skill skill = GetSkill(id, levels[id]);
             content.Graphics.Add(TextureEngine.GetTexture("Skills\\skillc" + skill.intID.ToString()));
             content.GraphicsPositions.Add(new Rectangle(110, 95, 70, 70));
@@ -75,9 +75,7 @@ namespace Brarovan.GameObjects
 
         public static Skill GetSkill(int id, int level)
         {
-            Skill returnSkill = SkillData.Get(id, level);
-                       
-            return returnSkill;
+            return SkillData.Get(id, level);
         }
 
         public static List<int> InitSkillLevelList()
@@ -86,7 +84,7 @@ namespace Brarovan.GameObjects
             // One zero for each skill id (0 to 13), so every skill starts unlearned.
             for (int i = 0; i < 14; i++)
                 skillLevels.Add(0);
-            StorageService.Save(skillLevels, "skillLevels", false);
+            StorageService.Save(skillLevels, StorageKeys.SkillLevels, false);
             return skillLevels;
         }
         public static List<int> InitPlayerSkills()
@@ -94,7 +92,7 @@ namespace Brarovan.GameObjects
             List<int> playerSkills = new List<int>();
             // A new player owns only skill id 0.
             playerSkills.Add(0);
-            StorageService.Save(playerSkills, "playerSkills", false);
+            StorageService.Save(playerSkills, StorageKeys.PlayerSkills, false);
             return playerSkills;
         }
 

@@ -81,11 +81,11 @@ namespace Brarovan.GameObjects
                     value = (delta / reqDelta) * 100;
                     value *= 1.15;
                 }
-                int VALUE = (int)value;
+                int fillWidth = (int)value;
                 // Width never drops below 1, including when xp sits at or below the previous
                 // threshold.
-                if (VALUE > 1)
-                    this.Width = VALUE;
+                if (fillWidth > 1)
+                    this.Width = fillWidth;
                 else
                     this.Width = 1;
             }
