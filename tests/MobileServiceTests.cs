@@ -71,7 +71,7 @@ public class MobileServiceTests
             var screen = h.Game.mainScreen.onlineScreen;
             Assert.Equal(new[] { 120, 110, 100, 90, 80, 70, 60, 55, 50, 40 }, Field<List<OnlinePlayer>>(screen, "damageItems").Select(p => p.points));
             // Level 1: opponents of levels -1 to 3, never the player.
-            Assert.Equal(new[] { "hero100000", "hero200000", "hero300000" }, Field<List<OnlinePlayer>>(screen, "Opponqents").Select(p => p.playerid).OrderBy(n => n));
+            Assert.Equal(new[] { "hero100000", "hero200000", "hero300000" }, Field<List<OnlinePlayer>>(screen, "Opponents").Select(p => p.playerid).OrderBy(n => n));
         }
     }
 
@@ -87,7 +87,7 @@ public class MobileServiceTests
                 Boot(h);
                 h.Tap(1336, 560);
                 Assert.NotEqual("", h.Game.mainScreen.onlineScreen.errorstr);
-                Assert.Null(Field<List<OnlinePlayer>>(h.Game.mainScreen.onlineScreen, "Opponqents"));
+                Assert.Null(Field<List<OnlinePlayer>>(h.Game.mainScreen.onlineScreen, "Opponents"));
                 h.Tap(1000, 280);
                 Assert.Equal(Brarovan.StateMachines.GameState.MainScreen, h.Game.StateMachine.State);
                 Assert.Equal(10, h.Game.storage.OnlineEnergy);

@@ -179,7 +179,7 @@ namespace Brarovan.Level
             // Input is held off for the first 500 ms after the level is created.
             NextClickIn = game.currentGameTime.TotalGameTime.Add(new TimeSpan(0, 0, 0, 0, 500));
 
-            List<int> availablebattles = StorageService.GetList("AvailableBattles");
+            List<int> availablebattles = StorageService.GetList(StorageKeys.AvailableBattles);
             levelInfo = LevelData.GetLevel(levelId);
             coins = TextureEngine.GetTexture("GUI2\\rewardCoins");
             bossTexture = TextureEngine.GetTexture("GUI2\\battle" + (LevelNumber -1));

@@ -59,7 +59,7 @@ namespace Brarovan.Screens
 						XCoord = 30 + XCoord + (253 * bat);
 						YCoord = YCoord + 30;
 						
-						ScreenButtons.Add(new SubTabButton(new Rectangle(XCoord,YCoord,190,190),(PartialScreen)this,"PLAY",f,bat));
+						ScreenButtons.Add(new SubTabButton(new Rectangle(XCoord,YCoord,190,190),this,"PLAY",f,bat));
 					}
 				}
 			}
@@ -123,7 +123,7 @@ namespace Brarovan.Screens
 							YCoord=435;
 						}
 						YCoord = YCoord + 30;
-						ScreenButtons.Add(new SubTabButton(new Rectangle(XCoord,YCoord,190,190),(PartialScreen)this,"PLAY",f,bat));
+						ScreenButtons.Add(new SubTabButton(new Rectangle(XCoord,YCoord,190,190),this,"PLAY",f,bat));
 					}
 				}
 			}

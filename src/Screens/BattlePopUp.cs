@@ -34,8 +34,8 @@ namespace Brarovan.Screens
 			
 			// Button rectangles are fixed from Position when Update runs. Position must be set
 			// before calling Update, or the buttons will be misplaced.
-			buttons.Add(new SubTabButton(new Rectangle(Position.X + 520, Position.Y + 520, 75, 58),(PartialScreen)this,"CLOSE",f,0));
-			buttons.Add(new SubTabButton(new Rectangle(Position.X + 590, Position.Y + 520, 75, 58),(PartialScreen)this,"PLAY",f,1));
+			buttons.Add(new SubTabButton(new Rectangle(Position.X + 520, Position.Y + 520, 75, 58),this,"CLOSE",f,0));
+			buttons.Add(new SubTabButton(new Rectangle(Position.X + 590, Position.Y + 520, 75, 58),this,"PLAY",f,1));
 
 			UserCompletedChallenges = main.Player.CompletedChallenges;
 			// Challenges are loaded once per Update for the battle passed in. Setting
@@ -77,8 +77,7 @@ namespace Brarovan.Screens
 			}
 			else
 			{
-				int xan = Convert.ToInt32(currentRecord);
-				playerRecord = (xan).ToString();
+				playerRecord = Convert.ToInt32(currentRecord).ToString();
 			}
 			
 			

@@ -26,7 +26,7 @@ namespace Brarovan.Screens
 		{
 			// The unlocked list is read once at construction. Unlocks made later are not seen by
 			// this screen until a new one is built.
-			AvailableBattles = StorageService.GetList("AvailableBattles");
+			AvailableBattles = StorageService.GetList(StorageKeys.AvailableBattles);
 				
 			
 		}
@@ -101,7 +101,7 @@ namespace Brarovan.Screens
 				
 				// Buttons sit 280 px right of the card's column offset and 20 px lower than the
 				// card's drawn y of 137 + 155 - 2.
-				ScreenButtons.Add(new SubTabButton(new Rectangle(280 + xcoord, 155 + ycoord, 80, 50),(PartialScreen)this,"PLAY",f,battle.Id));
+				ScreenButtons.Add(new SubTabButton(new Rectangle(280 + xcoord, 155 + ycoord, 80, 50),this,"PLAY",f,battle.Id));
 				x += 1;
 			}
 			
@@ -180,8 +180,7 @@ namespace Brarovan.Screens
 						}
 						else
 						{
-							int xan = Convert.ToInt32(currentRecord);
-							playerRecord = (xan).ToString();
+							playerRecord = Convert.ToInt32(currentRecord).ToString();
 						}
 						
 						spriteBatch.Draw(tmpTexture,new Rectangle(184 + xcoord, ycoord + 86, 43, 28), Color.White);

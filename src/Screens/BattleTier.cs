@@ -207,59 +207,59 @@ namespace Brarovan.Screens
             // Fills the progress bar up to the current tier. Tier 0 draws no fill.
             if (Tier >0)
             {
-                int left = 0;
-                int top = 0;
+                int fillY = 0;
+                int fillHeight = 0;
                 switch (Tier)
                 {
                     case 1:
-                        left = 578;
-                        top = 52;
+                        fillY = 578;
+                        fillHeight = 52;
                         break;
                     case 2:
-                        left = 524;
-                        top = 106;
+                        fillY = 524;
+                        fillHeight = 106;
                         break;
                     case 3:
-                        left = 477;
-                        top = 153;
+                        fillY = 477;
+                        fillHeight = 153;
                         break;
                     case 4:
-                        left = 439;
-                        top = 191;
+                        fillY = 439;
+                        fillHeight = 191;
                         break;
                     case 5:
-                        left = 403;
-                        top = 227;
+                        fillY = 403;
+                        fillHeight = 227;
                         break;
                     case 6:
-                        left = 368;
-                        top = 262;
+                        fillY = 368;
+                        fillHeight = 262;
                         break;
                     case 7:
-                        left = 342;
-                        top = 288;
+                        fillY = 342;
+                        fillHeight = 288;
                         break;
                     case 8:
-                        left = 314;
-                        top = 316;
+                        fillY = 314;
+                        fillHeight = 316;
                         break;
                     case 9:
-                        left = 285;
-                        top = 345;
+                        fillY = 285;
+                        fillHeight = 345;
                         break;
                     case 10:
-                        left = 219;
-                        top =411;
+                        fillY = 219;
+                        fillHeight =411;
                         break;
                     default:
-                        left = 219;
-                        top = 411;
+                        fillY = 219;
+                        fillHeight = 411;
                         break;
                 }
-                // The Rectangle arguments are (x, y, width, height), so "left" is the y offset and
-                // "top" is the height. Each row sums to 630 (for example 578 + 52), so the fill
+                // fillY is the fill's fillHeight edge and fillHeight its height. Each row sums to 630
+                // (for example 578 + 52), so the fill
                 // always ends at the same bottom edge and grows upward as the tier rises.
-                spriteBatch.Draw(tierBg, new Rectangle(530, left, 35, top), Color.White); 
+                spriteBatch.Draw(tierBg, new Rectangle(530, fillY, 35, fillHeight), Color.White); 
             }
            
             spriteBatch.Draw(rewards, new Rectangle(450, 150, 500, 542), Color.White);

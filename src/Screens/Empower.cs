@@ -76,10 +76,10 @@ namespace Brarovan.Screens
             {
                 // Buttons start at y 275 and the rows drawn in Draw start at 180, both stepping
                 // 90; like the rows, only the first four gems get one.
-                var button = new Rectangle(420, ypos, 200, 80);
+                var buttonRect = new Rectangle(420, ypos, 200, 80);
                 // The gem Id is stored as text in textureName and parsed back when the button is
                 // clicked.
-                GemButtons.Add(new ButtonBase(button) { textureName = gem.Id.ToString() });
+                GemButtons.Add(new ButtonBase(buttonRect) { textureName = gem.Id.ToString() });
                 ypos += 90;
             }
 		}

@@ -195,7 +195,7 @@ namespace Brarovan.Screens
             List<Gem> gems = mainScreen.CurrentGame.storage.GetGearGems(gb.LinkedGear.Id);
             // Gem icons start at x 139 and step 44 pixels, so the first four land at 139, 183, 227
             // and 271 inside the 280-wide gem strip drawn at x 130.
-            int gemPair = 139;
+            int gemX = 139;
             int totalstr = 0;
             int totalspeed = 0;
             int totalsspi = 0;
@@ -203,7 +203,7 @@ namespace Brarovan.Screens
             foreach (Gem gm in gems)
             {
                 dc.Graphics.Add(TextureEngine.GetTexture(@"Gems\gem" + gm.Id));
-                dc.GraphicsPositions.Add(new Rectangle(gemPair, 327, 32, 32));
+                dc.GraphicsPositions.Add(new Rectangle(gemX, 327, 32, 32));
                 // Gem types outside the four stats add nothing to any total, but their icon is
                 // still drawn and still takes a 44-pixel step.
                 switch (gm.Type)
@@ -223,14 +223,14 @@ namespace Brarovan.Screens
                     default:
                         break;
                 }
-                gemPair += 44;
+                gemX += 44;
             }
 
             int textPos = 185;
             // A stat row is only shown when gear stat plus gem bonus is above zero; each shown row
             // pushes the next down 25 pixels from y 185, so rows never leave gaps.
-            int prime = gb.LinkedGear.Health + totalhealt;
-            if (prime > 0)
+            int statTotal = gb.LinkedGear.Health + totalhealt;
+            if (statTotal > 0)
             {
                 dc.Texts.Add("HP:");
                 dc.TextsPositions.Add(new Vector2(120, textPos));
@@ -239,13 +239,13 @@ namespace Brarovan.Screens
                 dc.TextsPositions.Add(new Vector2(245, textPos));
                 dc.Texts.Add("+" + totalhealt.ToString());
                 dc.TextsPositions.Add(new Vector2(313, textPos));
-                dc.Texts.Add(prime.ToString());
+                dc.Texts.Add(statTotal.ToString());
                 dc.TextsPositions.Add(new Vector2(380, textPos));
                 textPos += 25;
             }
 
-            prime = gb.LinkedGear.Strength + totalstr;
-            if (prime > 0)
+            statTotal = gb.LinkedGear.Strength + totalstr;
+            if (statTotal > 0)
             {
                 dc.Texts.Add("Strength:");
                 dc.TextsPositions.Add(new Vector2(120, textPos));
@@ -254,13 +254,13 @@ namespace Brarovan.Screens
                 dc.TextsPositions.Add(new Vector2(245, textPos));
                 dc.Texts.Add("+" + totalstr.ToString());
                 dc.TextsPositions.Add(new Vector2(313, textPos));
-                dc.Texts.Add(prime.ToString());
+                dc.Texts.Add(statTotal.ToString());
                 dc.TextsPositions.Add(new Vector2(380, textPos));
                 textPos += 25;
             }
 
-            prime = gb.LinkedGear.Speed + totalspeed;
-            if (prime > 0)
+            statTotal = gb.LinkedGear.Speed + totalspeed;
+            if (statTotal > 0)
             {
                 dc.Texts.Add("Speed:");
                 dc.TextsPositions.Add(new Vector2(120, textPos));
@@ -269,13 +269,13 @@ namespace Brarovan.Screens
                 dc.TextsPositions.Add(new Vector2(245, textPos));
                 dc.Texts.Add("+" + totalspeed.ToString());
                 dc.TextsPositions.Add(new Vector2(313, textPos));
-                dc.Texts.Add(prime.ToString());
+                dc.Texts.Add(statTotal.ToString());
                 dc.TextsPositions.Add(new Vector2(380, textPos));
                 textPos += 25;
             }
 
-            prime = gb.LinkedGear.Spirit + totalsspi;
-            if (prime > 0)
+            statTotal = gb.LinkedGear.Spirit + totalsspi;
+            if (statTotal > 0)
             {
                 dc.Texts.Add("Spirit:");
                 dc.TextsPositions.Add(new Vector2(120, textPos));
@@ -284,7 +284,7 @@ namespace Brarovan.Screens
                 dc.TextsPositions.Add(new Vector2(245, textPos));
                 dc.Texts.Add("+" + totalsspi.ToString());
                 dc.TextsPositions.Add(new Vector2(313, textPos));
-                dc.Texts.Add(prime.ToString());
+                dc.Texts.Add(statTotal.ToString());
                 dc.TextsPositions.Add(new Vector2(380, textPos));
                 textPos += 25;
             }
@@ -391,11 +391,11 @@ namespace Brarovan.Screens
         /// </summary>
         public void UpdateInventory()
         {
-            List<InventoryItemBase> innventory = mainScreen.Player.Inventory;
+            List<InventoryItemBase> inventory = mainScreen.Player.Inventory;
 
             int x = 0, 
                 y = 0;
-            foreach (InventoryItemBase i in innventory)
+            foreach (InventoryItemBase i in inventory)
             {
                 GearButton gb = new GearButton((Gear.Gear)i,
                     GearButtonMode.Inventory,

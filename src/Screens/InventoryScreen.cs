@@ -27,13 +27,13 @@ namespace Brarovan.Screens
             this.gearPopUp = popup;
             mainScreen = main;
             
-            List<InventoryItemBase> innventory = CurrentPlayer.Inventory;
+            List<InventoryItemBase> inventory = CurrentPlayer.Inventory;
 
             int x = 0, y = 0;
             ScreenButtons = new List<ButtonBase>();
             // Items wrap after nine per row; only 63 slot backgrounds are drawn, so more items
             // than that extend below the drawn grid.
-            foreach (InventoryItemBase i in innventory)
+            foreach (InventoryItemBase i in inventory)
             {
                 GearButton gb = new GearButton((Gear.Gear)i, GearButtonMode.Inventory, getSlotRect(x, y));
                 ScreenButtons.Add(gb);

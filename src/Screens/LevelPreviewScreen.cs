@@ -75,19 +75,19 @@ namespace Brarovan.Screens
                 CurrentKillQuest = loq.First();
                 LevelBoss = Brarovan.Boss.BossData.GetBoss(CurrentKillQuest.Data1);
                 bossAnim = new Animation(0, 0);
-                var progy = 460;
+                var bossY = 460;
                 // Level 3 draws its boss animation 20 pixels lower than the other levels.
-                if (level == 3) progy = 480;
-                var an = 1500;
+                if (level == 3) bossY = 480;
+                var frameTime = 1500;
                 // Level 5 uses 90 instead of 1500 as the animation's timing argument.
-                if (level == 5) an = 90;
-                bossAnim.Initialize(TextureEngine.GetTexture(LevelBoss.Name + "\\wait"), new Vector2(705, progy), 128, 128, an, Color.White, 1f, true);
+                if (level == 5) frameTime = 90;
+                bossAnim.Initialize(TextureEngine.GetTexture(LevelBoss.Name + "\\wait"), new Vector2(705, bossY), 128, 128, frameTime, Color.White, 1f, true);
                 LevelBossKillCount = mainScreen.CurrentGame.storage.GetBossKillCount(LevelBoss.Id);
                 var need = CurrentKillQuest.Data2;
                 // Ratio of kills to the quest's target; with 3 kills of 10 needed this is 0.3.
                 // Data2 of zero gives infinity or NaN rather than an exception, since the division
                 // is done in double.
-                prog = ((double)LevelBossKillCount / need);
+                prog = LevelBossKillCount / need;
                 progTexture = getProgTexture(prog);
             }
             else

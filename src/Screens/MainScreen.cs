@@ -222,8 +222,7 @@ namespace Brarovan.Screens
         /// </summary>
         public void Draw(SpriteBatch spriteBatch)
         {
-            var viewportVbakcground = spriteBatch.GraphicsDevice.Viewport;
-            int bgX = viewportVbakcground.Width;
+            int bgX = spriteBatch.GraphicsDevice.Viewport.Width;
             int bgY = spriteBatch.GraphicsDevice.Viewport.Height;
             // The rate prompt and the event page each replace the whole screen and skip everything
             // else. The rate prompt wins if both flags are set.
@@ -393,7 +392,7 @@ namespace Brarovan.Screens
             buyPopUp.Update(font, this);
             gearPopUp.Visible = false;
         }
-        public void ShowByuPopUp(Gear.Gear gear)
+        public void ShowBuyPopUp(Gear.Gear gear)
         {
             CurrentGame.soundEngine.AddToPlaylist("Sounds\\menu3", currentGameTime.TotalGameTime, currentGameTime.TotalGameTime.Add(new TimeSpan(0, 0, 1)),false,1f);
             buyPopUp.CurrentGear = gear;

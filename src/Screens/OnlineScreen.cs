@@ -32,7 +32,7 @@ namespace Brarovan.Screens
 		public Animation EpicEnergy;
 		public List<Texture2D> SkillTextures;
 
-		private List<OnlinePlayer> Opponqents;
+		private List<OnlinePlayer> Opponents;
 		private List<OnlinePlayer> damageItems;
 
 		public string errorstr = "";
@@ -122,7 +122,7 @@ namespace Brarovan.Screens
 				int maxLevel = mainScreen.CurrentGame.storage.PlayerLevel + 3;
 				int minLevel = mainScreen.CurrentGame.storage.PlayerLevel - 3;
 
-				Opponqents = null;
+				Opponents = null;
 				damageItems = null;
 
 				var list = MobileService.GetOnlinePlayers();
@@ -137,7 +137,7 @@ namespace Brarovan.Screens
 				
 				// Sorting by fresh Guids shuffles the pool on the client. Fewer than four results
 				// (including none) simply leaves fewer rows.
-				Opponqents = (await opponentPlayersTask).OrderBy(x => Guid.NewGuid()).Take(4).ToList();
+				Opponents = (await opponentPlayersTask).OrderBy(x => Guid.NewGuid()).Take(4).ToList();
 			}
 			catch (Exception ex) 
 			{
@@ -192,10 +192,10 @@ namespace Brarovan.Screens
 				spriteBatch.DrawString(TextureEngine.GetFont(5), "Points", new Vector2(330, 225), Color.White);
 				spriteBatch.DrawString(TextureEngine.GetFont(5), "Player", new Vector2(440, 225), Color.White);
 
-				if (Opponqents != null)
+				if (Opponents != null)
 				{
 					int opponentYPos = 245;
-					foreach (OnlinePlayer Opp in Opponqents)
+					foreach (OnlinePlayer Opp in Opponents)
 					{
 						spriteBatch.Draw(TextureEngine.GetTexture("GUI2\\onlinebattle"), new Rectangle(770, opponentYPos, 400, 90), Color.White);
 						 
@@ -283,7 +283,7 @@ namespace Brarovan.Screens
 
 		private bool HasOpponent(int index)
 		{
-			return Opponqents != null && Opponqents.Count > index;
+			return Opponents != null && Opponents.Count > index;
 		}
 
 		public override void UpdateMouse(int x, int y)
@@ -315,12 +315,12 @@ namespace Brarovan.Screens
 					{
 						OnlineOpponentData opp1 = new OnlineOpponentData()
 						{
-							Health = Opponqents[0].health,
-							Level = Opponqents[0].level,
-							Speed = Opponqents[0].speed,
-							Strength = Opponqents[0].strength,
-							SkillLevels = ToIntList(Opponqents[0].skilllevels),
-							Skills = ToIntList(Opponqents[0].skills)
+							Health = Opponents[0].health,
+							Level = Opponents[0].level,
+							Speed = Opponents[0].speed,
+							Strength = Opponents[0].strength,
+							SkillLevels = ToIntList(Opponents[0].skilllevels),
+							Skills = ToIntList(Opponents[0].skills)
 						};
 						mainScreen.CurrentGame.SetUpOnlineBattle(opp1);
 
@@ -341,7 +341,7 @@ namespace Brarovan.Screens
 						return;
 					if (mainScreen.CurrentGame.storage.OnlineEnergy > 1)
 					{
-						OnlineOpponentData opp2 = new OnlineOpponentData() { Health = Opponqents[1].health, Level = Opponqents[1].level, Speed = Opponqents[1].speed, Strength = Opponqents[1].strength, SkillLevels = ToIntList(Opponqents[1].skilllevels), Skills = ToIntList(Opponqents[1].skills) };
+						OnlineOpponentData opp2 = new OnlineOpponentData() { Health = Opponents[1].health, Level = Opponents[1].level, Speed = Opponents[1].speed, Strength = Opponents[1].strength, SkillLevels = ToIntList(Opponents[1].skilllevels), Skills = ToIntList(Opponents[1].skills) };
 						mainScreen.CurrentGame.SetUpOnlineBattle(opp2);
 
 						mainScreen.CurrentGame.storage.OnlineEnergy -= 2;
@@ -359,7 +359,7 @@ namespace Brarovan.Screens
 						return;
 					if (mainScreen.CurrentGame.storage.OnlineEnergy > 1)
 					{
-						OnlineOpponentData opp3 = new OnlineOpponentData() { Health = Opponqents[2].health, Level = Opponqents[2].level, Speed = Opponqents[2].speed, Strength = Opponqents[2].strength, SkillLevels = ToIntList(Opponqents[2].skilllevels), Skills = ToIntList(Opponqents[2].skills) };
+						OnlineOpponentData opp3 = new OnlineOpponentData() { Health = Opponents[2].health, Level = Opponents[2].level, Speed = Opponents[2].speed, Strength = Opponents[2].strength, SkillLevels = ToIntList(Opponents[2].skilllevels), Skills = ToIntList(Opponents[2].skills) };
 						mainScreen.CurrentGame.SetUpOnlineBattle(opp3);
 
 						mainScreen.CurrentGame.storage.OnlineEnergy -= 2;
@@ -377,7 +377,7 @@ namespace Brarovan.Screens
 						return;
 					if (mainScreen.CurrentGame.storage.OnlineEnergy > 1)
 					{
-						OnlineOpponentData opp4 = new OnlineOpponentData() { Health = Opponqents[3].health, Level = Opponqents[3].level, Speed = Opponqents[3].speed, Strength = Opponqents[3].strength, SkillLevels = ToIntList(Opponqents[3].skilllevels), Skills = ToIntList(Opponqents[3].skills) };
+						OnlineOpponentData opp4 = new OnlineOpponentData() { Health = Opponents[3].health, Level = Opponents[3].level, Speed = Opponents[3].speed, Strength = Opponents[3].strength, SkillLevels = ToIntList(Opponents[3].skilllevels), Skills = ToIntList(Opponents[3].skills) };
 						mainScreen.CurrentGame.SetUpOnlineBattle(opp4);
 
 						mainScreen.CurrentGame.storage.OnlineEnergy -= 2;

@@ -203,11 +203,11 @@ namespace Brarovan.Screens
 				var x = 200;
 				var y = 105;
 				var coin = TextureEngine.GetTexture("GUI\\coins");
-				var g = TextureEngine.GetTexture("GUI2\\buygearbg");
+				var cardBackground = TextureEngine.GetTexture("GUI2\\buygearbg");
 				foreach(var g1 in selectedGear)
 				{
 					var texture = TextureEngine.GetTexture(g1.TextureName);
-					spriteBatch.Draw(g, new Rectangle(x-11,y-8,310,256),Color.White);
+					spriteBatch.Draw(cardBackground, new Rectangle(x-11,y-8,310,256),Color.White);
 					spriteBatch.Draw(texture, new Rectangle(x+24,y+30,70,70),Color.White);
 					spriteBatch.DrawString(TextureEngine.GetFont(3),g1.Name, new Vector2(x+101,y+32), Color.White);
 					if (mainScreen.CurrentGame.storage.Gear.Contains(g1.Id))
