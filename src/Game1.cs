@@ -270,13 +270,13 @@ namespace Brarovan
 
 
                     mainScreen = new MainScreen(messageRouter, AndroidContent, player, gameObjects,this);
-                    gameObjects.Add((GameObject)mainScreen);
+                    gameObjects.Add(mainScreen);
 
                     battleField = new Battlefield(messageRouter,this);
-                    gameObjects.Add((GameObject)battleField);
+                    gameObjects.Add(battleField);
 
                     stringMachine = new StringMachine(myFont);
-                    gameObjects.Add((GameObject)stringMachine);
+                    gameObjects.Add(stringMachine);
 
                     // The router needs the string machine's ID to address floating text, so this
                     // line must follow its creation.
@@ -1109,8 +1109,8 @@ namespace Brarovan
                         CurrentLoadingIndex++;
 
                         // Percentage of textures loaded so far. Example: 50 of 200 gives 25.
-                        double p = (double)CurrentLoadingIndex;
-                        double d = (double)TextureEngine.TextureNames.Count;
+                        double p = CurrentLoadingIndex;
+                        double d = TextureEngine.TextureNames.Count;
                         double r = (p / d) * 100;
                         int i = (int)r;
 
@@ -1774,12 +1774,12 @@ namespace Brarovan
             /// </summary>
             void InitOnlineBattle(OnlineOpponentData odata)
             {
-                gameObjects.Remove((GameObject)battleField);
+                gameObjects.Remove(battleField);
 
                 battleField = null;
 
                 battleField = new Battlefield(messageRouter,this);
-                gameObjects.Add((GameObject)battleField);
+                gameObjects.Add(battleField);
 
                 soundEngine.StopAll(true);
                 // Battle music plays in a loop with an end time just over an hour ahead.
@@ -1793,12 +1793,12 @@ namespace Brarovan
 
             void InitBattle(int enemyId, int tier = -1)
             {
-                gameObjects.Remove((GameObject)battleField);
+                gameObjects.Remove(battleField);
 
                 battleField = null;
 
                 battleField = new Battlefield(messageRouter,this);
-                gameObjects.Add((GameObject)battleField);
+                gameObjects.Add(battleField);
 
                 soundEngine.StopAll(true);
                 soundEngine.AddToPlaylist("Sounds\\heroism", this.currentGameTime.TotalGameTime, this.currentGameTime.TotalGameTime.Add(new TimeSpan(1, 1, 1)), true, 1);
@@ -1818,34 +1818,34 @@ namespace Brarovan
             public void SetUpRandomFight(int levelId)
             {
 
-                int Bid = 0;
+                int bossId = 0;
 
 
                 switch (levelId)
                 {
                     case 1:
-                        Bid = 0;
+                        bossId = 0;
                         break;
                     case 2:
-                        Bid = 11;
+                        bossId = 11;
                         break;
                     case 3:
-                        Bid = 1;
+                        bossId = 1;
                         break;
                     case 4:
-                        Bid = 9;
+                        bossId = 9;
                         break;
                     case 5:
-                        Bid = 12;
+                        bossId = 12;
                         break;
                     case 6:
-                        Bid = 13;
+                        bossId = 13;
                         break;
                     case 7:
-                        Bid = 15;
+                        bossId = 15;
                         break;
                     case 8:
-                        Bid = 6;
+                        bossId = 6;
                         break;
 
                 }
@@ -1860,9 +1860,9 @@ namespace Brarovan
 
                 if (internetConnectionAvailable)
                 {
-                    MobileService.Insert<Action>(new Action { playerid = storage.PlayerName, action = MobileService.PlayerAction.RandomFight, data1 = Bid, data2 = levelId });
+                    MobileService.Insert<Action>(new Action { playerid = storage.PlayerName, action = MobileService.PlayerAction.RandomFight, data1 = bossId, data2 = levelId });
                 }
-                InitBattle(Bid);
+                InitBattle(bossId);
 
 
             }
@@ -1944,7 +1944,7 @@ namespace Brarovan
                 level = loader.Load(id, this);
 
                 level.playerGold = player.CurrentGold;
-                level.playerCurrent = player.CurrentCurrency;
+                level.playerCurrency = player.CurrentCurrency;
                 level.GetNextRandomFightTime();
 
                 
@@ -2159,9 +2159,7 @@ namespace Brarovan
 
 
                         // Levelup depending on Xp
-                        bool NewState = player.RefreshState();
-
-                        if (NewState)
+                        if (player.RefreshState())
                         {
                             LevelUp();
                         }

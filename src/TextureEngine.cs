@@ -702,9 +702,7 @@ namespace Brarovan
         {
             // The search is a linear scan over every loaded texture on each call, so its cost
             // grows with the number of textures loaded.
-            Texture2D tex = Textures.SingleOrDefault(p => p.Name == alias);
-
-            return tex;
+            return Textures.SingleOrDefault(p => p.Name == alias);
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace BetterHeroAndroid
 
             try
             {
-                playerName = StorageService.GetString("playername");
+                playerName = StorageService.GetString(StorageKeys.playerName);
             }
             catch (Exception)
             {
@@ -52,7 +52,7 @@ namespace BetterHeroAndroid
 
                 string name = "player" + System.Guid.NewGuid().ToString().Substring(1, 5);
                 
-                StorageService.SaveString(name, "playername");
+                StorageService.SaveString(name, StorageKeys.playerName);
                 game.storage.PlayerName = name;
             }
             else
@@ -285,7 +285,6 @@ namespace BetterHeroAndroid
 
         public void OpenGooglePlus()
         {
-            string appPackageName = ApplicationContext.PackageName;
             global::Android.Net.Uri uri = global::Android.Net.Uri.Parse("https://plus.google.com/u/0/communities/COMMUNITY_ID");
             StartActivity(new Intent(Intent.ActionView, uri));
         }
@@ -293,10 +292,10 @@ namespace BetterHeroAndroid
         public void redirectToNamePage()
         {
             SetContentView(Resource.Layout.NicknameLayout);
-            Button saveButton = FindViewById<Button>(2131099653);
+            Button saveButton = FindViewById<Button>(Resource.Id.MyButton);
             saveButton.Click += (object sender, EventArgs e) =>
             {
-                EditText nickName = FindViewById<EditText>(2131099652);
+                EditText nickName = FindViewById<EditText>(Resource.Id.editText);
                 if (nickName.Text.Length < 3 || nickName.Text.Length > 20)
                 {
                     nickName.RequestFocus();
@@ -307,7 +306,7 @@ namespace BetterHeroAndroid
                 }
             };
 
-            Button hideButton = FindViewById<Button>(2131099654);
+            Button hideButton = FindViewById<Button>(Resource.Id.button1);
             hideButton.Click += (object sender, EventArgs e) =>
             {
                 SetContentView((View)game.Services.GetService(typeof(View)));
@@ -317,13 +316,13 @@ namespace BetterHeroAndroid
         public void SaveName()
         {
             string prevName = game.storage.PlayerName;
-            EditText nickName = FindViewById<EditText>(2131099652);
-            InputMethodManager m_inputMer = (InputMethodManager)this.GetSystemService(Context.InputMethodService);
+            EditText nickName = FindViewById<EditText>(Resource.Id.editText);
+            InputMethodManager inputMethodManager = (InputMethodManager)this.GetSystemService(Context.InputMethodService);
             var v = this.CurrentFocus;
             if (v != null)
-                m_inputMer.HideSoftInputFromWindow(v.WindowToken, HideSoftInputFlags.NotAlways);
-            StorageService.SaveString(nickName.Text + System.Guid.NewGuid().ToString().Substring(0, 5), "playername");
-            string input = StorageService.GetString("playername");
+                inputMethodManager.HideSoftInputFromWindow(v.WindowToken, HideSoftInputFlags.NotAlways);
+            StorageService.SaveString(nickName.Text + System.Guid.NewGuid().ToString().Substring(0, 5), StorageKeys.playerName);
+            string input = StorageService.GetString(StorageKeys.playerName);
             game.storage.PlayerName = input;
             MobileService.UpdatePlayerName(prevName, input);
 

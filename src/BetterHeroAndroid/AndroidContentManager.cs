@@ -14,9 +14,9 @@ namespace BetterHeroAndroid
 
         protected override Stream OpenStream(string assetName)
         {
-            var x = MyActivity.GetStreamFromZipFile(assetName);
-            if (x != null)
-                return x;
+            var stream = MyActivity.GetStreamFromZipFile(assetName);
+            if (stream != null)
+                return stream;
             else return base.OpenStream(assetName);
         }
     }

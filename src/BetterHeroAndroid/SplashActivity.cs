@@ -25,8 +25,7 @@ namespace BetterHeroAndroid
 		{
 			base.OnCreate (bundle);
 			// Only the presence of an expansion file is checked here, not its contents.
-			var hasExansions = expansionFileExists();
-			if (hasExansions)
+			if (expansionFileExists())
 			{
 				StartActivity(typeof(Activity1));
 			}

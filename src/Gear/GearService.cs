@@ -14,9 +14,7 @@ namespace Brarovan.Gear
             var gearList = new List<Gear>();
             // Enumerable.Range(0, 56) yields ids 0..55, which are the 56 shop items. Special ids
             // 56..63 start right after and are left out.
-            var range = (from int id in Enumerable.Range(0, 56) select id);
-
-            foreach (int id in range)
+            foreach (int id in Enumerable.Range(0, 56))
             {
                 gearList.Add(GearData.getGear(id));
             }
@@ -34,8 +32,7 @@ namespace Brarovan.Gear
             var gears = new List<Gear>();
             var slot = GearData.getGear(gearId).Slot;
 
-            var storageGearIds = storage.Gear;
-            foreach (var id in storageGearIds)
+            foreach (var id in storage.Gear)
             {
                 gears.Add(GearData.getGear(id));  
             }

@@ -45,7 +45,7 @@ namespace Brarovan.Level
         public TimeSpan NextRandomFight;
         public int playerGold;
 
-        public int playerCurrent;
+        public int playerCurrency;
         public int playerXP;
 
         public bool WindowOpen;
@@ -237,7 +237,7 @@ namespace Brarovan.Level
                 
                 // Example: 3 kills out of a target of 8 gives 0.375, which getProgTexture turns
                 // into bar frame 3.
-                prog = (double)LevelBossKillCount / (double)totalToKill;
+                prog = LevelBossKillCount / totalToKill;
                 progTexture = getProgTexture(prog);
 
                 // Completion needs the kill count to reach the target.
@@ -320,7 +320,7 @@ namespace Brarovan.Level
         /// </summary>
         public void CheckQuests()
         {
-            List<int> CompletedQuests = StorageService.GetList("completedQuests");
+            List<int> CompletedQuests = StorageService.GetList(StorageKeys.CompletedQuests);
             if (CompletedQuests == null)
                 CompletedQuests = new List<int>();
 
@@ -340,7 +340,7 @@ namespace Brarovan.Level
                                 doneQuest = q;
                                 WindowOpen = true;
                                 CompletedQuests.Add(q.Id);
-                                StorageService.Save(CompletedQuests, "completedQuests");
+                                StorageService.Save(CompletedQuests, StorageKeys.CompletedQuests);
                             }
                             break;
                         case QuestType.ItemQuest:

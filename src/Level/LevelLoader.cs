@@ -86,7 +86,7 @@ namespace Brarovan.Level
 
             // Called without await, since the method is async void; the level is returned as soon
             // as this call returns, and a parse error inside is not passed back to the caller.
-            GetLevelInfoFromFile2();
+            GetLevelInfoFromFile();
 
 
             return level;
@@ -114,7 +114,7 @@ namespace Brarovan.Level
         /// <summary>
         /// Reads level{N}.tmx as plain text and makes one block per map cell.
         /// </summary>
-        public async void GetLevelInfoFromFile2()
+        public async void GetLevelInfoFromFile()
         {
             int cols = 20;
 
@@ -198,21 +198,21 @@ namespace Brarovan.Level
 
 
                     // Samat toistot tässä obstacles bla bla
-                    int visareitofstacle = int.Parse(obstacleDataArray[i]);
+                    int obstacleTileId = int.Parse(obstacleDataArray[i]);
 
                     index = 0;
                     Rectangle sourceRect = new Rectangle(0, 0, 32, 32);
 
                     bool hasObstacle = false;
                     // Jos tässä smibelissä on jotakin, niin määritetään textuuri
-                    if (visareitofstacle > 0)
+                    if (obstacleTileId > 0)
                     {
                         hasObstacle = true;
 
                         int ttid = groundTextureArray[index];
                         actualTileId = groundTextureArray[index];
                         actualTileMargin = obstacletextureArray[index];
-                        val = visareitofstacle;
+                        val = obstacleTileId;
 
                         if (val == 1766)
                         {
@@ -269,7 +269,7 @@ namespace Brarovan.Level
                                         };
                     
                     // Jos kohtaa olisi arkku, niin vaihdetaan typpi väliaikaisesti
-                    if (visareitofstacle == 1145)
+                    if (obstacleTileId == 1145)
                         block.blockType = BlockType.Chest;
 
                     level.LevelBlocks.Add(block);

@@ -113,12 +113,12 @@ namespace Brarovan.Player
             }
 
             //Check if player has special
-            if (CurrentGame.storage.PlayerSkills.Contains(4))
+            if (CurrentGame.storage.PlayerSkills.Contains((int)SkillIds.Stamina))
             {
                 // Skill 4 scales the whole total by its DamageMultiplier at the stored level, and
                 // the int cast truncates. Example: base 100, gear 20 and a 5 health gem give 125;
                 // a multiplier of 1.1 gives 137.5, stored as 137.
-                Skill skill = SkillData.Get(4, CurrentGame.storage.SkillLevels[4]);
+                Skill skill = SkillData.Get((int)SkillIds.Stamina, CurrentGame.storage.SkillLevels[(int)SkillIds.Stamina]);
                 Hero.MaxHealth = (int)(Hero.MaxHealth * skill.DamageMultiplier);
             }
 
@@ -151,9 +151,9 @@ namespace Brarovan.Player
                 }
             }
             //Check if player has special
-            if (CurrentGame.storage.PlayerSkills.Contains(4))
+            if (CurrentGame.storage.PlayerSkills.Contains((int)SkillIds.Stamina))
             {
-                Skill skill = SkillData.Get(4, CurrentGame.storage.SkillLevels[4]);
+                Skill skill = SkillData.Get((int)SkillIds.Stamina, CurrentGame.storage.SkillLevels[(int)SkillIds.Stamina]);
                 health = (int)(health * skill.DamageMultiplier);
             }
 
@@ -426,9 +426,7 @@ namespace Brarovan.Player
         /// </summary>
         public Gear.Gear GetSlotGear(int slot)
         {
-            List<Gear.Gear> playergear = PlayerGear;
-
-            foreach (Gear.Gear gear in playergear)
+            foreach (Gear.Gear gear in PlayerGear)
             {
                 if((int)gear.Slot == slot)
                 {
@@ -475,9 +473,9 @@ namespace Brarovan.Player
                 }
 
                 //Check if player has special
-                if (CurrentGame.storage.PlayerSkills.Contains(5))
+                if (CurrentGame.storage.PlayerSkills.Contains((int)SkillIds.Superman))
                 {
-                    Skill skill = SkillData.Get(5, CurrentGame.storage.SkillLevels[5]);
+                    Skill skill = SkillData.Get((int)SkillIds.Superman, CurrentGame.storage.SkillLevels[(int)SkillIds.Superman]);
                     str = (int)(str * skill.DamageMultiplier);
                 }
 
@@ -505,9 +503,9 @@ namespace Brarovan.Player
                     }
                 }
                 //Check if player has special
-                if (CurrentGame.storage.PlayerSkills.Contains(4))
+                if (CurrentGame.storage.PlayerSkills.Contains((int)SkillIds.Stamina))
                 {
-                    Skill skill = SkillData.Get(4, CurrentGame.storage.SkillLevels[4]);
+                    Skill skill = SkillData.Get((int)SkillIds.Stamina, CurrentGame.storage.SkillLevels[(int)SkillIds.Stamina]);
                     health = (int)(health * skill.DamageMultiplier);
                 }
 
@@ -566,9 +564,9 @@ namespace Brarovan.Player
                 }
 
                 //Check if player has special
-                if (CurrentGame.storage.PlayerSkills.Contains(7))
+                if (CurrentGame.storage.PlayerSkills.Contains((int)SkillIds.Meditation))
                 {
-                    Skill skill = SkillData.Get(7, CurrentGame.storage.SkillLevels[7]);
+                    Skill skill = SkillData.Get((int)SkillIds.Meditation, CurrentGame.storage.SkillLevels[(int)SkillIds.Meditation]);
                     sp = (int)(sp * skill.DamageMultiplier);
                 }
 

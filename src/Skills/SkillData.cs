@@ -25,17 +25,17 @@ namespace Brarovan.Skills
             // list of positions. Every Add to Graphics is paired with one Add to
             // GraphicsPositions, and likewise for Texts, so index i in both lists always describes
             // the same item.
-            DialogContent ddd = new DialogContent(TextureEngine.GetFont(5));
-            ddd.Graphics.Add(TextureEngine.GetTexture("GUI\\crystal"));
-            ddd.GraphicsPositions.Add(new Rectangle(220, 190, 70, 70));
+            DialogContent content = new DialogContent(TextureEngine.GetFont(5));
+            content.Graphics.Add(TextureEngine.GetTexture("GUI\\crystal"));
+            content.GraphicsPositions.Add(new Rectangle(220, 190, 70, 70));
 
                 // The heading sits above and to the left of the crystal. The text is drawn at y
                 // 115 and the image spans y 190 to 260, so moving either one means checking that
                 // they do not overlap.
-                ddd.Texts.Add("UPGRADE COSTS");
-                ddd.TextsPositions.Add(new Vector2(185, 115));
+                content.Texts.Add("UPGRADE COSTS");
+                content.TextsPositions.Add(new Vector2(185, 115));
 
-            return ddd;
+            return content;
         }
 
         //Create given a known Skill.

@@ -82,8 +82,7 @@ namespace Brarovan.StateMachines
 				{
 					if (bp.PuffType == BattlePuffType.LessDamage )
 					{
-						double v = val * bp.DamageMultiplier;
-						val = (int) v;
+						val = (int)(val * bp.DamageMultiplier);
 					}
 				}
 				// Health can go negative; anything at or below zero counts as death.
@@ -106,7 +105,7 @@ namespace Brarovan.StateMachines
 
 				// Every damage label uses this same fixed offset, so the text sits 50 px left of
 				// the hero.
-				int randomXOffset = -30; 
+				int damageTextXOffset = -30; 
 				// The floating "-N" text is a chain of fourteen messages to the string machine.
 				// Each has a start and an end time, and the next starts when the previous ends, at
 				// 100, 130, 160 ms and so on. Each is drawn a little higher, so the number appears
@@ -114,33 +113,33 @@ namespace Brarovan.StateMachines
 				// come from Hero.Position at the moment of the hit, so the text does not follow
 				// the hero afterwards.
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,100)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,130)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 100));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 100));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,130)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,160)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 104));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 104));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,160)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,190)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 108));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 108));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,190)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,220)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 112));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 112));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,220)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,250)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 116));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 116));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,250)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,280)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 123));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 123));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,280)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,310)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 126));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 126));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,310)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,340)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 129));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 129));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,340)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,370)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 131));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 131));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,370)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,410)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 133));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 133));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,410)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,440)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 135));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 135));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,440)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,470)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 136));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 136));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,470)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,500)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 137));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 137));
 				SendMessage(messageRouter.StringMachineID, Hero.ID, MessageName.Damage, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,500)), 0, "-" + val, msg.DeliveryTime.Add (new TimeSpan (0,0,0,0,1000)), 
-				            new Vector2 (Hero.Position.X - 20 + randomXOffset, Hero.Position.Y - 138));
+				            new Vector2 (Hero.Position.X - 20 + damageTextXOffset, Hero.Position.Y - 138));
 				
 				break;
 			case MessageName.Dodge:
