@@ -245,15 +245,15 @@ namespace Brarovan.GameObjects {
             // during this frame do not change which animation is moved and updated below.
             Animation activeAnimation = ActiveAnimation;
             int regenAmount;
-            // Regeneration only happens when the hero has skill 11. The multiplier regenMultiplier is read
-            // lazily at the stored skill level, and regenMultiplier == 0 means it has not been loaded yet.
+            // Regeneration only happens when the hero has skill 11. The multiplier is read lazily
+            // at the stored skill level, and 0 means it has not been loaded yet.
             if (HeroSkills.Any(p => p.intID == (int)SkillIds.Regen)) {
                 if (regenMultiplier == 0) {
                     regenMultiplier = SkillData.Get((int)SkillIds.Regen, StateMachine.messageRouter.CurrentGame.storage.SkillLevels[(int)SkillIds.Regen]).DamageMultiplier;
                 }
 
                 // Compares only the seconds part of the game time, so health grows about once per
-                // second. The gain is a fraction of current health: Health 200 with regenMultiplier 0.02 gives
+                // second. The gain is a fraction of current health: Health 200 at 0.02 gives
                 // +4, and a hero at 0 health gains nothing.
                 if (lastRegen.Seconds != gametime.TotalGameTime.Seconds) {
                     regenAmount = (int)(Health * regenMultiplier);

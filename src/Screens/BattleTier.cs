@@ -256,9 +256,9 @@ namespace Brarovan.Screens
                         fillHeight = 411;
                         break;
                 }
-                // fillY is the fill's fillHeight edge and fillHeight its height. Each row sums to 630
-                // (for example 578 + 52), so the fill
-                // always ends at the same bottom edge and grows upward as the tier rises.
+                // fillY is the fill's top edge and fillHeight its height. Each row sums to 630 (for
+                // example 578 + 52), so the fill always ends at the same bottom edge and grows
+                // upward as the tier rises.
                 spriteBatch.Draw(tierBg, new Rectangle(530, fillY, 35, fillHeight), Color.White); 
             }
            
